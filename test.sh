@@ -1,0 +1,8 @@
+#!/usr/bin/env bash
+# Builds every part and runs all the tests (xunit's net48 console runner under mono, in xvfb).
+set -euo pipefail
+cd "$(dirname "$0")"
+dotnet build All.slnx -nologo -v q
+export MONO_IOMAP=all
+runner="$HOME/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
+xvfb-run -a mono "$runner" tests/bin/Debug/net48/Tests.dll -noshadow "$@"
