@@ -108,7 +108,7 @@ namespace CenterSpace.NMath.Core {
                {
                   // With column storage, the source index is i + j * rows_. k only limits how many
                   // elements are written, and it counts them in row order.
-                  if (storage == StorageType.ByColumn)
+                  if (storage == StorageType.ColumnMajor)
                      this[i, j] = data[i + j * rows_];
                   else
                      this[i, j] = data[k];

@@ -1,0 +1,26 @@
+using System;
+using CenterSpace.NMath.Core;
+
+// Solves A x = b for a matrix and a right-hand side given as text, in the form they print:
+// "RxC [ ... ]" with the rows one after another, and "[ ... ]".
+// Usage: Numerics.exe ["2x2 [ 4 1  2 3 ]"] ["[ 1 2 ]"]
+class Program
+{
+    static int Main(string[] args)
+    {
+        DoubleMatrix A = new DoubleMatrix(args.Length > 0 ? args[0] : "2x2 [ 4 1  2 3 ]");
+        DoubleVector b = new DoubleVector(args.Length > 1 ? args[1] : "[ 1 2 ]");
+        Console.WriteLine("A = " + A);
+        Console.WriteLine("b = " + b);
+        try
+        {
+            Console.WriteLine("x = " + NMathFunctions.Solve(A, b));
+            return 0;
+        }
+        catch (NMathException e)
+        {
+            Console.WriteLine(e.Message);
+            return 1;
+        }
+    }
+}
