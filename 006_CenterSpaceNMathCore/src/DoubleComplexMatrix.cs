@@ -994,7 +994,7 @@ public partial class DoubleComplexMatrix : IEnumerable, ICloneable, ISerializabl
       CheckRowSlice( rowStart, rowLen, rowStride, col );
 
       DoubleComplexDataBlock dataBlock = new DoubleComplexDataBlock( dataBlock_,
-        dataBlock_.Offset + (colStride_ * col) + rowStart * rowStride_ );
+        (colStride_ * col) + rowStart * rowStride_ );
       return new DoubleComplexVector( dataBlock, rowLen, rowStride * rowStride_ );
     }
     set
@@ -1049,7 +1049,7 @@ public partial class DoubleComplexMatrix : IEnumerable, ICloneable, ISerializabl
       CheckColSlice( row, colStart, colLen, colStride );
 
       DoubleComplexDataBlock dataBlock = new DoubleComplexDataBlock( dataBlock_,
-        dataBlock_.Offset + (rowStride_ * row) + colStart * colStride_ );
+        (rowStride_ * row) + colStart * colStride_ );
       return new DoubleComplexVector( dataBlock, colLen, colStride * colStride_ );
     }
     set

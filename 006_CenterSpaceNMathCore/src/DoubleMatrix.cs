@@ -578,7 +578,7 @@ namespace CenterSpace.NMath.Core {
             // The returned vector aliases the selected rows of the column, so writing to it writes
             // to the matrix.
             DoubleDataBlock block = new DoubleDataBlock( dataBlock_,
-               dataBlock_.Offset + colStride_ * col + rowStart * rowStride_ );
+               colStride_ * col + rowStart * rowStride_ );
             return new DoubleVector( block, rowLen, rowStride * rowStride_ );
          }
          set
@@ -641,7 +641,7 @@ namespace CenterSpace.NMath.Core {
             int colStride = colSlice.Stride;
             CheckColSlice( row, colStart, colLen, colStride );
             DoubleDataBlock block = new DoubleDataBlock( dataBlock_,
-               dataBlock_.Offset + rowStride_ * row + colStart * colStride_ );
+               rowStride_ * row + colStart * colStride_ );
             // The returned vector aliases the selected columns of the row.
             return new DoubleVector( block, colLen, colStride * colStride_ );
          }

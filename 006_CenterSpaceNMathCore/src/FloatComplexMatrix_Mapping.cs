@@ -130,10 +130,10 @@ namespace CenterSpace.NMath.Core
 
         CheckRowSlice(rowStart, rowLen, rowStride, col);
 
-        // The view's offset adds the existing block offset, so views of views stay aligned with
-        // the original data.
+        // The block constructor adds the existing block offset, so views of views stay aligned
+        // with the original data.
         FloatComplexDataBlock d = new FloatComplexDataBlock(dataBlock_,
-            dataBlock_.Offset + colStride_ * col + rowStart * rowStride_);
+            colStride_ * col + rowStart * rowStride_);
 
         // The element stride multiplies the slice stride by the matrix's row stride, e.g. slice
         // stride 2 on a column-major matrix steps 2 elements.
@@ -284,7 +284,7 @@ namespace CenterSpace.NMath.Core
         // Like the column view: starts at the given row and steps by the slice stride times
         // colStride_.
         FloatComplexDataBlock d = new FloatComplexDataBlock(dataBlock_,
-            dataBlock_.Offset + rowStride_ * row + colStart * colStride_);
+            rowStride_ * row + colStart * colStride_);
 
         return new FloatComplexVector(d, colLen, colStride * colStride_);
       }

@@ -1016,7 +1016,7 @@ namespace CenterSpace.NMath.Core {
             // The returned vector aliases the selected rows of the column, so writing to it writes
             // to the matrix.
             FloatDataBlock block = new FloatDataBlock( dataBlock_,
-               dataBlock_.Offset + colStride_ * col + rowStart * rowStride_ );
+               colStride_ * col + rowStart * rowStride_ );
             return new FloatVector( block, rowLen, rowStride * rowStride_ );
          }
          set
@@ -1060,7 +1060,7 @@ namespace CenterSpace.NMath.Core {
             int colStride = colSlice.Stride;
             CheckColSlice( row, colStart, colLen, colStride );
             FloatDataBlock block = new FloatDataBlock( dataBlock_,
-               dataBlock_.Offset + rowStride_ * row + colStart * colStride_ );
+               rowStride_ * row + colStart * colStride_ );
             // The returned vector aliases the selected columns of the row.
             return new FloatVector( block, colLen, colStride * colStride_ );
          }
