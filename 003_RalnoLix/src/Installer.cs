@@ -95,7 +95,7 @@ namespace RalnoLix
 		private void ExitIfCancelExecutionIsTrue()
 		{
 			if (m_CancelExecution)
-				throw new Exception("Execution cancelled");
+				throw new InstallCancelException("Execution cancelled");
 		}
 
 		private void OnStatus(InstallStatusEventArgs e)
