@@ -7,7 +7,7 @@ namespace CenterSpace.NMath.MatrixKernel
 	/// <summary>
 	/// Holds the tile edge length used when blocking large matrix operations.
 	/// </summary>
-	public class MatrixDotNetBlas
+	public partial class MatrixDotNetBlas
 	{
 		#region Blocking Constants
 		// Size of matrix that is chopped up when doing block operations.

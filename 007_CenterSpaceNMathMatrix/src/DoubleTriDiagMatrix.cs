@@ -457,7 +457,7 @@ public class DoubleTriDiagMatrix :
     /// <param name="si"></param>
     /// <param name="ctx"></param>
     [System.Security.Permissions.SecurityPermission(System.Security.Permissions.SecurityAction.Demand,
-        Flags=System.Security.Permissions.SecurityPermissionFlags.SerializationFormatter)]
+        Flags=System.Security.Permissions.SecurityPermissionFlag.SerializationFormatter)]
     public void GetObjectData(SerializationInfo si, StreamingContext ctx)
     {
         si.AddValue(RowsName, rows_, rows_.GetType());

@@ -445,7 +445,7 @@ public class DoubleUpperTriMatrix :
     /// <param name="si"></param>
     /// <param name="ctx"></param>
     [System.Security.Permissions.SecurityPermission(System.Security.Permissions.SecurityAction.Demand,
-        Flags=System.Security.Permissions.SecurityPermissionFlags.SerializationFormatter)]
+        Flags=System.Security.Permissions.SecurityPermissionFlag.SerializationFormatter)]
     public void GetObjectData(SerializationInfo si, StreamingContext ctx)
     {
         si.AddValue(OrderName, order_, order_.GetType());

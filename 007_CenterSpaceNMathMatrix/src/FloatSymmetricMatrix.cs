@@ -3,7 +3,7 @@ using System.Text;
 using System.Runtime.Serialization;
 
 using CenterSpace.NMath.Core;
-using CenterSpace.NMath.Core.NMathFunctions;
+using static CenterSpace.NMath.Core.NMathFunctions;
 
 namespace CenterSpace.NMath.Matrix
 {

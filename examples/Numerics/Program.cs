@@ -14,6 +14,7 @@ class Program
         Console.WriteLine("b = " + b);
         try
         {
+            Console.WriteLine("eigenvalues = " + new CenterSpace.NMath.Matrix.DoubleEigDecomp(A).EigenValues);
             Console.WriteLine("x = " + NMathFunctions.Solve(A, b));
             return 0;
         }
