@@ -16,6 +16,8 @@ class Program
         {
             Console.WriteLine("eigenvalues = " + new CenterSpace.NMath.Matrix.DoubleEigDecomp(A).EigenValues);
             Console.WriteLine("x = " + NMathFunctions.Solve(A, b));
+            Console.WriteLine("x minimizing |Ax - b|^2 (Powell) = " + new CenterSpace.NMath.Analysis.PowellMinimizer().Minimize(
+                new MultiVariableFunction(v => NMathFunctions.SumOfSquares(NMathFunctions.Product(A, v) - b)), new DoubleVector(b.Length)));
             return 0;
         }
         catch (NMathException e)
