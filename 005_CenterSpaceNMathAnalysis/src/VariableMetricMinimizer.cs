@@ -138,7 +138,7 @@ namespace CenterSpace.NMath.Analysis
         }
 
         // Save the old gradient and get the new gradient
-        dep = g;
+        dep = (DoubleVector) g.Clone();
         for ( int i = 0; i < x.Length; i++ ) g[i] = df[i].Evaluate( x );
         // Now test for convergence of f
         test = 0.0;
@@ -168,8 +168,8 @@ namespace CenterSpace.NMath.Analysis
         // Calculate dot product
         fps2 = NMathFunctions.Sum( xi * xi );
         fac = NMathFunctions.Sum( dep * dep );
-        fad = NMathFunctions.Sum( dep * xi );
-        fae = NMathFunctions.Sum( dep * hdg );
+        fad = NMathFunctions.Sum( dep * hdg );
+        fae = NMathFunctions.Sum( dep * xi );
         // The update runs only when fae is not tiny compared with |dep| and |xi|. This avoids
         // dividing by a near-zero curvature term; when skipped, the previous Hessian estimate is
         // kept.
@@ -177,7 +177,7 @@ namespace CenterSpace.NMath.Analysis
           // Calculate more dot products
           fae = 1.0 / fae;
           double sumdg = 1.0 / fad;
-          dep = fae * xi - fae * hdg;
+          dep = fae * xi - sumdg * hdg;
 
           // Update Hessian matrix
           for ( int i = 0; i < xi.Length; i++ ) {

@@ -102,6 +102,22 @@ public class MinimizerTests
             () => new DownhillSimplexMinimizer().Minimize(Bowl, start, new DoubleVector(1.0, 1.0, 1.0)));
     }
 
+    // The variable-metric update of the inverse Hessian is what carries it along Rosenbrock's
+    // curved valley; steepest descent alone is still far off after the iteration limit.
+    [Fact]
+    public void VariableMetricMinimizerFollowsRosenbrocksValley()
+    {
+        var rosenbrock = new MultiVariableFunction(v => 100 * Math.Pow(v[1] - v[0] * v[0], 2) + Math.Pow(1 - v[0], 2));
+        var gradient = new[]
+        {
+            new MultiVariableFunction(v => -400 * v[0] * (v[1] - v[0] * v[0]) - 2 * (1 - v[0])),
+            new MultiVariableFunction(v => 200 * (v[1] - v[0] * v[0])),
+        };
+        var minimizer = new VariableMetricMinimizer();
+        AssertAt(1, 1, minimizer.Minimize(rosenbrock, gradient, new DoubleVector(-1.2, 1.0)), 4);
+        Assert.True(minimizer.Iterations < minimizer.MaxIterations);
+    }
+
     static void AssertAt(double x, double y, DoubleVector v, int precision = 5)
     {
         Assert.Equal(x, v[0], precision);
