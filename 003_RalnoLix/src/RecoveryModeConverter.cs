@@ -9,7 +9,7 @@ namespace RalnoLix
       /// <summary>
       /// Pick list offered for the recovery mode property, in the order shown here.
       /// </summary>
-      static TypeConverter.StandardValuesCollection defaultRecoveryMode = new TypeConverter.StandardValuesCollection(new string[] {"Bulk-Logged","Full", "Simple"});
+      static TypeConverter.StandardValuesCollection defaultRecoveryMode = new TypeConverter.StandardValuesCollection(new string[] {"Bulk_Logged","Full", "Simple"});
       public override bool GetStandardValuesSupported(ITypeDescriptorContext context)
       {
          return true;

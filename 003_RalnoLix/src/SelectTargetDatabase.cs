@@ -310,7 +310,7 @@ namespace RalnoLix
 			this.tabPage2.Name = m_DatabasePropertyTabName;
 			this.tabPage2.TabIndex = 2;
 			this.tabPage2.Text = "New Database Properties";
-			this.tabPage1.Font = new Font("Arial", 8.5F, FontStyle.Regular, GraphicsUnit.Point, ((Byte)(0)));
+			this.tabPage2.Font = new Font("Arial", 8.5F, FontStyle.Regular, GraphicsUnit.Point, ((Byte)(0)));
 
 			//Populate the property grid with the database settings
 			this.pgridDatabaseSettings.CommandsVisibleIfAvailable = true;
@@ -539,7 +539,7 @@ namespace RalnoLix
 			TabControl MyTab = (TabControl)sender;
 			// The tab is recognised by position, so this index depends on which tabs were added or
 			// removed before. Errors are ignored and the grid keeps the settings it already shows.
-			if (MyTab.SelectedIndex == 3)
+			if (MyTab.SelectedIndex == 2)
 			{
 				//Load server settings into the property grid if a connection can be attempted
 				if (ValidateForConnect())

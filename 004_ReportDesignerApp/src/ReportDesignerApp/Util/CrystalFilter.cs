@@ -710,7 +710,7 @@ namespace ReportDesignerApp.Util
         {
             // "{Table.Field}" becomes "[Field]" and the table qualifier is dropped. References
             // without a dot are left unchanged.
-            return Regex.Replace(expr, @"\{[^.]+\.([^\}]+)\}", "[$1]");
+            return Regex.Replace(expr, @"\{[^.}]+\.([^\}]+)\}", "[$1]");
         }
 
     }
