@@ -1201,7 +1201,7 @@ public partial class DoubleComplexMatrix : IEnumerable, ICloneable, ISerializabl
   private void CheckRowSlice( int rowStart, int rowLen, int rowStride, int col )
   {
     int rowEnd = rowStart + rowStride * (rowLen - 1);
-    if( rowStart >= rows_ || rowEnd > rows_ || col >= cols_ || col < 0 )
+    if( rowStart >= rows_ || rowEnd >= rows_ || col >= cols_ || col < 0 )
     {
       string message = string.Format( "(Slice({0},{1},{2}),{3}) is out of bounds.",
         rowStart, rowLen, rowStride, col );
@@ -1211,7 +1211,7 @@ public partial class DoubleComplexMatrix : IEnumerable, ICloneable, ISerializabl
   private void CheckColSlice( int row, int colStart, int colLen, int colStride )
   {
     int colEnd = colStart + colStride * (colLen - 1);
-    if( colStart >= cols_ || colEnd > cols_ || row >= rows_ || row < 0 )
+    if( colStart >= cols_ || colEnd >= cols_ || row >= rows_ || row < 0 )
     {
       string message = string.Format( "(Slice({0},{1},{2}),{3}) is out of bounds.",
         row, colStart, colLen, colStride );
@@ -1225,7 +1225,7 @@ public partial class DoubleComplexMatrix : IEnumerable, ICloneable, ISerializabl
     // The last indices touched by both slices are checked against the shape before any write.
     int rowEnd = rowStart + rowStride * (rowLen - 1);
     int colEnd = colStart + colStride * (colLen - 1);
-    if( colStart >= cols_ || rowStart >= rows_ || rowEnd > rows_ || colEnd > cols_ )
+    if( colStart >= cols_ || rowStart >= rows_ || rowEnd >= rows_ || colEnd >= cols_ )
     {
       string message = string.Format( "(Slice({0},{1},{2}), Slice({3},{4},{5})) is out of bounds.",
         rowStart, rowLen, rowStride, colStart, colLen, colStride );

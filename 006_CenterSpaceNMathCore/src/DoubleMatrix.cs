@@ -791,7 +791,7 @@ namespace CenterSpace.NMath.Core {
       {
          // rowEnd is the last row index the slice touches: start plus stride times (length - 1).
          int rowEnd = rowStart + rowStride * (rowLen - 1);
-         if (rowStart >= rows_ || rowEnd > rows_ || col >= cols_ || col < 0)
+         if (rowStart >= rows_ || rowEnd >= rows_ || col >= cols_ || col < 0)
             throw new IndexOutOfRangeException( String.Format(
                "(Slice({0},{1},{2}),{3}) is out of bounds.",
                rowStart, rowLen, rowStride, col ) );
@@ -800,7 +800,7 @@ namespace CenterSpace.NMath.Core {
       private void CheckColSlice( int row, int colStart, int colLen, int colStride )
       {
          int colEnd = colStart + colStride * (colLen - 1);
-         if (colStart >= cols_ || colEnd > cols_ || row >= rows_ || row < 0)
+         if (colStart >= cols_ || colEnd >= cols_ || row >= rows_ || row < 0)
             throw new IndexOutOfRangeException( String.Format(
                "(Slice({0},{1},{2}),{3}) is out of bounds.",
                row, colStart, colLen, colStride ) );
@@ -811,7 +811,7 @@ namespace CenterSpace.NMath.Core {
       {
          int rowEnd = rowStart + rowStride * (rowLen - 1);
          int colEnd = colStart + colStride * (colLen - 1);
-         if (colStart >= cols_ || rowStart >= rows_ || rowEnd > rows_ || colEnd > cols_)
+         if (colStart >= cols_ || rowStart >= rows_ || rowEnd >= rows_ || colEnd >= cols_)
             throw new IndexOutOfRangeException( String.Format(
                "(Slice({0},{1},{2}), Slice({3},{4},{5})) is out of bounds.",
                rowStart, rowLen, rowStride, colStart, colLen, colStride ) );

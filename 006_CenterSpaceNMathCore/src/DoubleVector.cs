@@ -876,7 +876,7 @@ namespace CenterSpace.NMath.Core
       // last is the logical index of the slice's final element. For example, start 2, stride 3 and
       // len 4 give last 11.
       int last = start + stride * (len - 1);
-      if (start >= numElements_ || last > numElements_)
+      if (start >= numElements_ || last >= numElements_)
       {
         string msg = string.Format(
           "Slice({0},{1},{2}) is out of bounds.", start, len, stride);

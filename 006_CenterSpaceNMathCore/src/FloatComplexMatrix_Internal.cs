@@ -16,8 +16,7 @@ namespace CenterSpace.NMath.Core
     {
       // The last touched row is start + stride*(len-1), e.g. Slice(1,2,2) reaches row 3.
       int rowEnd = rowStart + rowStride * (rowLen - 1);
-      // Compares with > rows_, so an end equal to rows_ passes this check.
-      if (rowStart >= rows_ || rowEnd > rows_ || col >= cols_ || col < 0)
+      if (rowStart >= rows_ || rowEnd >= rows_ || col >= cols_ || col < 0)
       {
         string message = String.Format("(Slice({0},{1},{2}),{3}) is out of bounds.",
             rowStart, rowLen, rowStride, col);
@@ -28,7 +27,7 @@ namespace CenterSpace.NMath.Core
     private void CheckColSlice(int row, int colStart, int colLen, int colStride)
     {
       int colEnd = colStart + colStride * (colLen - 1);
-      if (colStart >= cols_ || colEnd > cols_ || row >= rows_ || row < 0)
+      if (colStart >= cols_ || colEnd >= cols_ || row >= rows_ || row < 0)
       {
         string message = String.Format("(Slice({0},{1},{2}),{3}) is out of bounds.",
             row, colStart, colLen, colStride);
@@ -41,7 +40,7 @@ namespace CenterSpace.NMath.Core
     {
       int rowEnd = rowStart + rowStride * (rowLen - 1);
       int colEnd = colStart + colStride * (colLen - 1);
-      if (colStart >= cols_ || rowStart >= rows_ || rowEnd > rows_ || colEnd > cols_)
+      if (colStart >= cols_ || rowStart >= rows_ || rowEnd >= rows_ || colEnd >= cols_)
       {
         string message = String.Format("(Slice({0},{1},{2}), Slice({3},{4},{5})) is out of bounds.",
             rowStart, rowLen, rowStride, colStart, colLen, colStride);

@@ -373,7 +373,7 @@ namespace CenterSpace.NMath.Core
 
       // Only start and last are tested against the upper bound, and the condition is last >
       // numElements_.
-      if ( start >= numElements_ || last > numElements_ )
+      if ( start >= numElements_ || last >= numElements_ )
       {
         string msg = string.Format( "Slice({0},{1},{2}) is out of bounds.", start, len, stride );
         throw new IndexOutOfRangeException( msg );

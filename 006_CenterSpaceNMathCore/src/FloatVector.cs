@@ -185,7 +185,7 @@ namespace CenterSpace.NMath.Core {
 				int start = slice.Begin(numElements_);
 				int len = slice.Length(numElements_);
 				int end = start+slice.Stride*(len-1);
-				if (end > numElements_) {
+				if (end >= numElements_) {
 					String msg = String.Format( "Slice({0},{1},{2}) is out of bounds.", start, len, slice.Stride );
 					throw new IndexOutOfRangeException(msg);
 				}
@@ -784,9 +784,7 @@ namespace CenterSpace.NMath.Core {
 		private void CheckSlice( int start, int len, int stride )
 		{
 			int end = start+stride*(len-1);
-			// end is compared with Length using ">" rather than ">=", so a slice whose last index
-			// equals Length passes this check.
-			if ( start >= numElements_  ||  (end > numElements_) ) {
+			if ( start >= numElements_  ||  (end >= numElements_) ) {
 				String msg = String.Format( "Slice({0},{1},{2}) is out of bounds.", start, len, stride );
 				throw new IndexOutOfRangeException(msg);
 			}

@@ -627,10 +627,10 @@ namespace CenterSpace.NMath.Core
       }
       else
       {
-        // For a negative real part, res becomes the magnitude of the imaginary part, with its sign
-        // set against c.Imag. This picks the root with a non-negative real part. For -3 + 4i: imag
-        // = -2, real = 4/(-4) = -1, and (-1-2i)^2 = -3 + 4i.
-        if ( c.Imag > 0.0 )
+        // For a negative real part, res becomes the magnitude of the imaginary part, with the sign
+        // of c.Imag. This picks the root with a non-negative real part. For -3 + 4i: imag = 2,
+        // real = 4/4 = 1, and (1+2i)^2 = -3 + 4i.
+        if ( c.Imag < 0.0 )
           numret.Imag = (float) ( -res );
         else
           numret.Imag = (float) ( res );
@@ -916,9 +916,9 @@ namespace CenterSpace.NMath.Core
       }
       else
       {
-        // A negative real part puts res into the imaginary part, with sign opposite to c.Imag, so
-        // the returned root keeps a non-negative real part.
-        if ( c.Imag > 0.0 )
+        // A negative real part puts res into the imaginary part, with the sign of c.Imag, so the
+        // returned root keeps a non-negative real part.
+        if ( c.Imag < 0.0 )
           numret.Imag = -res;
         else
           numret.Imag = res;

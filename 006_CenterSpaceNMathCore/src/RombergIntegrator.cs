@@ -96,7 +96,7 @@ public class RombergIntegrator : IIntegrator {
                 return null;
             }
 
-            Slice range = new Slice(0, order_);
+            Slice range = new Slice(0, order_ + 1);
             return tableau_[range, range];
         }
     }

@@ -12,6 +12,9 @@ public class FunctionsAndRandomTests
         var romberg = new RombergIntegrator(1e-10);
         Assert.Equal(2.0, romberg.Integrate(sin, 0, Math.PI), 9);   // -cos from 0 to pi
         Assert.True(romberg.ToleranceMet);
+        // The tableau holds every row up to Order; its last diagonal entry is the result.
+        Assert.Equal(romberg.Order + 1, romberg.Tableau.Rows);
+        Assert.Equal(romberg.RombergEstimate, romberg.Tableau[romberg.Order, romberg.Order]);
 
         var exp = new OneVariableFunction(new NMathFunctions.DoubleUnaryFunction(Math.Exp));
         var gk = new GaussKronrod21Integrator();

@@ -50,6 +50,20 @@ public class NMathFunctionsTests
         Near(2, NMathFunctions.Sqrt(f)[0], 1e-6);
     }
 
+    // The principal square root has a non-negative real part: sqrt(-3 + 4i) = 1 + 2i, and
+    // sqrt(-3 - 4i) = 1 - 2i; sqrt(-4) = 2i.
+    [Fact]
+    public void ComplexSquareRootsOfNegativeRealPartsArePrincipal()
+    {
+        DoubleComplex r = NMathFunctions.Sqrt(new DoubleComplex(-3, 4));
+        Assert.Equal(new[] { 1.0, 2.0 }, new[] { r.Real, r.Imag });
+        r = NMathFunctions.Sqrt(new DoubleComplex(-3, -4));
+        Assert.Equal(new[] { 1.0, -2.0 }, new[] { r.Real, r.Imag });
+        r = NMathFunctions.Sqrt(new DoubleComplex(-4, 0));
+        Assert.Equal(new[] { 0.0, 2.0 }, new[] { r.Real, r.Imag });
+        NearC(new FloatComplex(1, 2), NMathFunctions.Sqrt(new FloatComplex(-3, 4)));
+    }
+
     [Fact]
     public void NaNAwareStatisticsLeaveNaNElementsOut()
     {

@@ -241,4 +241,18 @@ public class VectorMatrixTests
         Assert.Throws<MismatchedSizeException>(() => new DoubleComplexMatrix(2, 2) * new DoubleComplexMatrix(1, 2));
         Assert.Throws<MismatchedSizeException>(() => new FloatComplexMatrix(2, 2) / new FloatComplexMatrix(2, 1));
     }
+
+    // A slice whose last element lies one past the end is refused, not read from the storage
+    // beyond it (the next column of a matrix, the rest of the vector a view was taken from).
+    [Fact]
+    public void SlicesEndingOnePastTheEndAreOutOfBounds()
+    {
+        var m = new FloatMatrix("3x2 [ 1 2  3 4  5 6 ]");
+        Assert.Throws<IndexOutOfRangeException>(() => m[new Slice(1, 3), 0]);
+        Assert.Throws<IndexOutOfRangeException>(() => m[0, new Slice(1, 2)]);
+        Assert.Throws<IndexOutOfRangeException>(() => new DoubleComplexMatrix(2, 2)[new Slice(0, 3), 1] = new DoubleComplexVector(3));
+        var v = new DoubleVector("[ 0 1 2 3 4 5 6 ]")[new Slice(0, 5)];
+        Assert.Throws<IndexOutOfRangeException>(() => v[new Slice(3, 3)]);
+        Assert.Equal(4.0, v[new Slice(3, 2)][1]);
+    }
 }
