@@ -48,6 +48,19 @@ public class RalnoLixDialogTests
                 Field<TextBox>(dialog, "txtUsername").Text = StandIn.User;
                 Field<TextBox>(dialog, "txtPassword").Text = StandIn.Password;
 
+                // Creating, with Connect hidden, a click on the settings tab switches the server's
+                // directories into the grid's settings.
+                Assert.False(Field<Button>(dialog, "cmdConnect").Visible);
+                Assert.Equal("%SQLSERVERMDFDIRECTORY%", installer.DatabaseSettings.DatabaseFileDirectory);
+                var tabs = Field<TabControl>(dialog, "tabControl1");
+                tabs.SelectedTab = tabs.TabPages["tabDatabaseProperties"];
+                typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(tabs, new object[] { EventArgs.Empty });
+                Assert.Equal(new[] { standIn.DataDirectory, standIn.DataDirectory },
+                    new[] { installer.DatabaseSettings.DatabaseFileDirectory, installer.DatabaseSettings.DatabaseLogFileDirectory });
+                // Typed back in the grid, the placeholders are switched again after Connect below.
+                installer.DatabaseSettings.DatabaseFileDirectory = "%SQLSERVERMDFDIRECTORY%";
+                installer.DatabaseSettings.DatabaseLogFileDirectory = "%SQLSERVERLOGDIRECTORY%";
+
                 // Upgrading shows the database list, which Connect fills from the server.
                 Field<RadioButton>(dialog, "rdUpgradeDatabase").Checked = true;
                 Field<Button>(dialog, "cmdConnect").PerformClick();

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Data.SqlClient;
 using System.IO;
 using System.Linq;
@@ -116,6 +117,25 @@ public class RalnoLixInstallTests
 
             Assert.Equal(ScriptBatches.Take(1), standIn.Batches(from));
             Assert.Contains("error 2714: There is already an object named 'Customer' in the database.", standIn.Log);
+        }
+    }
+
+    [Fact]
+    public void EveryRecoveryModeTheSettingsGridOffersIsSetOnTheNewDatabase()
+    {
+        using (var standIn = new StandIn())
+        {
+            var installer = new Installer { ServerName = standIn.Name, IntegratedSecurity = false, UserName = StandIn.User, Password = StandIn.Password, MakeDatabase = true, SilentMode = true };
+            var modes = TypeDescriptor.GetProperties(installer.DatabaseSettings)["DatabaseRecoveryMode"].Converter.GetStandardValues().Cast<string>();
+            Assert.Equal(3, modes.Count());
+            foreach (string mode in modes)
+            {
+                installer.DatabaseName = "shop" + mode;
+                installer.DatabaseSettings.DatabaseRecoveryMode = mode;
+                installer.Execute();
+                Assert.Contains("[master] ALTER DATABASE [shop" + mode + "]\r\n SET RECOVERY " + mode + "\n", standIn.Log);
+                Assert.Equal(mode.ToUpperInvariant(), standIn.Server.Catalogue[installer.DatabaseName].RecoveryModel);
+            }
         }
     }
 

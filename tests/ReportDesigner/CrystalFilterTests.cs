@@ -62,6 +62,8 @@ namespace ReportDesignerTests
 			Assert.Equal("#,##0.00", amount.Format);
 			Assert.Equal("[Amount] * 0.9", detail.Fields["net"].Text);
 			Assert.Equal("Currency", detail.Fields["net"].Format);
+			// a reference without a dot stays as it is, next to a dotted one
+			Assert.Equal("{@Tax} + [Amount]", detail.Fields["gross"].Text);
 			Assert.Equal("#,##0", detail.Fields["running"].Format);
 			Assert.Equal(RunningSumEnum.All, detail.Fields["running"].RunningSum);
 			Assert.Equal("Sum([Amount])", rpt.Sections[SectionTypeEnum.GroupFooter1].Fields["total"].Text);
