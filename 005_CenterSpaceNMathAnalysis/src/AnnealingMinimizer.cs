@@ -310,7 +310,7 @@ namespace CenterSpace.NMath.Analysis
       DoubleVector psum = NMathFunctions.Sum( step.Simplex );
       // y holds the noise-free function value at each vertex, one per simplex row.
       DoubleVector y = step.Simplex.Transpose().ApplyColumns( f.Function );
-      while ( step.Iterations < step.MaximumIterations )
+      while ( true )
       {
         ilo = 0;
 
@@ -355,7 +355,7 @@ namespace CenterSpace.NMath.Analysis
         // documented criterion.
         step.SetError( 10.0 * MinimizerBase.CalculateError( yhi, ylo ) );
 
-        if ( step.Error < tolerance )
+        if ( step.Error < tolerance || step.Iterations >= step.MaximumIterations )
         {
           // Smallest value is at row ilo
           double save = y[0];

@@ -231,8 +231,8 @@ namespace CenterSpace.NMath.Analysis
         // u below is that parabola's vertex.
         double fuinter = (interior_-upper_) * (finterior_-flower_);
 
-        u = ( interior_ - ( (interior_-upper_) * fuinter -
-                                      (interior_-lower_) * flinter ) ) /
+        u = interior_ - ( (interior_-upper_) * fuinter -
+                                      (interior_-lower_) * flinter ) /
                           ( 2.0 * Sign( Math.Max( Math.Abs(fuinter - flinter),
                                                    small ), fuinter - flinter ));
 

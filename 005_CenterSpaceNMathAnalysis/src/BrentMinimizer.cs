@@ -151,7 +151,7 @@ namespace CenterSpace.NMath.Analysis
     /// <returns>An approximation of the minimum, found to a given tolerance.</returns>
     public double Minimize( OneVariableFunction f, double a, double b, double c )
     {
-      double e = 0;     // e will be distance moved on step before last.
+      double e = 0, d = 0;     // e will be distance moved on step before last.
       double min, max;
       // Accepts the endpoints in either order; the search works on [min, max].
       if ( a < c ) { min = a; max = c; } else { min = c; max = a; }
@@ -183,7 +183,6 @@ namespace CenterSpace.NMath.Analysis
         if ( Math.Abs(x - m) <= ( t2 - 0.5 * (max - min) ) )  break;    // done
 
         // Construct a trial parabolic fit
-        double d;
         double u;
 
         // A parabolic step is tried only if the step before last moved farther than t; otherwise
@@ -199,7 +198,7 @@ namespace CenterSpace.NMath.Analysis
           if (q > 0.0) p = -p;
           q = Math.Abs( q );
           double ep = e;
-          e = 0;
+          e = d;
 
           // Reject the parabola if its step is not under half the step before last (to force the
           // shrink), or if it lands outside (min, max).

@@ -685,7 +685,7 @@ namespace CenterSpace.NMath.Analysis
         {
             // New arrays are passed, so the clone shares neither with this schedule, and the
             // constructor validates them again.
-            return new CustomAnnealingSchedule((int[])iters_.Clone(), (DoubleVector)temps_.Clone());
+            return new CustomAnnealingSchedule((int[])iters_.Clone(), (DoubleVector)temps_.Clone(), tolerance_);
         }
 
         #endregion
@@ -985,7 +985,6 @@ namespace CenterSpace.NMath.Analysis
             dv = dx;
 
             iter_ = 0;
-            xm = 0.5 * (xmin + xmax);
 
             // If the starting interval already meets the tolerance, the loop never runs, iter_
             // stays 0 and b is returned. A max_ of 0 gives the same result.
@@ -994,6 +993,7 @@ namespace CenterSpace.NMath.Analysis
             while (iter_ < max_ && error_ >= tolerance_)
             {
                 iter_++;
+                xm = 0.5 * (xmin + xmax);
 
                 // tol1 scales the tolerance by |x| and adds Double.Epsilon so it stays above zero
                 // when x is 0. For tolerance 1e-8 and x = 2, tol1 = 2e-8 and tol2 = 4e-8.

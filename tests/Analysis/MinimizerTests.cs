@@ -24,6 +24,8 @@ public class MinimizerTests
     {
         var bracket = new Bracket(Parabola, 0.0, 1.0);
         Assert.True(bracket.Lower < 2.0 && 2.0 < bracket.Upper);
+        // The parabola through three points of a parabola has its vertex at the minimum.
+        Assert.Equal(2.0, bracket.Interior, 12);
         Assert.True(bracket.FInterior <= bracket.FLower && bracket.FInterior <= bracket.FUpper);
 
         var brent = new BrentMinimizer();
@@ -86,6 +88,41 @@ public class MinimizerTests
         Assert.Throws<InvalidArgumentException>(() => new CustomAnnealingSchedule(10, 5.0, 1.0));   // last not zero
         Assert.Throws<InvalidArgumentException>(() => new CustomAnnealingSchedule(10, 5.0, -1.0, 0.0));
         Assert.Throws<MismatchedSizeException>(() => new CustomAnnealingSchedule(new[] { 1, 2 }, 1.0, 0.5, 0.0));
+
+        var clone = (CustomAnnealingSchedule)new CustomAnnealingSchedule(new[] { 10, 10 }, new[] { 1.0, 0.0 }, 1e-3).Clone();
+        Assert.Equal(1e-3, clone.Tolerance);
+    }
+
+    // Brent keeps the step before last between iterations, so parabolic steps follow each other;
+    // DBrent's "stay off the ends" nudge steps toward the current midpoint. Both need far fewer
+    // iterations than golden sections.
+    [Fact]
+    public void BrentAndDBrentTakeSuccessiveParabolicSteps()
+    {
+        var quartic = new OneVariableFunction(x => x * x * x * x - 3 * x + 1);   // minimum at (3/4)^(1/3)
+        var brent = new BrentMinimizer();
+        Assert.Equal(Math.Pow(0.75, 1.0 / 3), brent.Minimize(quartic, 0.0, 2.0), 6);
+        Assert.True(brent.Iterations <= 12);
+
+        var g = new OneVariableFunction(x => Math.Pow(x + 0.1156, 2) + 0.413 * Math.Pow(x + 0.1156, 4) + 1.4 * Math.Sin(1.047 * x));
+        var dg = new OneVariableFunction(x => 2 * (x + 0.1156) + 4 * 0.413 * Math.Pow(x + 0.1156, 3) + 1.4 * 1.047 * Math.Cos(1.047 * x));
+        var dbrent = new DBrentMinimizer(1e-6, 200);
+        double min = dbrent.Minimize(g, dg, -4.49, 2.176, 3.214);
+        Assert.Equal(0.0, dg.Evaluate(min), 5);
+        Assert.True(dbrent.Iterations <= 15);
+    }
+
+    // When the iteration budget runs out, the simplex's best vertex is the answer.
+    [Fact]
+    public void DownhillSimplexReturnsItsBestVertexWhenTheBudgetRunsOut()
+    {
+        var rosenbrock = new MultiVariableFunction(v => 100 * Math.Pow(v[1] - v[0] * v[0], 2) + Math.Pow(1 - v[0], 2));
+        var simplex = new DoubleMatrix("3x2 [ -1.2 1  -0.2 1  -1.2 2 ]");
+        var minimizer = new DownhillSimplexMinimizer(1e-10, 20);
+        double found = rosenbrock.Evaluate(minimizer.Minimize(rosenbrock, simplex));
+        Assert.Equal(20, minimizer.Iterations);
+        for (int i = 0; i < 3; i++)
+            Assert.True(found <= rosenbrock.Evaluate(simplex.Row(i)));
     }
 
     // Error paths: points out of order, no interior point, mismatched sizes.
