@@ -99,11 +99,6 @@ namespace CenterSpace.NMath.Core
       }
     }
 
-    public static DoubleComplex operator +( DoubleComplex a, double b ) => new DoubleComplex( a.Real + b, a.Imag );
-    public static DoubleComplex operator +( double a, DoubleComplex b ) => new DoubleComplex( a + b.Real, b.Imag );
-    public static DoubleComplex operator -( DoubleComplex a, double b ) => new DoubleComplex( a.Real - b, a.Imag );
-    public static DoubleComplex operator -( double a, DoubleComplex b ) => new DoubleComplex( a - b.Real, -b.Imag );
-    public static DoubleComplex operator *( DoubleComplex a, double b ) => new DoubleComplex( a.Real * b, a.Imag * b );
     public static DoubleComplex operator *( double a, DoubleComplex b ) => new DoubleComplex( a * b.Real, a * b.Imag );
     public static DoubleComplex operator /( DoubleComplex a, double b ) => new DoubleComplex( a.Real / b, a.Imag / b );
     public static DoubleComplex operator /( double a, DoubleComplex b ) => new DoubleComplex( a, 0 ) / b;

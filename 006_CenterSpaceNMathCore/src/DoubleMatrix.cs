@@ -268,23 +268,6 @@ namespace CenterSpace.NMath.Core {
       #region Object Override
 
       /// <summary>
-      /// See <see cref="Object.GetHashCode"/>.
-      /// </summary>
-      public override int GetHashCode()
-      {
-         // XOR of element hashes, so equal matrices always get equal hashes, as Equals requires.
-         // The result does not depend on element order, so a matrix and a permutation of its
-         // elements hash the same. Shape is not part of the hash.
-         int sum = 1;
-         for (int i = 0; i < rows_; i++)
-            for (int j = 0; j < cols_; j++)
-            {
-               sum ^= this[i, j].GetHashCode();
-            }
-         return sum;
-      }
-
-      /// <summary>
       /// See <see cref="Object.ToString"/>
       /// </summary>
       public override string ToString()
@@ -581,17 +564,6 @@ namespace CenterSpace.NMath.Core {
                colStride_ * col + rowStart * rowStride_ );
             return new DoubleVector( block, rowLen, rowStride * rowStride_ );
          }
-         set
-         {
-            int rowStart = rowSlice.Begin( rows_ );
-            int rowLen = rowSlice.Length( rows_ );
-            int rowStride = rowSlice.Stride;
-            CheckRowSlice( rowStart, rowLen, rowStride, col );
-            // Copies rowLen values from the value vector, stepping by its stride, into the matrix
-            // at rowStart with step rowStride * rowStride_.
-            DotNetBlas.copy( rowLen, value.DataBlock, 0, value.Stride, dataBlock_,
-               rowStart * rowStride_ + col * colStride_, rowStride * rowStride_ );
-         }
       }
 
       public DoubleMatrix this[Slice rowSlice, Slice colSlice]
@@ -870,18 +842,6 @@ namespace CenterSpace.NMath.Core {
                A.rows_, A.cols_, B.rows_, B.cols_ );
          DoubleMatrix result = new DoubleMatrix( A.rows_, A.cols_ );
          DotNetBlas.Add( A.rows_, A.cols_, A.dataBlock_, A.rowStride_, A.colStride_,
-            B.dataBlock_, B.rowStride_, B.colStride_,
-            result.dataBlock_, result.rowStride_, result.colStride_ );
-         return result;
-      }
-
-      public static DoubleMatrix operator -( DoubleMatrix A, DoubleMatrix B )
-      {
-         if (!A.CheckSize( B.rows_, B.cols_ ))
-            throw new MismatchedSizeException( "Subtracting matrices",
-               A.rows_, A.cols_, B.rows_, B.cols_ );
-         DoubleMatrix result = new DoubleMatrix( A.rows_, A.cols_ );
-         DotNetBlas.Subtract( A.rows_, A.cols_, A.dataBlock_, A.rowStride_, A.colStride_,
             B.dataBlock_, B.rowStride_, B.colStride_,
             result.dataBlock_, result.rowStride_, result.colStride_ );
          return result;

@@ -92,11 +92,6 @@ namespace CenterSpace.NMath.Core
       }
     }
 
-    public static FloatComplex operator +( FloatComplex a, float b ) => new FloatComplex( a.Real + b, a.Imag );
-    public static FloatComplex operator +( float a, FloatComplex b ) => new FloatComplex( a + b.Real, b.Imag );
-    public static FloatComplex operator -( FloatComplex a, float b ) => new FloatComplex( a.Real - b, a.Imag );
-    public static FloatComplex operator -( float a, FloatComplex b ) => new FloatComplex( a - b.Real, -b.Imag );
-    public static FloatComplex operator *( FloatComplex a, float b ) => new FloatComplex( a.Real * b, a.Imag * b );
     public static FloatComplex operator *( float a, FloatComplex b ) => new FloatComplex( a * b.Real, a * b.Imag );
     public static FloatComplex operator /( FloatComplex a, float b ) => new FloatComplex( a.Real / b, a.Imag / b );
     public static FloatComplex operator /( float a, FloatComplex b ) => new FloatComplex( a, 0 ) / b;

@@ -1,27 +1,14 @@
-using System;
-using System.Runtime.Serialization;
-
 namespace CenterSpace.NMath.Core;
 
 /// <summary>
 /// Signals operands whose sizes do not agree.
 /// </summary>
-[Serializable]
 public class MismatchedSizeException : NMathException
 {
     #region Constructors
 
-    public MismatchedSizeException()
-    {
-    }
-
     public MismatchedSizeException(string s)
         : base(s)
-    {
-    }
-
-    public MismatchedSizeException(string s, Exception e)
-        : base(s, e)
     {
     }
 
@@ -40,16 +27,5 @@ public class MismatchedSizeException : NMathException
     {
     }
 
-    #endregion
-
-    #region Serialization
-
-    // Needed for serialization
-    /// <summary>See base class comments.</summary>
-    protected MismatchedSizeException(SerializationInfo info,
-                                     StreamingContext context)
-        : base(info, context)
-    {
-    }
     #endregion
 }

@@ -28,7 +28,6 @@ namespace CenterSpace.NMath.Core
     /// <summary>The source of unit uniform deviates.</summary>
     public UniformRandomNumber UniformDeviateMethod
     {
-      get { return rand_; }
       set { rand_ = value; }
     }
 

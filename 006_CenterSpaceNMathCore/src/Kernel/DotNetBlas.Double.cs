@@ -71,10 +71,6 @@ namespace CenterSpace.NMath.Kernel
       DoubleDataBlock B, int bro, int bco, int brs, int bcs )
       => Map( m, n, S( A, ars, acs, aro + aco ), S( B, brs, bcs, bro + bco ), a => a );
 
-    /// <summary>A = s * A.</summary>
-    public static void Scale( int m, int n, double s, DoubleDataBlock A, int ars, int acs )
-      => Map( m, n, S( A, ars, acs ), S( A, ars, acs ), a => a * s );
-
     /// <summary>B = s * A.</summary>
     public static void Scale( int m, int n, double s, DoubleDataBlock A, int ars, int acs,
       DoubleDataBlock B, int brs, int bcs )
@@ -84,36 +80,6 @@ namespace CenterSpace.NMath.Kernel
     public static void Add( int m, int n, DoubleDataBlock A, int ars, int acs, DoubleDataBlock B,
       int brs, int bcs, DoubleDataBlock C, int crs, int ccs )
       => Zip( m, n, S( A, ars, acs ), S( B, brs, bcs ), S( C, crs, ccs ), ( a, b ) => a + b );
-
-    /// <summary>B = B + A.</summary>
-    public static void Add( int m, int n, DoubleDataBlock A, int ars, int acs, DoubleDataBlock B,
-      int brs, int bcs )
-      => Zip( m, n, S( B, brs, bcs ), S( A, ars, acs ), S( B, brs, bcs ), ( a, b ) => a + b );
-
-    /// <summary>C = A - B.</summary>
-    public static void Subtract( int m, int n, DoubleDataBlock A, int ars, int acs,
-      DoubleDataBlock B, int brs, int bcs, DoubleDataBlock C, int crs, int ccs )
-      => Zip( m, n, S( A, ars, acs ), S( B, brs, bcs ), S( C, crs, ccs ), ( a, b ) => a - b );
-
-    /// <summary>A = A - B.</summary>
-    public static void Subtract( int m, int n, DoubleDataBlock A, int ars, int acs,
-      DoubleDataBlock B, int brs, int bcs )
-      => Zip( m, n, S( A, ars, acs ), S( B, brs, bcs ), S( A, ars, acs ), ( a, b ) => a - b );
-
-    /// <summary>C = A * B, element by element.</summary>
-    public static void Multiply( int m, int n, DoubleDataBlock A, int ars, int acs,
-      DoubleDataBlock B, int brs, int bcs, DoubleDataBlock C, int crs, int ccs )
-      => Zip( m, n, S( A, ars, acs ), S( B, brs, bcs ), S( C, crs, ccs ), ( a, b ) => a * b );
-
-    /// <summary>C = A / B, element by element.</summary>
-    public static void Divide( int m, int n, DoubleDataBlock A, int ars, int acs,
-      DoubleDataBlock B, int brs, int bcs, DoubleDataBlock C, int crs, int ccs )
-      => Zip( m, n, S( A, ars, acs ), S( B, brs, bcs ), S( C, crs, ccs ), ( a, b ) => a / b );
-
-    /// <summary>A = A / B, element by element.</summary>
-    public static void Divide( int m, int n, DoubleDataBlock A, int ars, int acs,
-      DoubleDataBlock B, int brs, int bcs )
-      => Zip( m, n, S( A, ars, acs ), S( B, brs, bcs ), S( A, ars, acs ), ( a, b ) => a / b );
 
     #endregion
 
@@ -177,12 +143,6 @@ namespace CenterSpace.NMath.Kernel
 
     public static void Decrement( int n, DoubleDataBlock x, int xs )
       => Map( n, 1, S( x, xs ), S( x, xs ), a => a - 1 );
-
-    public static void Increment( int m, int n, DoubleDataBlock A, int ars, int acs )
-      => Map( m, n, S( A, ars, acs ), S( A, ars, acs ), a => a + 1 );
-
-    public static void Decrement( int m, int n, DoubleDataBlock A, int ars, int acs )
-      => Map( m, n, S( A, ars, acs ), S( A, ars, acs ), a => a - 1 );
 
     /// <summary>r[i] = x[0] + ... + x[i]; r is compact.</summary>
     public static void CumulativeSum( int n, DoubleDataBlock x, int xs, DoubleDataBlock r )

@@ -132,7 +132,6 @@ namespace CenterSpace.NMath.Matrix
     [Serializable]
     public abstract class DoubleDenseFact : DenseFact<double>
     {
-        internal DoubleDenseFact() { }
         internal DoubleDenseFact(DoubleMatrix A, bool positiveDefinite) : base(Dense.Of(A), positiveDefinite) { }
 
         /// <summary>Solves A*x = b.</summary>
