@@ -1225,15 +1225,14 @@ namespace CenterSpace.NMath.Matrix
                 B = (FloatUpperTriMatrix) A.Clone();
 
             char normChr;
-            // In the upper-triangular overloads the mapping is the reverse of the lower-triangular
-            // ones: OneNorm sends 'I' and InfinityNorm sends '1'. Any other NormType throws.
+            // OneNorm sends '1' and InfinityNorm sends 'I'. Any other NormType throws.
             switch (norm)
             {
                 case NormType.OneNorm:
-                    normChr = 'I';
+                    normChr = '1';
                     break;
                 case NormType.InfinityNorm:
-                    normChr = '1';
+                    normChr = 'I';
                     break;
                 default:
                     throw new NMathException("Unknow norm type in ConditionNumber.");
@@ -1257,8 +1256,7 @@ namespace CenterSpace.NMath.Matrix
         /// Condition number w.r.t. a one norm.</summary>
         public static float ConditionNumber(FloatUpperTriMatrix A)
         {
-            // Passes NormType.InfinityNorm, which the switch above turns into the character '1'.
-            return ConditionNumber(A, NormType.InfinityNorm);
+            return ConditionNumber(A, NormType.OneNorm);
         }
 
         /// <summary>
@@ -1472,15 +1470,14 @@ namespace CenterSpace.NMath.Matrix
                 B = (DoubleUpperTriMatrix) A.Clone();
 
             char normChr;
-            // Reversed mapping, as in the float upper version: OneNorm sends 'I' and InfinityNorm
-            // sends '1'.
+            // OneNorm sends '1' and InfinityNorm sends 'I', as in the float upper version.
             switch (norm)
             {
                 case NormType.OneNorm:
-                    normChr = 'I';
+                    normChr = '1';
                     break;
                 case NormType.InfinityNorm:
-                    normChr = '1';
+                    normChr = 'I';
                     break;
                 default:
                     throw new NMathException("Unknow norm type in ConditionNumber.");
@@ -1503,8 +1500,7 @@ namespace CenterSpace.NMath.Matrix
         /// Condition number w.r.t. a one norm.</summary>
         public static double ConditionNumber(DoubleUpperTriMatrix A)
         {
-            // Passes NormType.InfinityNorm, which the switch turns into '1'.
-            return ConditionNumber(A, NormType.InfinityNorm);
+            return ConditionNumber(A, NormType.OneNorm);
         }
 
         /// <summary>
@@ -1721,15 +1717,14 @@ namespace CenterSpace.NMath.Matrix
                 B = (FloatComplexUpperTriMatrix) A.Clone();
 
             char normChr;
-            // Reversed mapping, as in the real upper versions: OneNorm sends 'I' and InfinityNorm
-            // sends '1'.
+            // OneNorm sends '1' and InfinityNorm sends 'I', as in the real upper versions.
             switch (norm)
             {
                 case NormType.OneNorm:
-                    normChr = 'I';
+                    normChr = '1';
                     break;
                 case NormType.InfinityNorm:
-                    normChr = '1';
+                    normChr = 'I';
                     break;
                 default:
                     throw new NMathException("Unknow norm type in ConditionNumber.");
@@ -1753,8 +1748,7 @@ namespace CenterSpace.NMath.Matrix
         /// Condition number w.r.t. a one norm.</summary>
         public static float ConditionNumber(FloatComplexUpperTriMatrix A)
         {
-            // Passes NormType.InfinityNorm, which the switch turns into '1'.
-            return ConditionNumber(A, NormType.InfinityNorm);
+            return ConditionNumber(A, NormType.OneNorm);
         }
         /// <summary>
         /// Determinant.</summary>
@@ -1971,15 +1965,14 @@ namespace CenterSpace.NMath.Matrix
                 B = (DoubleComplexUpperTriMatrix) A.Clone();
 
             char normChr;
-            // Reversed mapping, as in the other upper versions: OneNorm sends 'I' and InfinityNorm
-            // sends '1'.
+            // OneNorm sends '1' and InfinityNorm sends 'I', as in the other upper versions.
             switch (norm)
             {
                 case NormType.OneNorm:
-                    normChr = 'I';
+                    normChr = '1';
                     break;
                 case NormType.InfinityNorm:
-                    normChr = '1';
+                    normChr = 'I';
                     break;
                 default:
                     throw new NMathException("Unknow norm type in ConditionNumber.");
@@ -2002,8 +1995,7 @@ namespace CenterSpace.NMath.Matrix
         /// Condition number w.r.t. a one norm.</summary>
         public static double ConditionNumber(DoubleComplexUpperTriMatrix A)
         {
-            // Passes NormType.InfinityNorm, which the switch turns into '1'.
-            return ConditionNumber(A, NormType.InfinityNorm);
+            return ConditionNumber(A, NormType.OneNorm);
         }
         /// <summary>
         /// Determinant.</summary>

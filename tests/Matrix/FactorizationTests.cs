@@ -59,6 +59,26 @@ public class FactorizationTests
                 Assert.Equal(expected[i, j], actual(i, j), tol);
     }
 
+    // U = [1 1 1; 0 1 0; 0 0 1]: inv = [1 -1 -1; 0 1 0; 0 0 1], det 1; ||U||1 = 2, ||inv||1 = 2,
+    // ||U||inf = 3, ||inv||inf = 3, so cond1 = 4 and condinf = 9; the lower transpose swaps them.
+    [Fact]
+    public void TriangularMatricesSolveInvertAndGiveConditionNumbersInEitherNorm()
+    {
+        var U = new DoubleUpperTriMatrix(DM(new double[,] { { 1, 1, 1 }, { 0, 1, 0 }, { 0, 0, 1 } }));
+        Assert.Equal(new[] { -1.0, 2, 3 }, MatrixFunctions.Solve(U, DV(4, 2, 3)).ToArray());
+        Assert.Equal(-1.0, MatrixFunctions.Inverse(U)[0, 2]);
+        Assert.Equal(1.0, MatrixFunctions.Determinant(U));
+        Assert.Equal(4.0, MatrixFunctions.ConditionNumber(U), 10);
+        Assert.Equal(4.0, MatrixFunctions.ConditionNumber(U, NormType.OneNorm), 10);
+        Assert.Equal(9.0, MatrixFunctions.ConditionNumber(U, NormType.InfinityNorm), 10);
+        var L = new DoubleLowerTriMatrix(DM(new double[,] { { 1, 0, 0 }, { 1, 1, 0 }, { 1, 0, 1 } }));
+        Assert.Equal(9.0, MatrixFunctions.ConditionNumber(L, NormType.OneNorm), 10);
+        Assert.Equal(4.0, MatrixFunctions.ConditionNumber(L, NormType.InfinityNorm), 10);
+        var FU = new FloatUpperTriMatrix(FM(new double[,] { { 1, 1, 1 }, { 0, 1, 0 }, { 0, 0, 1 } }));
+        Assert.Equal(9.0, MatrixFunctions.ConditionNumber(FU, NormType.InfinityNorm), 4);
+        Assert.Equal(4.0, MatrixFunctions.ConditionNumber(FU), 4);
+    }
+
     [Fact]
     public void StructuredRealMatricesSolveInvertAndGiveDeterminantAndCondition()
     {
