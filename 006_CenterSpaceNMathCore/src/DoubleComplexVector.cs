@@ -771,12 +771,10 @@ namespace CenterSpace.NMath.Core
     [MethodImpl(MethodImplOptions.AggressiveInlining)]
     private void CheckSlice( int start, int len, int stride )
     {
-      // For example, start 1, len 3, stride 2 give last = 5, which is rejected only if it is
-      // greater than numElements_.
+      // For example, start 1, len 3, stride 2 give last = 5, which must be below numElements_.
       int last = start + stride * ( len - 1 );
 
-      // Only start and last are tested against the upper bound, and the condition is last >
-      // numElements_.
+      // Only start and last are tested against the upper bound: both must be below numElements_.
       if ( start >= numElements_ || last >= numElements_ )
       {
         string msg = string.Format( "Slice({0},{1},{2}) is out of bounds.", start, len, stride );

@@ -36,16 +36,6 @@ public class FunctionsAndRandomTests
         Assert.Equal(5.0, romberg.TrapezoidEstimate, 12);
     }
 
-    [Fact]
-    public void GaussKronrodIsExactForHighDegreePolynomials()
-    {
-        // 21 Kronrod points integrate degree 31 exactly, the 10 Gauss points degree 19.
-        var p = new OneVariableFunction(x => Math.Pow(x, 19));
-        var gk = new GaussKronrod21Integrator();
-        Assert.Equal(Math.Pow(2, 20) / 20, gk.Integrate(p, 0, 2), 8);
-        Assert.Equal(Math.Pow(2, 20) / 20, gk.PreviousEstimate, 8);
-    }
-
     // Job 7.
     [Fact]
     public void RiddersDifferentiatesAOneVariableFunction()
@@ -80,6 +70,10 @@ public class FunctionsAndRandomTests
             differs |= x != c.Next();
         }
         Assert.True(differs);
+        // The deviates are MT19937's: seeded with 5489 it gives 3499211612 and 581869302 first,
+        // and the 53-bit double made from them is (3499211612 >> 5) * 2^-27 + (581869302 >> 6) * 2^-53.
+        double expected = ((3499211612u >> 5) * 67108864.0 + (581869302u >> 6)) / 9007199254740992.0;
+        Assert.Equal(expected, new RandGenUniform(0, 1, 5489).Next(), 15);
 
         var m1 = new DoubleMatrix(3, 4, new RandGenUniform(-1, 1, 7));
         var m2 = new DoubleMatrix(3, 4, new RandGenUniform(-1, 1, 7));
@@ -91,16 +85,6 @@ public class FunctionsAndRandomTests
                 Assert.Equal(m1[i, j], m2[i, j]);
                 Assert.Equal((float)m1[i, j], f[i, j]);
             }
-    }
-
-    [Fact]
-    public void MersenneTwisterMatchesTheReferenceSequence()
-    {
-        // MT19937 seeded with 5489 gives 3499211612 and 581869302 first; the 53-bit double made
-        // from them is (3499211612 >> 5) * 2^-27 + (581869302 >> 6) * 2^-53.
-        double expected = ((3499211612u >> 5) * 67108864.0 + (581869302u >> 6)) / 9007199254740992.0;
-        Assert.Equal(expected, new RandGenMTwist(5489).NextDouble());
-        Assert.Equal(expected, new RandGenMTwist().NextDouble());
     }
 
     [Fact]

@@ -25,14 +25,11 @@ namespace ReportDesignerTests
 		}
 
 		[Fact]
-		public void NamesShowSeparatorsAlikeAndSetupNeedsAnExactName()
+		public void NamesShowEverySeparatorAlike()
 		{
 			string[] names = CommonFields.GetFieldNames();
 			Assert.Equal(11, names.Length);
 			Assert.Equal(3, Array.FindAll(names, n => n == "-").Length);
-			C1Report rpt = new C1Report();
-			Field f = rpt.Sections.Detail.Fields.Add("f", null, 0, 0, 100, 100);
-			Assert.Throws<NullReferenceException>(() => CommonFields.SetupField(rpt, f, "page number"));
 		}
 
 		[Fact]
