@@ -432,9 +432,7 @@ namespace CenterSpace.NMath.Core
     [MethodImpl(MethodImplOptions.AggressiveInlining)]
     public DoubleComplexVector Set( Slice slice, DoubleComplex d )
     {
-      // Unlike the slice indexer this uses slice.Start directly, not Begin(numElements_), so a
-      // position-relative start is not resolved against the length here.
-      int start = slice.Start;
+      int start = slice.Begin( numElements_ );
       int elems = slice.Length( numElements_ );
       int last = start + slice.Stride * ( elems - 1 );
 

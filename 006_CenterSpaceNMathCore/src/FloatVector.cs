@@ -490,8 +490,7 @@ namespace CenterSpace.NMath.Core {
 		/// This method lets you assign an number to a subvector.
 		/// </remarks> 
 		public FloatVector Set( Slice slice, float d ) {
-			// slice.Start is used directly here, while the indexer uses slice.Begin(Length).
-			int start = slice.Start;
+			int start = slice.Begin( numElements_ );
 			int len = slice.Length( numElements_ );
 			int end = start + slice.Stride*( len - 1 );
 			CheckSlice( start, len, slice.Stride );

@@ -254,4 +254,16 @@ public class VectorMatrixTests
         Assert.Throws<IndexOutOfRangeException>(() => v[new Slice(3, 3)]);
         Assert.Equal(4.0, v[new Slice(3, 2)][1]);
     }
+
+    // Set with a slice resolves a start given as a position against the length, as the slice
+    // indexers do: MidPoint of five elements is element 2.
+    [Fact]
+    public void SetResolvesPositionStartsAgainstTheLength()
+    {
+        var upper = new Range(Position.MidPoint, Position.End);
+        Assert.Equal(new float[] { 0, 1, 9, 9, 9 }, new FloatVector("[ 0 1 2 3 4 ]").Set(upper, 9).ToArray());
+        Assert.Equal(new[] { 0.0, 1, 9, 9, 9 }, new DoubleVector("[ 0 1 2 3 4 ]").Set(upper, 9).ToArray());
+        DoubleComplexVector c = new DoubleComplexVector(5).Set(upper, new DoubleComplex(9, 1));
+        Assert.Equal(new[] { 0.0, 0, 9, 9, 9 }, new[] { c[0].Real, c[1].Real, c[2].Real, c[3].Real, c[4].Real });
+    }
 }
