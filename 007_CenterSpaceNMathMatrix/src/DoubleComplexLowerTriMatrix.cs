@@ -247,7 +247,7 @@ namespace CenterSpace.NMath.Matrix
         StreamingContext ctx )
     {
       order_ = (int)si.GetValue(OrderName, typeof(int));
-      dataVector_ = new DoubleComplexVector( si, ctx );
+      dataVector_ = (DoubleComplexVector) si.GetValue( DataVectorName, typeof( DoubleComplexVector ) );
 
       // Unlike the public (data, order) constructor, deserialization requires the exact packed
       // length.

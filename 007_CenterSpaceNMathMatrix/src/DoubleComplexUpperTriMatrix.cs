@@ -150,7 +150,7 @@ public class DoubleComplexUpperTriMatrix : ICloneable, ISerializable
     {
     // The order is read first because the length check below is derived from it.
     order_ = (int) si.GetValue( OrderName, typeof(int));
-    dataVector_ = new DoubleComplexVector( si, ctx );
+    dataVector_ = (DoubleComplexVector) si.GetValue( DataVectorName, typeof( DoubleComplexVector ) );
 
     // check to be sure data vector has correct length 
 

@@ -192,7 +192,7 @@ namespace CenterSpace.NMath.Matrix
     public FloatComplexLowerTriMatrix( SerializationInfo si, StreamingContext ctx )
     {
       order_ = (int) si.GetValue( OrderName, typeof( int ) );
-      dataVector_ = new FloatComplexVector( si, ctx );
+      dataVector_ = (FloatComplexVector) si.GetValue( DataVectorName, typeof( FloatComplexVector ) );
       // Deserialization demands an exact length match. The public (data, order) constructor
       // accepts a longer vector.
       if ( dataVector_.Length != DataIndex( order_ - 1, order_ - 1 ) + 1 )

@@ -191,7 +191,7 @@ namespace CenterSpace.NMath.Matrix
             // The order is read first because the expected data length is computed from it.
             order_ = (int)si.GetValue(OrderName, typeof(int));
 
-            dataVector_ = new FloatComplexVector(si, ctx);
+            dataVector_ = (FloatComplexVector)si.GetValue(DataVectorName, typeof(FloatComplexVector));
 
             // Unlike the public data/order constructor, deserialization demands an exact length
             // match, so extra trailing elements are rejected here.

@@ -7,7 +7,7 @@ using Xunit;
 
 public class VectorMatrixTests
 {
-    static T RoundTrip<T>(T o)
+    internal static T RoundTrip<T>(T o)
     {
         var formatter = new BinaryFormatter();
         using (var stream = new MemoryStream())

@@ -142,6 +142,10 @@ public class StructuredMatrixTests
         Assert.Throws<NonModifiableElementException>(() => FCL[0, 3] = new FloatComplex(1, 0));
         Near(Product(Lower, XC, false), MatrixFunctions.Product(FCL, FCV(XC)));
         Near(Product(Upper, XC, true), MatrixFunctions.Product(FCV(XC), new FloatComplexUpperTriMatrix(FCM(Upper))));
+
+        // Serialized and read back, the packed data comes back under the name it was stored by.
+        Assert.Equal(CU, VectorMatrixTests.RoundTrip(CU));
+        Assert.Equal(FCL, VectorMatrixTests.RoundTrip(FCL));
     }
 
     [Fact]
