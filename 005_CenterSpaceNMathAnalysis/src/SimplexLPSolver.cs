@@ -805,9 +805,9 @@ namespace CenterSpace.NMath.Analysis
       {
         simp1( a, 0, l1, nl1, 0, ref kp, ref bmax );
 
-        // Stops once no reduced cost in the objective row is positive, which is the optimality
-        // test for maximisation.
-        if( bmax <= 0.0 )
+        // Stops once no reduced cost in the objective row is above the tolerance, which is the
+        // optimality test for maximisation.
+        if( bmax <= tolerance )
         {
           return 0;                           // Solution found.
         }
@@ -839,8 +839,12 @@ namespace CenterSpace.NMath.Analysis
 
       double test;
 
-      // The first candidate seeds the maximum, so nll must be at least 1 or the column in ll[1] is
-      // used unchecked.
+      // With no candidate column left, bmax is 0; otherwise the first candidate seeds the maximum.
+      if( nll < 1 )
+      {
+        bmax = 0.0;
+        return;
+      }
       kp = ll[ 1 ];
 
       bmax = a[ mm + 1, kp + 1 ];

@@ -170,10 +170,10 @@ namespace CenterSpace.NMath.Analysis
         fac = NMathFunctions.Sum( dep * dep );
         fad = NMathFunctions.Sum( dep * hdg );
         fae = NMathFunctions.Sum( dep * xi );
-        // The update runs only when fae is not tiny compared with |dep| and |xi|. This avoids
-        // dividing by a near-zero curvature term; when skipped, the previous Hessian estimate is
-        // kept.
-        if ( fae * fae > System.Double.Epsilon * fac * fps2 ) {
+        // The update runs only when fae is positive and not tiny compared with |dep| and |xi|. This
+        // avoids dividing by a near-zero curvature term; when skipped, the previous Hessian
+        // estimate is kept.
+        if ( fae > 0.0 && fae * fae > System.Double.Epsilon * fac * fps2 ) {
           // Calculate more dot products
           fae = 1.0 / fae;
           double sumdg = 1.0 / fad;

@@ -153,6 +153,16 @@ public class MinimizerTests
         var minimizer = new VariableMetricMinimizer();
         AssertAt(1, 1, minimizer.Minimize(rosenbrock, gradient, new DoubleVector(-1.2, 1.0)), 4);
         Assert.True(minimizer.Iterations < minimizer.MaxIterations);
+
+        // Himmelblau's function from (-4, 4) meets negative curvature on the way; the update is
+        // skipped there, so the estimate stays positive definite and every step goes downhill.
+        var himmelblau = new MultiVariableFunction(v => Math.Pow(v[0] * v[0] + v[1] - 11, 2) + Math.Pow(v[0] + v[1] * v[1] - 7, 2));
+        var dHimmelblau = new[]
+        {
+            new MultiVariableFunction(v => 4 * v[0] * (v[0] * v[0] + v[1] - 11) + 2 * (v[0] + v[1] * v[1] - 7)),
+            new MultiVariableFunction(v => 2 * (v[0] * v[0] + v[1] - 11) + 4 * v[1] * (v[0] + v[1] * v[1] - 7)),
+        };
+        Assert.Equal(0.0, himmelblau.Evaluate(minimizer.Minimize(himmelblau, dHimmelblau, new DoubleVector(-4.0, 4.0))), 6);
     }
 
     static void AssertAt(double x, double y, DoubleVector v, int precision = 5)

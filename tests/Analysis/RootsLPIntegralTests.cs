@@ -79,6 +79,27 @@ public class RootsLPIntegralTests
         Assert.False(lp.IsGood);
     }
 
+    // Equality rows whose artificial variables all leave the basis leave no candidate column, and
+    // a reduced cost of round-off size is no reason to go on: both are optimal, not unbounded.
+    [Fact]
+    public void SimplexFinishesEqualityAndRoundOffProblems()
+    {
+        var lp = new SimplexLPSolver();
+        DoubleVector x = lp.Solve(new DoubleVector(1.0, 1.0), new DoubleMatrix(new double[,] { { 1, 0 }, { 0, 1 } }),
+                                  new DoubleVector(1.0, 1.0), 0, 0, 2);
+        Assert.Equal(SimplexLPSolver.SolutionStatus.FiniteSolutionFound, lp.Status);
+        Assert.Equal(2.0, lp.OptimalValue, 12);
+        Assert.Equal(new[] { 1.0, 1.0 }, x.ToArray());
+
+        // Maximize -3 x1 over 2x1 - x2 + x3 + 2x4 >= 4, 2x1 + x2 + 2x3 - 3x4 >= 2,
+        // x2 - 2x3 + 2x4 = 6: x1 = 0 is feasible, so the optimum is 0.
+        lp.Solve(new DoubleVector(-3.0, 0.0, 0.0, 0.0),
+                 new DoubleMatrix(new double[,] { { 2, -1, 1, 2 }, { 2, 1, 2, -3 }, { 0, 1, -2, 2 } }),
+                 new DoubleVector(4.0, 2.0, 6.0), 0, 2, 1);
+        Assert.Equal(SimplexLPSolver.SolutionStatus.FiniteSolutionFound, lp.Status);
+        Assert.Equal(0.0, lp.OptimalValue, 12);
+    }
+
     [Fact]
     public void SimplexRejectsMismatchedOrBadInput()
     {
