@@ -142,8 +142,7 @@ namespace CenterSpace.NMath.Matrix
     /// leading submatrix exceeds the dimension of the matrix.</exception>
     public FloatComplexLowerTriMatrix( FloatComplexMatrix A, int order )
     {
-      // Packs the leading min(Rows, Cols) square of A. The order argument is used only for the
-      // bounds test.
+      // Packs the leading order by order square of A; order may not exceed min(Rows, Cols).
       order_ = ( A.Rows < A.Cols ) ? A.Rows : A.Cols;
       if ( ( order > order_ ) )
       {
@@ -151,6 +150,7 @@ namespace CenterSpace.NMath.Matrix
           "{0} x {0} leading submatrix is out of bounds.", order );
         throw new IndexOutOfRangeException( msg );
       }
+      order_ = order;
 
       // Packed length for order_ is order_*(order_+1)/2.
       dataVector_ = new FloatComplexVector( order_ * ( order_ - 1 ) / 2 +

@@ -139,6 +139,10 @@ public class StructuredMatrixTests
         Near(Product(Lower, XC, true), MatrixFunctions.Product(DCV(XC), new DoubleComplexLowerTriMatrix(DCM(Lower))));
 
         var FCL = new FloatComplexLowerTriMatrix(FCM(Lower));
+        // The leading order-by-order square only.
+        var lead = new FloatComplexLowerTriMatrix(FCM(Lower), 2);
+        Assert.Equal(2, lead.Order);
+        Assert.Equal(FCL[1, 0], lead[1, 0]);
         Assert.Throws<NonModifiableElementException>(() => FCL[0, 3] = new FloatComplex(1, 0));
         Near(Product(Lower, XC, false), MatrixFunctions.Product(FCL, FCV(XC)));
         Near(Product(Upper, XC, true), MatrixFunctions.Product(FCV(XC), new FloatComplexUpperTriMatrix(FCM(Upper))));
