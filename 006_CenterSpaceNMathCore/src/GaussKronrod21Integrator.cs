@@ -13,6 +13,7 @@ namespace CenterSpace.NMath.Core {
 	/// with the combined weights in weightsGK21_.
 	/// </para>
 	/// </remarks>
+	[Serializable]
 	public class GaussKronrod21Integrator : IIntegrator, ICloneable, ISerializable {
 		protected const string relativeErrorEstimateName = "relativeErrorEstimate";
 		protected const string previousEstimateName = "previousEstimate";

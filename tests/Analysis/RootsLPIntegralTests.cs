@@ -119,6 +119,8 @@ public class RootsLPIntegralTests
     {
         var integrator = new TwoVariableIntegrator();
         Assert.Equal(9.0, integrator.Integrate(new MultiVariableFunction(v => v[0] * v[1]), 0, 2, 0, 3), 12);
+        // The default integrators serialize with it.
+        integrator = VectorMatrixTests.RoundTrip(integrator);
 
         var sum = new MultiVariableFunction(v => v[0] + v[1]);
         Assert.Equal(0.5, integrator.Integrate(sum, 0, 1, new OneVariableFunction(x => 0), new OneVariableFunction(x => x)), 12);
