@@ -55,6 +55,25 @@ namespace ReportDesignerTests
 					Assert.Equal(new[] { "OrderID", "Customer", "Amount" }, listed);
 					Assert.Equal("SELECT [Customer], [Amount] AS [Total] FROM [Orders]", picker.RecordSource);
 					Assert.Equal(xsd, picker.ConnectionString);
+
+					// cancelling the connection dialog keeps the connection the picker has
+					bool prompted = false, warned = false;
+					user = new Timer();
+					user.Interval = 50;
+					user.Tick += delegate
+					{
+						foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
+						{
+							if (f.Text == "Connection String") { prompted = true; f.DialogResult = DialogResult.Cancel; }
+							else if (f.Text == "Warning") { warned = true; f.DialogResult = DialogResult.OK; f.Close(); }
+						}
+					};
+					user.Start();
+					((Button)picker.Controls.Find("_btnConn", true)[0]).PerformClick();
+					user.Dispose();
+					Assert.True(prompted);
+					Assert.False(warned);
+					Assert.Equal(xsd, picker.ConnectionString);
 				}
 			}
 			finally

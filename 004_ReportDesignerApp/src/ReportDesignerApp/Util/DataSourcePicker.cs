@@ -497,9 +497,9 @@ namespace ReportDesignerApp.Util
 			{
 				this.Cursor = Cursors.Default;
 			}
-			// On cancel or error the initial string comes back, so the caller's setter sees no
-			// change.
-			return ok ? ac.ConnectionString : initial;
+			// On cancel or error the picker's current connection string comes back, so the caller's
+			// setter sees no change.
+			return ok ? ac.ConnectionString : ConnectionString;
 		}
 
 		// get data schema for a given connection string
