@@ -272,6 +272,7 @@ namespace RalnoLix
 				lock(this)
 				{
 					txtDatabase.Visible = false;
+					txtDatabase.Text = cboDatabase.Text;
 					txtDatabase.Location = new Point(cmdConnect.Location.X, cmdConnect.Location.Y + 30);
 					cboDatabase.Visible = true;
 					cmdConnect.Visible = true;
@@ -643,7 +644,7 @@ namespace RalnoLix
 			m_InstallerInstance.Password = txtPassword.Text;
 			m_InstallerInstance.IntegratedSecurity = rdWindowsAuth.Checked;
 			//Update database settings if need be
-			if (grpActionType.Visible.Equals(true))
+			if (m_InstallerInstance.MakeDatabase)
 			{
 				m_InstallerInstance.MakeDatabase = rdCreateNewDatabase.Checked;
 			}

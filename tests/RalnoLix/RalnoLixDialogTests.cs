@@ -130,4 +130,38 @@ public class RalnoLixDialogTests
             Assert.Equal(new[] { "[master] CREATE DATABASE [shop2]", "[master] ALTER DATABASE [shop2]", "[shop2] CREATE TABLE [dbo].[Customer] (" }, batches);
         }
     }
+
+    // Upgrade, a look at Create, back to Upgrade, then Run Install from the help tab: the listed
+    // database is upgraded, not created and not left empty.
+    [Fact]
+    public void UpgradeChoiceSurvivesAVisitToCreateAndOkFromAnotherTab()
+    {
+        using (var standIn = new StandIn())
+        {
+            standIn.Execute("CREATE DATABASE [shop]");
+            OnUiThread(() =>
+            {
+                var installer = new Installer();
+                var dialog = new SelectTargetDatabase(installer);
+                dialog.Show();
+                Application.DoEvents();
+                Field<ComboBox>(dialog, "cboServer").Text = standIn.Name;
+                Field<RadioButton>(dialog, "rdSQLAuth").Checked = true;
+                Field<TextBox>(dialog, "txtUsername").Text = StandIn.User;
+                Field<TextBox>(dialog, "txtPassword").Text = StandIn.Password;
+                Field<RadioButton>(dialog, "rdUpgradeDatabase").Checked = true;
+                Field<Button>(dialog, "cmdConnect").PerformClick();
+                Field<ComboBox>(dialog, "cboDatabase").SelectedItem = "shop";
+                Field<RadioButton>(dialog, "rdCreateNewDatabase").Checked = true;
+                Field<RadioButton>(dialog, "rdUpgradeDatabase").Checked = true;
+                var tabs = Field<TabControl>(dialog, "tabControl1");
+                tabs.SelectedTab = tabs.TabPages["tabHelp"];
+                Application.DoEvents();
+                Field<Button>(dialog, "cmdOk").PerformClick();
+                Assert.Equal(DialogResult.OK, dialog.DialogResult);
+                Assert.Equal("shop", installer.DatabaseName);
+                Assert.False(installer.MakeDatabase);
+            });
+        }
+    }
 }
