@@ -31,6 +31,21 @@ public class RalnoLixDialogTests
             throw new Exception("dialog test failed", failure);
     }
 
+    /// <summary>
+    /// Shows the target dialog with the stand-in's server and SQL login filled in.
+    /// </summary>
+    private static SelectTargetDatabase ShowLoggedInTo(StandIn standIn, Installer installer)
+    {
+        var dialog = new SelectTargetDatabase(installer);
+        dialog.Show();
+        Application.DoEvents();
+        Field<ComboBox>(dialog, "cboServer").Text = standIn.Name;
+        Field<RadioButton>(dialog, "rdSQLAuth").Checked = true;
+        Field<TextBox>(dialog, "txtUsername").Text = StandIn.User;
+        Field<TextBox>(dialog, "txtPassword").Text = StandIn.Password;
+        return dialog;
+    }
+
     [Fact]
     public void DialogsChooseTheTargetThenRunTheInstallReportingProgressUntilCancelled()
     {
@@ -40,13 +55,7 @@ public class RalnoLixDialogTests
             OnUiThread(() =>
             {
                 var installer = new Installer();
-                var dialog = new SelectTargetDatabase(installer);
-                dialog.Show();
-                Application.DoEvents();
-                Field<ComboBox>(dialog, "cboServer").Text = standIn.Name;
-                Field<RadioButton>(dialog, "rdSQLAuth").Checked = true;
-                Field<TextBox>(dialog, "txtUsername").Text = StandIn.User;
-                Field<TextBox>(dialog, "txtPassword").Text = StandIn.Password;
+                var dialog = ShowLoggedInTo(standIn, installer);
 
                 // Creating, with Connect hidden, a click on the settings tab switches the server's
                 // directories into the grid's settings.
@@ -142,13 +151,7 @@ public class RalnoLixDialogTests
             OnUiThread(() =>
             {
                 var installer = new Installer();
-                var dialog = new SelectTargetDatabase(installer);
-                dialog.Show();
-                Application.DoEvents();
-                Field<ComboBox>(dialog, "cboServer").Text = standIn.Name;
-                Field<RadioButton>(dialog, "rdSQLAuth").Checked = true;
-                Field<TextBox>(dialog, "txtUsername").Text = StandIn.User;
-                Field<TextBox>(dialog, "txtPassword").Text = StandIn.Password;
+                var dialog = ShowLoggedInTo(standIn, installer);
                 Field<RadioButton>(dialog, "rdUpgradeDatabase").Checked = true;
                 Field<Button>(dialog, "cmdConnect").PerformClick();
                 Field<ComboBox>(dialog, "cboDatabase").SelectedItem = "shop";
