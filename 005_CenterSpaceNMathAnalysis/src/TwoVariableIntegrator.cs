@@ -112,7 +112,7 @@ namespace CenterSpace.NMath.Analysis
     /// </summary>
     /// <remarks>
     /// This constructor uses the default values for the two integrators, which are currently
-    /// GaussKronrod21Integrators.
+    /// GaussKronrodIntegrators.
     /// </remarks>
     public TwoVariableIntegrator()
       : this( DEFAULT_DX_INTEGRATOR, DEFAULT_DY_INTEGRATOR ) { }
@@ -410,8 +410,8 @@ namespace CenterSpace.NMath.Analysis
     private double yUpper_;
     private double xsave_;
 
-    private static IIntegrator DEFAULT_DX_INTEGRATOR = new GaussKronrod21Integrator();
-    private static IIntegrator DEFAULT_DY_INTEGRATOR = new GaussKronrod21Integrator();
+    private static IIntegrator DEFAULT_DX_INTEGRATOR = new GaussKronrodIntegrator();
+    private static IIntegrator DEFAULT_DY_INTEGRATOR = new GaussKronrodIntegrator();
 
     private const String FunctionName = "Function";
     private const String DXName = "DX";

@@ -128,6 +128,19 @@ public class RootsLPIntegralTests
         Assert.Equal(0.5, integrator.Integrate(sum, 0, 1, new OneVariableFunction(x => x), 1.0), 12);
     }
 
+    // Job 6, improper limits: the default integrators map infinite ranges onto finite ones.
+    [Fact]
+    public void TwoVariableIntegratorOverInfiniteRanges()
+    {
+        var integrator = new TwoVariableIntegrator();
+        var exp = new MultiVariableFunction(v => Math.Exp(-v[0] - v[1]));
+        Assert.Equal(1.0, integrator.Integrate(exp, 0, double.PositiveInfinity, 0, double.PositiveInfinity), 8);
+        var gauss = new MultiVariableFunction(v => Math.Exp(-(v[0] * v[0] + v[1] * v[1])));
+        double plane = integrator.Integrate(gauss, double.NegativeInfinity, double.PositiveInfinity,
+            double.NegativeInfinity, double.PositiveInfinity);
+        Assert.True(Math.Abs(plane - Math.PI) < 1e-8 * Math.PI, plane.ToString("R"));
+    }
+
     [Fact]
     public void TwoVariableIntegratorNeedsTwoSeparateIntegrators()
     {

@@ -22,6 +22,18 @@ public class FunctionsAndRandomTests
         Assert.Equal(Math.E - 1, gk.PreviousEstimate, 13);           // the 10-point Gauss value
     }
 
+    // sqrt(x) on [0, 1] = 2/3: one 21-point panel misses by about 1e-5; the adaptive
+    // integrator bisects toward 0 until its error estimate meets its tolerance.
+    [Fact]
+    public void GaussKronrodIntegratorRefinesWhereOnePanelIsNotEnough()
+    {
+        var sqrt = new OneVariableFunction(new NMathFunctions.DoubleUnaryFunction(Math.Sqrt));
+        Assert.True(Math.Abs(new GaussKronrod21Integrator().Integrate(sqrt, 0, 1) - 2.0 / 3) > 1e-7);
+        var gk = new GaussKronrodIntegrator();
+        Assert.True(Math.Abs(gk.Integrate(sqrt, 0, 1) - 2.0 / 3) < 1e-10 * 2.0 / 3);
+        Assert.True(gk.RelativeErrorEstimate <= 1e-10 * 2.0 / 3);
+    }
+
     [Fact]
     public void RombergSimpsonColumnIsExactForACubicAndOrderIsCappedAtTheMaximum()
     {
