@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using CenterSpace.NMath.Core;
 using MathNet.Numerics;
@@ -33,10 +34,11 @@ namespace CenterSpace.NMath.MatrixKernel
 			int info = CheckEig( balanc, jobvl, jobvr, sense, n, lda );
 			if ( info != 0 || n == 0 )
 				return info;
+			Matrix<double> A = Matrix<double>.Build.Dense( n, n, ( i, j ) => a.Data[a.Offset + i + j * lda] );
 			Evd<double> evd;
 			try
 			{
-				evd = Matrix<double>.Build.Dense( n, n, ( i, j ) => a.Data[a.Offset + i + j * lda] ).Evd();
+				evd = A.Evd();
 			}
 			catch ( NonConvergenceException )
 			{
@@ -54,7 +56,7 @@ namespace CenterSpace.NMath.MatrixKernel
 			if ( jobvr == 'V' )
 				PutSplit( Normalized( Vc ), w, vr, ldvr );
 			if ( jobvl == 'V' )
-				PutSplit( Normalized( Vc.Inverse().ConjugateTranspose() ), w, vl, ldvl );
+				PutSplit( Normalized( LeftVectors( A.Map( x => (Complex)x ), w, Vc ) ), w, vl, ldvl );
 			return 0;
 		}
 
@@ -140,11 +142,11 @@ namespace CenterSpace.NMath.MatrixKernel
 			int info = CheckEig( balanc, jobvl, jobvr, sense, n, lda );
 			if ( info != 0 || n == 0 )
 				return info;
-			Complex[] A = Get( a, Enumerable.Range( 0, n * n ).Select( k => k % n + k / n * lda ).ToArray() );
+			Matrix<Complex> A = Matrix<Complex>.Build.Dense( n, n, Get( a, Enumerable.Range( 0, n * n ).Select( k => k % n + k / n * lda ).ToArray() ) );
 			Evd<Complex> evd;
 			try
 			{
-				evd = Matrix<Complex>.Build.Dense( n, n, A ).Evd();
+				evd = A.Evd();
 			}
 			catch ( NonConvergenceException )
 			{
@@ -155,8 +157,106 @@ namespace CenterSpace.NMath.MatrixKernel
 				Put( vr, Enumerable.Range( 0, n * n ).Select( k => k % n + k / n * ldvr ).ToArray(), Normalized( evd.EigenVectors ) );
 			if ( jobvl == 'V' )
 				Put( vl, Enumerable.Range( 0, n * n ).Select( k => k % n + k / n * ldvl ).ToArray(),
-					Normalized( evd.EigenVectors.Inverse().ConjugateTranspose() ) );
+					Normalized( LeftVectors( A, evd.EigenValues, evd.EigenVectors ) ) );
 			return 0;
+		}
+
+		// Column j is the left eigenvector u of lambda = w[j] (u^H*A = lambda*u^H), also for a
+		// defective A: inverse iteration on A^H - conj(lambda)*I from the right vector V[:, j]. A^H is
+		// reduced once to upper Hessenberg form H = Q^H*A^H*Q by Householder reflections; each vector
+		// then takes one Hessenberg solve with H - conj(lambda)*I, where a pivot below delta (rounding
+		// sized) is raised to delta so that an exactly singular shift is no problem. The solution's
+		// residual is of the order of delta.
+		private static Matrix<Complex> LeftVectors( Matrix<Complex> A, Vector<Complex> w, Matrix<Complex> V )
+		{
+			int n = A.RowCount;
+			double norm = A.FrobeniusNorm();
+			double delta = 1e-15 * ( norm > 0 ? norm : 1 );
+			Complex[,] H = A.ConjugateTranspose().ToArray();
+			var reflections = new List<Complex[]>();
+			for ( int k = 0; k + 2 < n; k++ )
+			{
+				// v = x + e^(i arg x_0) |x| e_0 over rows k+1.., scaled to unit norm; I - 2 v v^H zeroes x below its first entry.
+				Complex[] v = new Complex[n];
+				for ( int i = k + 1; i < n; i++ )
+					v[i] = H[i, k];
+				double length = Math.Sqrt( v.Sum( z => z.Magnitude * z.Magnitude ) );
+				if ( length == 0 )
+					continue;
+				v[k + 1] += ( v[k + 1] == Complex.Zero ? Complex.One : v[k + 1] / v[k + 1].Magnitude ) * length;
+				double scale = Math.Sqrt( v.Sum( z => z.Magnitude * z.Magnitude ) );
+				for ( int i = k + 1; i < n; i++ )
+					v[i] /= scale;
+				for ( int c = 0; c < n; c++ )
+				{
+					Complex t = Complex.Zero;
+					for ( int i = k + 1; i < n; i++ )
+						t += Complex.Conjugate( v[i] ) * H[i, c];
+					for ( int i = k + 1; i < n; i++ )
+						H[i, c] -= 2 * v[i] * t;
+				}
+				for ( int r = 0; r < n; r++ )
+				{
+					Complex t = Complex.Zero;
+					for ( int i = k + 1; i < n; i++ )
+						t += H[r, i] * v[i];
+					for ( int i = k + 1; i < n; i++ )
+						H[r, i] -= 2 * t * Complex.Conjugate( v[i] );
+				}
+				reflections.Add( v );
+			}
+
+			Matrix<Complex> U = Matrix<Complex>.Build.Dense( n, n );
+			for ( int j = 0; j < n; j++ )
+			{
+				Complex[] x = Reflect( reflections, V.Column( j ).ToArray(), false );
+				Complex[,] T = (Complex[,])H.Clone();
+				for ( int k = 0; k < n; k++ )
+					T[k, k] -= Complex.Conjugate( w[j] );
+				// Gaussian elimination of the subdiagonal with partial pivoting between rows k and k+1.
+				for ( int k = 0; k + 1 < n; k++ )
+				{
+					if ( T[k + 1, k].Magnitude > T[k, k].Magnitude )
+					{
+						for ( int c = k; c < n; c++ )
+						{
+							Complex t = T[k, c]; T[k, c] = T[k + 1, c]; T[k + 1, c] = t;
+						}
+						Complex s = x[k]; x[k] = x[k + 1]; x[k + 1] = s;
+					}
+					if ( T[k, k].Magnitude < delta )
+						T[k, k] = delta;
+					Complex m = T[k + 1, k] / T[k, k];
+					for ( int c = k; c < n; c++ )
+						T[k + 1, c] -= m * T[k, c];
+					x[k + 1] -= m * x[k];
+				}
+				for ( int k = n - 1; k >= 0; k-- )
+				{
+					if ( T[k, k].Magnitude < delta )
+						T[k, k] = delta;
+					for ( int c = k + 1; c < n; c++ )
+						x[k] -= T[k, c] * x[c];
+					x[k] /= T[k, k];
+				}
+				U.SetColumn( j, Reflect( reflections, x, true ) );
+			}
+			return U;
+		}
+
+		// Q^H*x (the reflections in order) or Q*x (backwards); each reflection is I - 2 v v^H.
+		private static Complex[] Reflect( List<Complex[]> reflections, Complex[] x, bool backwards )
+		{
+			for ( int r = 0; r < reflections.Count; r++ )
+			{
+				Complex[] v = reflections[backwards ? reflections.Count - 1 - r : r];
+				Complex t = Complex.Zero;
+				for ( int i = 0; i < x.Length; i++ )
+					t += Complex.Conjugate( v[i] ) * x[i];
+				for ( int i = 0; i < x.Length; i++ )
+					x[i] -= 2 * v[i] * t;
+			}
+			return x;
 		}
 
 		// The columns of V, column-major, scaled to unit norm with the largest component real.
