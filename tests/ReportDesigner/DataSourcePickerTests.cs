@@ -23,9 +23,11 @@ namespace ReportDesignerTests
 					DataSourcePicker picker = new DataSourcePicker();
 					host.Controls.Add(picker);
 					host.Show();
-					// Mono leaves the remaining page hidden when the picker's OnLoad removes the
-					// (empty) Data Objects page: show it, as Windows does
-					((TabControl)picker.Controls[0]).SelectedTab.Show();
+					// with no schema the Data Objects page is gone; the Connections page shows
+					TabControl tab = (TabControl)picker.Controls[0];
+					Assert.Equal("tbConnections", tab.SelectedTab.Name);
+					Assert.True(tab.SelectedTab.Visible);
+					Assert.True(picker.Controls.Find("_cmbConn", true)[0].Visible);
 					picker.ConnectionString = xsd;
 					Assert.Equal(xsd, picker.ConnectionString);
 					Assert.Equal(xsd, AppSettings.LoadList("recentconnections")[0]);

@@ -107,6 +107,18 @@ namespace ReportDesignerTests
 			Assert.Equal(0, line.LineWidth);
 		}
 
+		// a new style moves the reused line to the bottom of the page header too
+		[Fact]
+		public void AnotherStyleMovesTheLineItReuses()
+		{
+			C1Report rpt = Report();
+			rpt.Sections.PageHeader.Height = 360;
+			((ReportStyle)ReportStyle.StyleList[5]).Apply(rpt);     // [Soft Gray], width 10: 350
+			((ReportStyle)ReportStyle.StyleList[0]).Apply(rpt);     // [Bold], width 60
+			Field line = rpt.Sections.PageHeader.Fields["divLine"];
+			Assert.Equal(new[] { 300.0, 60 }, new[] { line.Top, line.Height });
+		}
+
 		[Fact]
 		public void ThinLineGoesUnderTheLastGroupHeaderWhenThePageHeaderIsHidden()
 		{

@@ -9,20 +9,21 @@ using Xheo.Licensing;
 namespace ReportDesignerApp
 {
 	/// <summary>
-	/// The main window: the report being designed in a chosen style, the common fields to insert,
-	/// the data source picker and the Crystal report import.
+	/// The main window: the report being designed in a chosen style (its preview beside the list),
+	/// the common fields to insert, the data source picker and the Crystal report import.
 	/// </summary>
 	public class MainForm : Form
 	{
 		private C1Report _report = new C1Report();
 		private ComboBox _cmbStyle = new ComboBox();
+		private PictureBox _preview = new PictureBox();
 		private DataSourcePicker _picker = new DataSourcePicker();
 		private Label _status = new Label();
 
 		public MainForm(ExtendedLicense license)
 		{
 			Text = new Enablements(license).SetApplicationTitle();
-			ClientSize = new Size(420, 330);
+			ClientSize = new Size(574, 330);
 
 			// "-" items show as separators
 			MenuItem insert = new MenuItem("&Insert");
@@ -37,15 +38,18 @@ namespace ReportDesignerApp
 			_cmbStyle.Dock = DockStyle.Top;
 			_cmbStyle.Items.AddRange(ReportStyle.StyleList.ToArray());
 			_cmbStyle.SelectedIndexChanged += delegate { ApplyStyle(); };
+			_preview.SizeMode = PictureBoxSizeMode.AutoSize;
+			_preview.Dock = DockStyle.Left;
 			_picker.Dock = DockStyle.Fill;
 			_status.Dock = DockStyle.Bottom;
-			Controls.AddRange(new Control[] { _picker, _cmbStyle, _status });
+			Controls.AddRange(new Control[] { _picker, _preview, _cmbStyle, _status });
 			_cmbStyle.SelectedIndex = 0;
 		}
 
 		private void ApplyStyle()
 		{
 			((ReportStyle)_cmbStyle.SelectedItem).Apply(_report);
+			_preview.Image = ((ReportStyle)_cmbStyle.SelectedItem).Preview;
 			_status.Text = string.Format("{0} {1}", _report.ReportName, _cmbStyle.SelectedItem);
 		}
 

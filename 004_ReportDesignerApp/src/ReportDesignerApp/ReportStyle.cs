@@ -278,8 +278,9 @@ namespace ReportDesignerApp
 					double y = Math.Max(0, s.Height - _widLine);
 					double dw = rpt.Layout.Width;
 					// An existing "divLine" field is reused, so running Apply again restyles it
-					// instead of adding a second line.
+					// and moves it to y instead of adding a second line.
 					Field fl = s.Fields.Contains("divLine") ? s.Fields["divLine"] : s.Fields.Add("divLine", null, 0, y, dw, _widLine);
+					fl.Top = y;
 					// Widths above 5 are drawn as a filled band of that height; widths from 0 to 5
 					// become a horizontal border line of zero height.
 					if (_widLine > 5)

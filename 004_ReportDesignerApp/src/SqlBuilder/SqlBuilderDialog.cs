@@ -78,8 +78,8 @@ namespace SqlBuilder
 						conn.Open();
 						foreach (DataRow dr in conn.GetOleDbSchemaTable(OleDbSchemaGuid.Tables, null).Rows)
 						{
-							string type = dr["TABLE_TYPE"].ToString();
-							if (type == "TABLE" || type == "VIEW")
+							string type = dr["TABLE_TYPE"].ToString().ToUpper();
+							if (type == "TABLE" || type == "VIEW" || type == "LINK")
 								_cmbTable.Items.Add(dr["TABLE_NAME"].ToString());
 						}
 					}

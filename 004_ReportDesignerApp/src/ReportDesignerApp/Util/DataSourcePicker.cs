@@ -845,6 +845,7 @@ namespace ReportDesignerApp.Util
 			// remove objects tab if no schema is defined at design time
 			if (_htSchema == null || _htSchema.Count == 0)
 			{
+				_tab.SelectedTab = tbConnections;
 				_tab.TabPages.Remove(tbObjects); 
 				_tab.Appearance = System.Windows.Forms.TabAppearance.FlatButtons;
 				OnSizeChanged(EventArgs.Empty);
