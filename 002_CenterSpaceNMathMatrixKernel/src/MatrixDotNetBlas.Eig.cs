@@ -176,7 +176,8 @@ namespace CenterSpace.NMath.MatrixKernel
 			var reflections = new List<Complex[]>();
 			for ( int k = 0; k + 2 < n; k++ )
 			{
-				// v = x + e^(i arg x_0) |x| e_0 over rows k+1.., scaled to unit norm; I - 2 v v^H zeroes x below its first entry.
+				// v = x + e^(i arg x_0) |x| e_0 over rows k+1.., scaled to unit norm: I - 2 v v^H
+				// zeroes column k of H below its subdiagonal.
 				Complex[] v = new Complex[n];
 				for ( int i = k + 1; i < n; i++ )
 					v[i] = H[i, k];
