@@ -142,7 +142,9 @@ namespace CenterSpace.NMath.MatrixKernel
 			int info = CheckEig( balanc, jobvl, jobvr, sense, n, lda );
 			if ( info != 0 || n == 0 )
 				return info;
-			Matrix<Complex> A = Matrix<Complex>.Build.Dense( n, n, Get( a, Enumerable.Range( 0, n * n ).Select( k => k % n + k / n * lda ).ToArray() ) );
+			// The n x n column-major positions of a matrix with leading dimension ld.
+			int[] Columns( int ld ) => Enumerable.Range( 0, n * n ).Select( k => k % n + k / n * ld ).ToArray();
+			Matrix<Complex> A = Matrix<Complex>.Build.Dense( n, n, Get( a, Columns( lda ) ) );
 			// MathNet's complex QR throws or loops on some exact zeros, so it gets Q^H*A*Q (Q = Q^H: a fixed reflection).
 			Vector<Complex> q = Vector<Complex>.Build.Dense( n, k => new Complex( k + 1, 0.5 * k ) );
 			Matrix<Complex> Q = Matrix<Complex>.Build.DenseIdentity( n ) - q.OuterProduct( q.Conjugate() ) * ( 2 / q.ConjugateDotProduct( q ) );
@@ -158,10 +160,9 @@ namespace CenterSpace.NMath.MatrixKernel
 			Matrix<Complex> V = Q * evd.EigenVectors;
 			Put( w, Seq( n, 1 ), evd.EigenValues.ToArray() );
 			if ( jobvr == 'V' )
-				Put( vr, Enumerable.Range( 0, n * n ).Select( k => k % n + k / n * ldvr ).ToArray(), Normalized( V ) );
+				Put( vr, Columns( ldvr ), Normalized( V ) );
 			if ( jobvl == 'V' )
-				Put( vl, Enumerable.Range( 0, n * n ).Select( k => k % n + k / n * ldvl ).ToArray(),
-					Normalized( LeftVectors( A, evd.EigenValues, V ) ) );
+				Put( vl, Columns( ldvl ), Normalized( LeftVectors( A, evd.EigenValues, V ) ) );
 			return 0;
 		}
 
