@@ -232,19 +232,22 @@ namespace RalnoLix
 		/// <returns>Returned a formatted connection string.</returns>
 		private string GetConnectionString(bool includeDatabase) 
 		{
-			StringBuilder connection = new StringBuilder();
+			SqlConnectionStringBuilder connection = new SqlConnectionStringBuilder();
 			
-			connection.Append("Data Source=" + m_ServerName );
+			connection.DataSource = m_ServerName ?? string.Empty;
 
 			if (includeDatabase)
-				connection.Append(";Initial catalog=" + m_DatabaseName);
+				connection.InitialCatalog = m_DatabaseName ?? string.Empty;
 
 			if (m_IntegratedSecurity)
-				connection.Append(";Integrated security=SSPI");
+				connection.IntegratedSecurity = true;
 			else
-				connection.Append(";user id=" + m_UserName + ";password=" +  m_Password);
+			{
+				connection.UserID = m_UserName ?? string.Empty;
+				connection.Password = m_Password ?? string.Empty;
+			}
 			
-			connection.Append(";pooling=false");
+			connection.Pooling = false;
 			
 			return connection.ToString();
 		}
