@@ -344,7 +344,7 @@ namespace ReportDesignerApp.Util
                 (e.State & DrawItemState.Selected) == 0 
                 ? SystemBrushes.WindowText
                 : SystemBrushes.HighlightText;
-            string text = (string) _cmbConn.Items[e.Index];
+            string text = e.Index < 0 ? string.Empty : (string) _cmbConn.Items[e.Index];
             e.DrawBackground();
             // EllipsisPath trimming keeps both ends of a long connection string visible.
             e.Graphics.DrawString(text, _cmbConn.Font, brush, e.Bounds, _fmt);
@@ -859,6 +859,7 @@ namespace ReportDesignerApp.Util
 
 		protected override void OnSizeChanged(EventArgs e)
 		{
+			base.OnSizeChanged(e);
 			// With flat buttons and no objects tab, the tab strip is pushed above the client area
 			// and hidden. With an item height of 18 the control moves up 21 pixels and grows 21
 			// pixels taller.
