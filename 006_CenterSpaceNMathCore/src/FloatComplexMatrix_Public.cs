@@ -356,7 +356,7 @@ namespace CenterSpace.NMath.Core
       // No copying needed if we are column major
       // and have exactly the same space
 
-      if (rows * cols == dataBlock_.Length)
+      if (rows * cols == dataBlock_.Length && rowStride_ == 1)
       {
         rows_ = rows;
         cols_ = cols;
