@@ -1131,6 +1131,7 @@ namespace CenterSpace.NMath.Core {
             rows_ = rows;
             cols_ = cols;
             colStride_ = rows;
+            rowStride_ = 1;
          }
          else
          {
@@ -1416,7 +1417,7 @@ namespace CenterSpace.NMath.Core {
       {
          // rowEnd is the last row index the slice touches: start plus stride times (length - 1).
          int rowEnd = rowStart + rowStride * (rowLen - 1);
-         if (rowStart >= rows_ || rowEnd > rows_ || col >= cols_ || col < 0)
+         if (rowStart >= rows_ || rowEnd >= rows_ || col >= cols_ || col < 0)
             throw new IndexOutOfRangeException( String.Format(
                "(Slice({0},{1},{2}),{3}) is out of bounds.",
                rowStart, rowLen, rowStride, col ) );
