@@ -185,7 +185,7 @@ namespace CenterSpace.NMath.Core {
 			double abscissaValue = 0.5*resultGK21/intervalHalfLength_;
 
 			DoubleVector tempFunctionSample =
-				(functionValues_ - abscissaValue);
+				(functionValues_ - 2.0*abscissaValue);
 
 			tempFunctionSample.Transform( NMathFunctions.AbsFunction );
 
