@@ -79,7 +79,9 @@ public class Slice : ICloneable, ISerializable {
     #endregion
 
     // Note Clone return's a slice, not a range.  Range must override Clone
-    public virtual object Clone() => new Slice(this.start_, this.numElements_, this.stride_);
+    public virtual object Clone() => new Slice {
+        start_ = this.start_, end_ = this.end_, numElements_ = this.numElements_, stride_ = this.stride_
+    };
 
     // Serialization
 
@@ -157,7 +159,7 @@ public class Slice : ICloneable, ISerializable {
                         break;
                     default:
                         if (this.stride_ < 0) {
-                            length = this.start_ / -this.stride_ + 1;
+                            length = (len - 1 - this.end_) / -this.stride_ + 1;
                         }
                         else {
                             length = 1;
@@ -317,7 +319,8 @@ public class Slice : ICloneable, ISerializable {
 
         if (position == Position.Start) {
             // don't bother set numelements - function will do it
-            this.Set(0, end, stride);
+            // A Range's Set takes the end index itself, a Slice's the element count.
+            this.Set(0, this is Range ? end : end / stride + 1, stride);
         }
         else if (position == Position.MidPoint) {
             this.start_ = (int)Position.MidPoint;
