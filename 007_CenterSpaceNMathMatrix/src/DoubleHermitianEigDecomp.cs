@@ -213,12 +213,9 @@ namespace CenterSpace.NMath.Matrix
     {
       get 
       {
-        // After a partial failure, ResizeEigenvalues has already removed failed columns while
-        // ifail_ still holds n entries, so subtracting its length can undercount.
-        if( IsGood )
-          return eigenVectors_.Cols;
-        else
-          return eigenVectors_.Cols - ifail_.Length;
+        // After a partial failure, ResizeEigenvalues has already removed failed columns, so the
+        // column count holds either way.
+        return eigenVectors_.Cols;
       }
     }
     
@@ -513,9 +510,9 @@ namespace CenterSpace.NMath.Matrix
       DoubleComplexMatrix new_eigenVectors = new DoubleComplexMatrix( Rows, new_num_eig_values );
       
       int jj = 0;
-      // Only the first new_num_eig_values source positions are scanned, so a converged result at a
-      // later index is not copied even when an earlier index failed.
-      for ( int i = 0; i < new_num_eig_values; i++ ) 
+      // All source positions are scanned until the kept count is filled, so converged results
+      // after a failed index are copied too.
+      for ( int i = 0; i < eigenValues_.Length && jj < new_num_eig_values; i++ ) 
       {
         bool converge = true;
         for ( int j = 0; j < numNonConverge; j++ ) 
@@ -531,7 +528,8 @@ namespace CenterSpace.NMath.Matrix
         if ( converge ) 
         {
           new_eigenValues[jj] = eigenValues_[i];          
-          new_eigenVectors.Col( jj )[ Slice.All ] = eigenVectors_.Col( i );
+          if ( jobz_ == 'V' )
+            new_eigenVectors.Col( jj )[ Slice.All ] = eigenVectors_.Col( i );
           jj++;
         }
       }
