@@ -21,22 +21,25 @@ namespace RalnoLix
 
 		public ServerSettings(string serverName, bool integratedSecurity, string userName, string password)
 		{
-			string connectionString = string.Empty;
+			SqlConnectionStringBuilder connectionString = new SqlConnectionStringBuilder();
 			SqlConnection connection = null;
 			SqlCommand sqlCommand = null;
 			
-			connectionString += "Data Source=" + serverName;
+			connectionString.DataSource = serverName ?? string.Empty;
 
 			if (integratedSecurity)
-				connectionString += ";Integrated security=SSPI";
+				connectionString.IntegratedSecurity = true;
 			else
-				connectionString += ";user id=" + userName + ";password=" +  password;
+			{
+				connectionString.UserID = userName ?? string.Empty;
+				connectionString.Password = password ?? string.Empty;
+			}
 			
-			connectionString += ";pooling=false";
+			connectionString.Pooling = false;
 
 			try
 			{
-				connection = new SqlConnection(connectionString);
+				connection = new SqlConnection(connectionString.ToString());
 				connection.Open();
 				sqlCommand = new System.Data.SqlClient.SqlCommand();
 				sqlCommand.CommandTimeout = 6000;
