@@ -850,9 +850,9 @@ public partial class DoubleComplexMatrix : IEnumerable, ICloneable, ISerializabl
   /// <include file='datagrowdocs.xml' path='docs/matrixmethod[@name="Resize"]'/>
   public DoubleComplexMatrix Resize( int rows, int cols )
   {
-    // When the element count is unchanged, the existing block is kept and read with a new shape
-    // and a column stride of rows, without moving any data. The row stride is left as it was.
-    if( rows * cols == dataBlock_.Length )
+    // When the element count is unchanged and the row stride is 1, the existing block is kept and
+    // read with a new shape and a column stride of rows, without moving any data.
+    if( rows * cols == dataBlock_.Length && rowStride_ == 1 )
     {
       rows_ = rows;
       cols_ = cols;

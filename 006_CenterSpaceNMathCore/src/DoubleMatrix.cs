@@ -646,10 +646,10 @@ namespace CenterSpace.NMath.Core {
 
       public DoubleMatrix Resize( int rows, int cols )
       {
-         // When the element count stays the same, the existing storage is reinterpreted as
-         // column-major without copying. A 2x3 matrix becomes 3x2 with its elements kept in the
-         // same storage order.
-         if (rows * cols == dataBlock_.Length)
+         // When the element count stays the same and the storage is column-major (row stride 1),
+         // it is reinterpreted without copying. A 2x3 matrix becomes 3x2 with its elements kept in
+         // the same storage order.
+         if (rows * cols == dataBlock_.Length && rowStride_ == 1)
          {
             rows_ = rows;
             cols_ = cols;
