@@ -16,7 +16,8 @@ using Xunit;
 internal sealed class StandIn : IDisposable
 {
     public const string User = "sa";
-    public const string Password = "Stand-in1";
+    // A semicolon and an equals sign in the password: the installer must keep it one connection string value.
+    public const string Password = "Stand;in=1";
     private readonly StringWriter m_Log = new StringWriter();
     public readonly Server Server;
     public readonly string DataDirectory;
@@ -41,7 +42,7 @@ internal sealed class StandIn : IDisposable
 
     public void Execute(string sql)
     {
-        using (var connection = new SqlConnection($"Data Source={Name};user id={User};password={Password};pooling=false"))
+        using (var connection = new SqlConnection(new SqlConnectionStringBuilder { DataSource = Name, UserID = User, Password = Password, Pooling = false }.ToString()))
         using (var command = new SqlCommand(sql, connection))
         {
             connection.Open();
