@@ -160,6 +160,8 @@ public class VectorMatrixTests
         Assert.Equal("2x3 [ 1 20 3  4 50 60 ]", A.ToString());
         Assert.Equal(A, RoundTrip(A));
         Assert.Equal(At, RoundTrip(At));
+        // The transpose resized to the same element count keeps its top-left part.
+        Assert.Equal(new DoubleMatrix("2x3 [ 1 4 0  20 50 0 ]"), At.Resize(2, 3));
     }
 
     [Fact]
@@ -265,5 +267,20 @@ public class VectorMatrixTests
         Assert.Equal(new[] { 0.0, 1, 9, 9, 9 }, new DoubleVector("[ 0 1 2 3 4 ]").Set(upper, 9).ToArray());
         DoubleComplexVector c = new DoubleComplexVector(5).Set(upper, new DoubleComplex(9, 1));
         Assert.Equal(new[] { 0.0, 0, 9, 9, 9 }, new[] { c[0].Real, c[1].Real, c[2].Real, c[3].Real, c[4].Real });
+    }
+
+    // Slices running from a position to an explicit end take that end as their last element, and
+    // a clone keeps the positions.
+    [Fact]
+    public void PositionSlicesCloneAndEndOnTheirLastElement()
+    {
+        var v = new DoubleVector("[ 0 1 2 3 4 5 6 ]");
+        Assert.Equal(v, v[(Slice)Slice.All.Clone()]);
+        var fromStart = new Slice(0, 1);
+        fromStart.Set(Position.Start, 5, 2);
+        Assert.Equal(new DoubleVector("[ 0 2 4 ]"), v[fromStart]);
+        var fromEnd = new Slice(0, 1);
+        fromEnd.Set(Position.End, 4, -1);
+        Assert.Equal(new DoubleVector("[ 6 5 4 ]"), v[fromEnd]);
     }
 }
