@@ -1426,7 +1426,7 @@ namespace CenterSpace.NMath.Core {
       private void CheckColSlice( int row, int colStart, int colLen, int colStride )
       {
          int colEnd = colStart + colStride * (colLen - 1);
-         if (colStart >= cols_ || colEnd > cols_ || row >= rows_ || row < 0)
+         if (colStart >= cols_ || colEnd >= cols_ || row >= rows_ || row < 0)
             throw new IndexOutOfRangeException( String.Format(
                "(Slice({0},{1},{2}),{3}) is out of bounds.",
                row, colStart, colLen, colStride ) );
@@ -1437,7 +1437,7 @@ namespace CenterSpace.NMath.Core {
       {
          int rowEnd = rowStart + rowStride * (rowLen - 1);
          int colEnd = colStart + colStride * (colLen - 1);
-         if (colStart >= cols_ || rowStart >= rows_ || rowEnd > rows_ || colEnd > cols_)
+         if (colStart >= cols_ || rowStart >= rows_ || rowEnd >= rows_ || colEnd >= cols_)
             throw new IndexOutOfRangeException( String.Format(
                "(Slice({0},{1},{2}), Slice({3},{4},{5})) is out of bounds.",
                rowStart, rowLen, rowStride, colStart, colLen, colStride ) );
