@@ -18,7 +18,7 @@ public class MinimizerTests
         new MultiVariableFunction(v => 4 * (v[1] + 2)),
     };
 
-    // Job 1: bracket the minimum from two points, then Brent and derivative Brent inside it.
+    // Bracket the minimum from two points, then Brent and derivative Brent inside it.
     [Fact]
     public void BracketThenBrentAndDBrentFindTheOneVariableMinimum()
     {
@@ -37,7 +37,7 @@ public class MinimizerTests
         Assert.Equal(2.0, new BrentMinimizer().Minimize(Parabola, -1.0, 6.0), 6);
     }
 
-    // Job 2: the four multi-variable minimizers on one quadratic bowl.
+    // The four multi-variable minimizers on one quadratic bowl.
     [Fact]
     public void MultiVariableMinimizersFindTheMinimumOfABowl()
     {
@@ -55,7 +55,7 @@ public class MinimizerTests
         Assert.True(simplex.ToleranceMet);
     }
 
-    // Job 3: annealing over three temperatures, ending at zero, with the history kept.
+    // Annealing over three temperatures, ending at zero, with the history kept.
     [Fact]
     public void AnnealingMinimizerCoolsToTheMinimumAndKeepsAHistory()
     {

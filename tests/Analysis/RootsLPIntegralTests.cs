@@ -8,7 +8,7 @@ public class RootsLPIntegralTests
     // f(x) = x^2 - 2, root sqrt(2) in [0, 2].
     static readonly OneVariableFunction Square2 = new OneVariableFunction(x => x * x - 2);
 
-    // Job 4: both root finders on one bracketed root.
+    // Both root finders on one bracketed root.
     [Fact]
     public void RiddersAndSecantFindTheSquareRootOfTwo()
     {
@@ -48,7 +48,7 @@ public class RootsLPIntegralTests
         Assert.Equal(0.0, ridders.Error);
     }
 
-    // Job 5: maximize 3x + 2y with x + y <= 4, x + 3y <= 6, x <= 3, y <= 10.
+    // Maximize 3x + 2y with x + y <= 4, x + 3y <= 6, x <= 3, y <= 10.
     // Corners (0,0), (3,0), (3,1), (0,2): the best is (3,1) with 11.
     [Fact]
     public void SimplexSolvesABoundedProblem()
@@ -113,7 +113,7 @@ public class RootsLPIntegralTests
             () => lp.Solve(c, new DoubleVector(2.0, 1.0), new DoubleVector(1.0, 3.0)));   // lower above upper
     }
 
-    // Job 6: x y over [0,2] x [0,3] is (2^2/2)(3^2/2) = 9; x + y over 0 <= y <= x <= 1 is 1/2.
+    // The integral of x y over [0,2] x [0,3] is (2^2/2)(3^2/2) = 9; x + y over 0 <= y <= x <= 1 is 1/2.
     [Fact]
     public void TwoVariableIntegratorOverARectangleAndBetweenCurves()
     {
@@ -128,7 +128,7 @@ public class RootsLPIntegralTests
         Assert.Equal(0.5, integrator.Integrate(sum, 0, 1, new OneVariableFunction(x => x), 1.0), 12);
     }
 
-    // Job 6, improper limits: the default integrators map infinite ranges onto finite ones.
+    // Improper limits: the default integrators map infinite ranges onto finite ones.
     [Fact]
     public void TwoVariableIntegratorOverInfiniteRanges()
     {

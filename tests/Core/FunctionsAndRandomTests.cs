@@ -4,7 +4,7 @@ using Xunit;
 
 public class FunctionsAndRandomTests
 {
-    // Job 6: both integrators on a OneVariableFunction.
+    // Both integrators on a OneVariableFunction.
     [Fact]
     public void IntegratorsIntegrateAOneVariableFunction()
     {
@@ -48,7 +48,6 @@ public class FunctionsAndRandomTests
         Assert.Equal(5.0, romberg.TrapezoidEstimate, 12);
     }
 
-    // Job 7.
     [Fact]
     public void RiddersDifferentiatesAOneVariableFunction()
     {
@@ -66,7 +65,6 @@ public class FunctionsAndRandomTests
         Assert.Equal((Math.Sin(1.1) - Math.Sin(0.9)) / 0.2, ridders.Differentiate(sin, 1.0), 14);
     }
 
-    // Job 8.
     [Fact]
     public void UniformDeviatesAreBoundedReproducibleAndFillMatrices()
     {

@@ -24,7 +24,7 @@ public class NMathFunctionsTests
                 Near(expected[i, j], actual[i, j], tol);
     }
 
-    // Job 3: element-wise functions and statistics. v = [4 1 9 16]: mean 7.5, squared deviations
+    // Element-wise functions and statistics. v = [4 1 9 16]: mean 7.5, squared deviations
     // 12.25 + 42.25 + 2.25 + 72.25 = 129, so the sample variance is 129/3 = 43, which is also
     // (SumOfSquares - n * mean^2)/(n - 1) = (354 - 225)/3.
     [Fact]
@@ -157,7 +157,7 @@ public class NMathFunctionsTests
         Assert.Equal(new[] { 11.0, 22, 36 }, rowSums.ToArray());
     }
 
-    // Job 4: products, Solve, Inverse, Determinant, matrix exponential.
+    // Products, Solve, Inverse, Determinant, matrix exponential.
     // B = [4 1 0; 2 3 1; 0 1 2]: det 16, inverse [5 -2 1; -4 8 -4; 2 -4 10]/16, B [1/4 0 3/2] = [1 2 3].
     [Fact]
     public void LinearAlgebraProductsSolveInverseDeterminantAndExponential()
@@ -241,7 +241,7 @@ public class NMathFunctionsTests
         Near(0, F[0, 1], 1e-6);
     }
 
-    // Job 5: an over-determined complex system. A = [1 0; 1 1; 1 2], y = [1, 2+i, 2-i]: the normal
+    // An over-determined complex system. A = [1 0; 1 1; 1 2], y = [1, 2+i, 2-i]: the normal
     // equations A^H A x = A^H y read [3 3; 3 5] x = [5, 6-i], so x = [(7+3i)/6, (3-3i)/6].
     [Fact]
     public void FloatComplexLeastSquaresSolvesAnOverDeterminedSystem()

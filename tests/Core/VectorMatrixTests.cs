@@ -18,7 +18,7 @@ public class VectorMatrixTests
         }
     }
 
-    // Job 1: vectors. Each builds from text, takes a Slice and a Range view, writes through one
+    // Vectors. Each builds from text, takes a Slice and a Range view, writes through one
     // view and sees it in the vector and the other view, computes, prints, reads back.
     [Fact]
     public void DoubleVectorViewsArithmeticTextAndSerialization()
@@ -98,7 +98,7 @@ public class VectorMatrixTests
         Assert.Equal(ends, RoundTrip(ends));
     }
 
-    // Job 2: dense matrices. Each builds from text, takes row, column and diagonal views and the
+    // Dense matrices. Each builds from text, takes row, column and diagonal views and the
     // transpose (all sharing storage), computes, converts to a DataTable, prints and reads back.
     [Fact]
     public void FloatMatrixViewsArithmeticTransposeTableAndSerialization()
