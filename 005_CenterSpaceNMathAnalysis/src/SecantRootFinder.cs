@@ -96,13 +96,13 @@ namespace CenterSpace.NMath.Analysis
     /// <include file='nadoc.xml' path='doc/class[@name="SecantRootFinder"]/method[@name="Find.OneVariableFunction.double.double"]/*'/>
     public double Find( OneVariableFunction f, double lower, double upper )
     {
-      double faLower = f.Evaluate( lower );
-      double faUpper = f.Evaluate( upper );
+      double fx2 = f.Evaluate( lower );
+      double fx1 = f.Evaluate( upper );
 
       double x1, x2;
 
       // Determine upper and lower bounds.
-      if( Math.Abs( faLower ) < Math.Abs( faUpper ) )
+      if( Math.Abs( fx2 ) < Math.Abs( fx1 ) )
       {
         // Swaps only the function values here because the x values are already assigned in the
         // needed order.
@@ -110,9 +110,9 @@ namespace CenterSpace.NMath.Analysis
         x2 = upper;
 
         // Switch the values.
-        double t = faLower;
-        faLower = faUpper;
-        faUpper = t;
+        double t = fx2;
+        fx2 = fx1;
+        fx1 = t;
       }
       else
       {
@@ -132,13 +132,13 @@ namespace CenterSpace.NMath.Analysis
         iter_++;
         // Secant step from the line through the last two points; if both function values are equal
         // the division gives infinity or NaN and the run does not converge.
-        double dx = ( x2 - x1 ) * faUpper / ( faUpper - faLower );
+        double dx = ( x2 - x1 ) * fx1 / ( fx1 - fx2 );
         // Shifts the older point out before x1 moves, so the next step uses the two most recent
         // estimates.
         x2 = x1;
-        faLower = faUpper;
+        fx2 = fx1;
         x1 += dx;
-        faUpper = f.Evaluate( x1 );
+        fx1 = f.Evaluate( x1 );
         // The error is the last step length, not the function value, so a flat function can stop
         // far from a zero.
         error_ = Math.Abs( dx );
