@@ -168,7 +168,7 @@ namespace CenterSpace.NMath.Analysis
       si.AddValue( ToleranceName, tolerance_ );
     }
 
-    #region Solve without bounds
+    #region Solve with bounds
 
     /// <include file='nadoc.xml' path='doc/class[@name="SimplexLPSolver"]/method[@name="Solve.DoubleVector.DoubleVector"]/*'/>
     public DoubleVector Solve( DoubleVector objectiveFunction,
@@ -366,9 +366,9 @@ namespace CenterSpace.NMath.Analysis
                     numEqual );
     }
 
-    #endregion Solve without bounds
+    #endregion Solve with bounds
 
-    #region Solve with bounds
+    #region Solve without bounds
 
     /// <include file='nadoc.xml' path='doc/class[@name="SimplexLPSolver"]/method[@name="Solve.DoubleVector.DoubleMatrix.DoubleVector.int.int.int"]/*'/>
     public DoubleVector Solve( DoubleVector objectiveFunction,
@@ -385,7 +385,7 @@ namespace CenterSpace.NMath.Analysis
                            numLessThan, numGreaterThan, numEqual );
     }
 
-    #endregion Solve with bounds
+    #endregion Solve without bounds
 
     #region Error checking
 
@@ -615,8 +615,8 @@ namespace CenterSpace.NMath.Analysis
       int i, ip = 0, phase, j, k, kh, kp = 0, nl1, nl2, swap;
 
       int[] l1 = new int[ n + 2 ];
-      int[] l3 = new int[ m + 1 ];
       int[] l2 = new int[ m + 1 ];
+      int[] l3 = new int[ m + 1 ];
 
       double bmax = 0.0, q1 = 0.0;
 
@@ -636,13 +636,13 @@ namespace CenterSpace.NMath.Analysis
 
       for( i = 1; i <= m; i++ )
       {
-        l3[ i ] = i;
+        l2[ i ] = i;
         iposv[ i ] = n + i;
       }
 
       for( i = 1; i <= m2; i++ )
       {
-        l2[ i ] = 1;
+        l3[ i ] = 1;
       }
 
       phase = 0;
@@ -717,7 +717,7 @@ namespace CenterSpace.NMath.Analysis
                 {
                   // Greater-than rows whose surplus sign flag is still set have their sign
                   // restored before phase two.
-                  if( l2[ i - m1 ] == 1 )
+                  if( l3[ i - m1 ] == 1 )
                   {
                     for( k = 1; k <= n + 1; k++ )
                     {
@@ -733,7 +733,7 @@ namespace CenterSpace.NMath.Analysis
           if( !pivotOnArtificial )
           {
             // Find the pivot elements and replace the artificial fariables with a real variable.
-            simp2( a, n, l3, nl2, ref ip, kp, ref q1, tolerance );
+            simp2( a, n, l2, nl2, ref ip, kp, ref q1, tolerance );
 
             if( ip == 0 )
             {
@@ -770,13 +770,13 @@ namespace CenterSpace.NMath.Analysis
           }
           else if( iposv[ ip ] >= ( n + m1 + 1 ) )
           {
-            // A leaving greater-than artificial has its column sign flipped once, tracked by l2,
+            // A leaving greater-than artificial has its column sign flipped once, tracked by l3,
             // to turn it into the surplus variable.
             k = iposv[ ip ] - m1 - n;
 
-            if( l2[ k ] != 0 )
+            if( l3[ k ] != 0 )
             {
-              l2[ k ] = 0;
+              l3[ k ] = 0;
               a[ m + 2, kp + 1 ] = a[ m + 2, kp + 1 ] + 1.0;
               for( i = 1; i <= m + 2; i++ )
               {
@@ -812,7 +812,7 @@ namespace CenterSpace.NMath.Analysis
           return 0;                           // Solution found.
         }
 
-        simp2( a, n, l3, nl2, ref ip, kp, ref q1, tolerance );
+        simp2( a, n, l2, nl2, ref ip, kp, ref q1, tolerance );
 
         // No row limits the entering column, so the objective can grow without bound.
         if( ip == 0 )
