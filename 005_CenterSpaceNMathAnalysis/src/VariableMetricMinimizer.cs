@@ -88,9 +88,7 @@ namespace CenterSpace.NMath.Analysis
       error_ = Double.MaxValue;
       iter_ = 0;
 
-      // xold is not read after this point; the loop tracks progress through xi and pnew.
-      DoubleVector xold = (DoubleVector) x.Clone();
-      DoubleVector dep = new DoubleVector( x.Length );
+      DoubleVector dg = new DoubleVector( x.Length );
       DoubleVector g = new DoubleVector( x.Length );
       DoubleVector hdg = new DoubleVector( x.Length );
       DoubleMatrix hessian = new DoubleMatrix( x.Length, x.Length );
@@ -100,7 +98,7 @@ namespace CenterSpace.NMath.Analysis
       DoubleVector pnew = new DoubleVector( x.Length );
       DoubleVector xi = new DoubleVector( x.Length );
 
-      double fps2;
+      double sumxi;
       double fp = f.Evaluate( x );
       // The loop reads df.Length entries, and later loops write g by x.Length, so df must supply
       // one partial derivative per coordinate.
@@ -138,7 +136,7 @@ namespace CenterSpace.NMath.Analysis
         }
 
         // Save the old gradient and get the new gradient
-        dep = (DoubleVector) g.Clone();
+        dg = (DoubleVector) g.Clone();
         for ( int i = 0; i < x.Length; i++ ) g[i] = df[i].Evaluate( x );
         // Now test for convergence of f
         test = 0.0;
@@ -155,35 +153,35 @@ namespace CenterSpace.NMath.Analysis
         }
 
         // Comput the difference of gradients
-        dep = g - dep;
+        dg = g - dg;
 
         // and the matrix times the gradient
         for ( int i = 0; i < hdg.Length; i++ ) {
           hdg[i] = 0.0;
-          for ( int j = 0; j < dep.Length; j++ ) {
-            hdg[i] += hessian[i, j] * dep[j];
+          for ( int j = 0; j < dg.Length; j++ ) {
+            hdg[i] += hessian[i, j] * dg[j];
           }
         }
 
         // Calculate dot product
-        fps2 = NMathFunctions.Sum( xi * xi );
-        fac = NMathFunctions.Sum( dep * dep );
-        fad = NMathFunctions.Sum( dep * hdg );
-        fae = NMathFunctions.Sum( dep * xi );
-        // The update runs only when fae is positive and not tiny compared with |dep| and |xi|. This
+        sumxi = NMathFunctions.Sum( xi * xi );
+        fac = NMathFunctions.Sum( dg * dg );
+        fad = NMathFunctions.Sum( dg * hdg );
+        fae = NMathFunctions.Sum( dg * xi );
+        // The update runs only when fae is positive and not tiny compared with |dg| and |xi|. This
         // avoids dividing by a near-zero curvature term; when skipped, the previous Hessian
         // estimate is kept.
-        if ( fae > 0.0 && fae * fae > System.Double.Epsilon * fac * fps2 ) {
+        if ( fae > 0.0 && fae * fae > System.Double.Epsilon * fac * sumxi ) {
           // Calculate more dot products
           fae = 1.0 / fae;
-          double sumdg = 1.0 / fad;
-          dep = fae * xi - sumdg * hdg;
+          double fadInverse = 1.0 / fad;
+          dg = fae * xi - fadInverse * hdg;
 
           // Update Hessian matrix
           for ( int i = 0; i < xi.Length; i++ ) {
             for ( int j = 0; j < xi.Length; j++ ) {
               hessian[i, j] += fae * xi[i] * xi[j] -
-                sumdg * hdg[i] * hdg[j] + fad * dep[i] * dep[j];
+                fadInverse * hdg[i] * hdg[j] + fad * dg[i] * dg[j];
             }
           }
         }
