@@ -196,7 +196,7 @@ namespace CenterSpace.NMath.Analysis
       hist.function_ = (MultiVariableFunction) function_.Clone();
       ArrayList newSteps = new ArrayList(steps_.Count);
       for ( int i = 0; i < steps_.Count; i++ )
-        newSteps.Add( (Step) ((Step) steps_[i]).Clone() );
+        newSteps.Add( ((Step) steps_[i]).Clone() );
       hist.steps_ = newSteps;
       return hist;
     }

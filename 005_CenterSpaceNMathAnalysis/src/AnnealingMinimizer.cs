@@ -445,18 +445,18 @@ namespace CenterSpace.NMath.Analysis
         step.SetMinimumPoint(ptry);
         step.SetMinimumValue(ytry);
       }
-      double temp = ytry;
+      double yNoisy = ytry;
       if ( step.Temperature > 0.0 )
-        temp = temp + (step.Temperature * Math.Log( rand.NextDouble() ));
-      if ( temp < yhi )
+        yNoisy = yNoisy + (step.Temperature * Math.Log( rand.NextDouble() ));
+      if ( yNoisy < yhi )
       {
         y[ihi] = ytry;
-        yhi = temp;
+        yhi = yNoisy;
         // Updates the running column sum incrementally instead of recomputing it.
         psum = psum + (ptry - step.Simplex.Row(ihi));
         step.Simplex[ihi,Slice.All] = ptry;
       }
-      return temp;
+      return yNoisy;
     }
     #endregion Internal methods
     

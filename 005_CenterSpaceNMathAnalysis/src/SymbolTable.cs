@@ -1356,15 +1356,15 @@ namespace CenterSpace.NMath.Analysis
         {
             // The search runs as a single annealing step at temperature 0.0, with the full budget
             // max_ and tolerance_.
-            AnnealingHistory.Step temp = new AnnealingHistory.Step();
-            temp.SetTemperature(0.0);
-            temp.SetMaximumIterations(max_);
-            temp.SetSimplex(simplex);
-            DoubleVector x = AnnealingMinimizer.MinimizeStep(f, null, tolerance_, temp);
+            AnnealingHistory.Step step = new AnnealingHistory.Step();
+            step.SetTemperature(0.0);
+            step.SetMaximumIterations(max_);
+            step.SetSimplex(simplex);
+            DoubleVector x = AnnealingMinimizer.MinimizeStep(f, null, tolerance_, step);
             // Iterations and error are read back from the step, so this minimizer reports the run
             // just made.
-            iter_ = temp.Iterations;
-            error_ = temp.Error;
+            iter_ = step.Iterations;
+            error_ = step.Error;
             return x;
         }
 
