@@ -88,7 +88,6 @@ namespace RalnoLix
         /// </summary>
         public int GetBatchCount(int fileIndex)
         {
-            int returnValue = 0;
             string resourceFileName = m_AssemblyName + ".DeltaScripts.SQL" + fileIndex.ToString() + ".resources";
             // close any existing resource set from earlier file
             try
@@ -107,8 +106,7 @@ namespace RalnoLix
             {
                 m_ResourceSet = new ResourceSet(new ResourceReader(m_Assembly.GetManifestResourceStream(resourceFileName)));
             }
-            returnValue = Convert.ToInt32(m_ResourceSet.GetString("BatchCount")); 
-            return returnValue;
+            return Convert.ToInt32(m_ResourceSet.GetString("BatchCount"));
         }
 
         /// <summary>
@@ -135,10 +133,7 @@ namespace RalnoLix
         /// </summary>
         public string GetSQLExecBlock(int batchIndex)
         {
-            string sqlExecBlock = string.Empty;
-            string resKey = "Batch" + batchIndex.ToString();
-            sqlExecBlock = m_ResourceSet.GetString(resKey);
-            return sqlExecBlock; 
+            return m_ResourceSet.GetString("Batch" + batchIndex.ToString());
         }
 	}
 }

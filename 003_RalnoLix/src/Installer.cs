@@ -502,9 +502,8 @@ namespace RalnoLix
 
 		private int GetEventFireKeyNumber(int SQLBatchCount)
 		{
-			Int32 FireBlock = EventFireBlock;
 			// Integer division means any count under 600 gives 0 here.
-			Int32 FireGenerator = SQLBatchCount / FireBlock; 
+			Int32 FireGenerator = SQLBatchCount / EventFireBlock; 
 			
 			if (FireGenerator.Equals(0))
 				return 1;

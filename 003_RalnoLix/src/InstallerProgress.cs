@@ -29,7 +29,7 @@ namespace RalnoLix
 		private DateTime m_InstallStartTime;
 		private DateTime m_InstallScreenStartUpTime;
 		private Exception m_InstallException = null;
-		private Installer m_ExecutionStatus;
+		private Installer m_Installer;
 		private string m_InstallName = String.Empty;
 		private volatile bool m_DialogLoaded = false;
 		private volatile bool m_Finished = false;
@@ -167,7 +167,7 @@ namespace RalnoLix
 		#region Public Members
 		internal void Run(Installer executor)
 		{
-			m_ExecutionStatus = executor;
+			m_Installer = executor;
 			m_DialogLoaded = false;
 			m_Finished = false;
 			m_InstallException = null;
@@ -176,8 +176,8 @@ namespace RalnoLix
 			cmdCancel.Enabled = true;
 			m_InstallCompletedEvent = new ManualResetEvent(false);
 			// Subscribe before starting the worker so that no early status event is missed.
-			m_ExecutionStatus.Status += new InstallStatusEventHandler(Update);
-			MethodInvoker execute = new MethodInvoker(m_ExecutionStatus.Execute);
+			m_Installer.Status += new InstallStatusEventHandler(Update);
+			MethodInvoker execute = new MethodInvoker(m_Installer.Execute);
 			AsyncCallback callback = new AsyncCallback(Finished);
 			this.m_InstallStartTime = DateTime.Now;
 			// Execute runs on a thread-pool thread, and Finished is called there when it ends or
@@ -195,7 +195,7 @@ namespace RalnoLix
 			}
 			// Unsubscribe only after the dialog has closed, because events may arrive until the
 			// worker ends.
-			m_ExecutionStatus.Status -= new InstallStatusEventHandler(Update);
+			m_Installer.Status -= new InstallStatusEventHandler(Update);
 			if(m_InstallException!=null)
 			{
 				// Any failure is logged here, including a cancellation.
@@ -234,7 +234,7 @@ namespace RalnoLix
 			{
 				// after progress finished, NOW wait for (maybe) open dialog which is BLOCKING the user
 				// so visual dialog feedback will not disappear too fast
-				int run = Convert.ToInt32(100);				
+				int sleepStep = 100;				
 				while(true)
 				{
 					// The minimum display time is counted from Load, not from the start of the
@@ -245,15 +245,15 @@ namespace RalnoLix
 						- (DateTime.Now - this.m_InstallScreenStartUpTime);
 
 					int milliseconds = (int)(duration.Ticks/TimeSpan.TicksPerMillisecond);
-					int sleepTime = milliseconds - run;
+					int sleepTime = milliseconds - sleepStep;
 					if(sleepTime <= 0)
 					{
 						break;
 					}
 					else
 					{
-						Thread.Sleep(run);
-						milliseconds = milliseconds - run;
+						Thread.Sleep(sleepStep);
+						milliseconds = milliseconds - sleepStep;
 					}
 				}
 			}
@@ -381,7 +381,7 @@ namespace RalnoLix
 		{
 			Cursor.Current = Cursors.WaitCursor;
 			// The window stays open until the worker ends. The result then shows through Finished.
-			this.m_ExecutionStatus.CancelExecution();
+			this.m_Installer.CancelExecution();
 			// update dialog
 			this.Text = m_CancellingMessage;
 			cmdCancel.Enabled = false;
