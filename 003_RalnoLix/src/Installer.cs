@@ -232,24 +232,24 @@ namespace RalnoLix
 		/// <returns>Returned a formatted connection string.</returns>
 		private string GetConnectionString(bool includeDatabase) 
 		{
-			SqlConnectionStringBuilder connection = new SqlConnectionStringBuilder();
+			SqlConnectionStringBuilder connectionString = new SqlConnectionStringBuilder();
 			
-			connection.DataSource = m_ServerName ?? string.Empty;
+			connectionString.DataSource = m_ServerName ?? string.Empty;
 
 			if (includeDatabase)
-				connection.InitialCatalog = m_DatabaseName ?? string.Empty;
+				connectionString.InitialCatalog = m_DatabaseName ?? string.Empty;
 
 			if (m_IntegratedSecurity)
-				connection.IntegratedSecurity = true;
+				connectionString.IntegratedSecurity = true;
 			else
 			{
-				connection.UserID = m_UserName ?? string.Empty;
-				connection.Password = m_Password ?? string.Empty;
+				connectionString.UserID = m_UserName ?? string.Empty;
+				connectionString.Password = m_Password ?? string.Empty;
 			}
 			
-			connection.Pooling = false;
+			connectionString.Pooling = false;
 			
-			return connection.ToString();
+			return connectionString.ToString();
 		}
 
 		/// <summary>

@@ -154,7 +154,7 @@ namespace ReportDesignerApp
 				TypeConverter fc = TypeDescriptor.GetConverter(typeof(Font));
 				TypeConverter colc = TypeDescriptor.GetConverter(typeof(Color));
 				TypeConverter mc = TypeDescriptor.GetConverter(typeof(Margins));
-				string txt = string.Format(CultureInfo.InvariantCulture, "{0};{1};{2};{3};{4};{5};{6};{7};{8};{9};{10}",
+				return string.Format(CultureInfo.InvariantCulture, "{0};{1};{2};{3};{4};{5};{6};{7};{8};{9};{10}",
 					_name,
 					fc.ConvertToInvariantString(_fontHeader),
 					fc.ConvertToInvariantString(_fontLabel),
@@ -166,7 +166,6 @@ namespace ReportDesignerApp
 					colc.ConvertToInvariantString(_clrLine),
 					_widLine,
 					mc.ConvertToInvariantString(_margins));
-				return txt;
 			}
 			set
 			{

@@ -253,7 +253,7 @@ namespace ReportDesignerApp.Util
             }
 
             // build sections
-            int groupHeader = 5; // section type for GroupHeader1
+            int groupHeader = (int)SectionTypeEnum.GroupHeader1;
             // Groups are numbered outward to inward, so the innermost footer comes first in area
             // order. With 3 groups this starts at 4 + 2*3 = 10, and each footer area after that
             // steps down by 2.
