@@ -4281,20 +4281,20 @@ namespace CenterSpace.NMath.Core
 
       // now we find a q such that the remainder term in the Pade
       // approximation has norm less than delta.
-      double temp = delta;
+      double remainderBound = delta;
       // q is the smallest degree whose remainder bound Eps(q) drops below delta. Eps falls
       // quickly: q = 1 gives 0.167 and q = 2 gives 6.9e-4.
       int q = 0;
       // A delta at or below zero never satisfies the loop test, so the search keeps raising q.
-      while ( temp >= delta )
-        temp = Eps( ++q );
+      while ( remainderBound >= delta )
+        remainderBound = Eps( ++q );
 
-      // numer starts as the identity. It builds D(A1) = sum of (-1)^j c_j A1^j, while term builds
+      // denominator starts as the identity. It builds D(A1) = sum of (-1)^j c_j A1^j, while numerator builds
       // N(A1) = sum of c_j A1^j.
-      FloatMatrix numer = new FloatMatrix( A.Rows, A.Cols );
-      numer.Diagonal().Set( Slice.All, 1.0f );
-      FloatMatrix term = (FloatMatrix)numer.Clone();
-      FloatMatrix x = (FloatMatrix)numer.Clone();
+      FloatMatrix denominator = new FloatMatrix( A.Rows, A.Cols );
+      denominator.Diagonal().Set( Slice.All, 1.0f );
+      FloatMatrix numerator = (FloatMatrix)denominator.Clone();
+      FloatMatrix x = (FloatMatrix)denominator.Clone();
       // c is the Pade coefficient c_j, updated from c_{j-1} by a ratio.
       float c = 1.0f;
       // The sign alternates, starting negative for j = 1, which gives D its alternating signs.
@@ -4309,15 +4309,15 @@ namespace CenterSpace.NMath.Core
         c = c*(q - j + 1)/( ( 2*q - j + 1 )*j );
         // x is multiplied by A1 again, raising the power by one.
         x = NMathFunctions.Product( A1, x );
-        term += c*x;
-        // Only numer gets the alternating sign, so numer is D(A1) = N(-A1).
-        numer += sign*c*x;
+        numerator += c*x;
+        // Only denominator gets the alternating sign, so denominator is D(A1) = N(-A1).
+        denominator += sign*c*x;
         sign = -sign;
       }
 
-      // Solving numer*R1 = term gives R1 = D^-1 N, which approximates exp(A1) without forming an
+      // Solving denominator*R1 = numerator gives R1 = D^-1 N, which approximates exp(A1) without forming an
       // explicit inverse.
-      FloatMatrix R1 = NMathFunctions.Solve( numer, term );
+      FloatMatrix R1 = NMathFunctions.Solve( denominator, numerator );
 
       // need to square k times
       for ( int j = 1; j <= k; ++j )
@@ -5123,19 +5123,19 @@ namespace CenterSpace.NMath.Core
 
       // now we find a q such that the remainder term in the Pade
       // approximation has norm less than delta.
-      double temp = delta;
+      double remainderBound = delta;
       // Searches for the smallest q with Eps(q) < delta. Stricter tolerances need larger q.
       int q = 0;
-      while ( temp >= delta )
-        temp = Eps( ++q );
+      while ( remainderBound >= delta )
+        remainderBound = Eps( ++q );
 
-      // Numer and Term both start as the identity, the j = 0 term of D and N.
-      DoubleMatrix Numer = new DoubleMatrix( A.Rows, A.Cols );
-      Numer.Diagonal().Set( Slice.All, 1.0 );
-      DoubleMatrix Term = (DoubleMatrix)Numer.Clone();
-      DoubleMatrix X = (DoubleMatrix)Numer.Clone();
+      // Denominator and Numerator both start as the identity, the j = 0 term of D and N.
+      DoubleMatrix Denominator = new DoubleMatrix( A.Rows, A.Cols );
+      Denominator.Diagonal().Set( Slice.All, 1.0 );
+      DoubleMatrix Numerator = (DoubleMatrix)Denominator.Clone();
+      DoubleMatrix X = (DoubleMatrix)Denominator.Clone();
       double c = 1.0;
-      // The alternating sign starts at -1, so the A1 term enters Numer with a minus sign.
+      // The alternating sign starts at -1, so the A1 term enters Denominator with a minus sign.
       double sign = -1.0;
 
       for ( int j = 1; j <= q; ++j )
@@ -5145,15 +5145,15 @@ namespace CenterSpace.NMath.Core
         c = c*(q - j + 1)/( ( 2*q - j + 1 )*j );
         // X becomes A1^j.
         X = Product( A1, X );
-        Term += c*X;
-        // Numer collects D(A1) with alternating signs, while Term collects N(A1) with all signs
+        Numerator += c*X;
+        // Denominator collects D(A1) with alternating signs, while Numerator collects N(A1) with all signs
         // positive.
-        Numer += sign*c*X;
+        Denominator += sign*c*X;
         sign = -sign;
       }
 
       // R1 = D^-1 N, obtained by solving rather than inverting.
-      DoubleMatrix R1 = Solve( Numer, Term );
+      DoubleMatrix R1 = Solve( Denominator, Numerator );
 
       // need to square k times
       for ( int j = 1; j <= k; ++j )
@@ -5851,18 +5851,18 @@ namespace CenterSpace.NMath.Core
 
       // now we find a q such that the remainder term in the Pade
       // approximation has norm less than delta.
-      double temp = delta;
+      double remainderBound = delta;
       // q is the first degree with Eps(q) below delta. Here delta is a float widened to double for
       // the comparison.
       int q = 0;
-      while ( temp >= delta )
-        temp = Eps( ++q );
+      while ( remainderBound >= delta )
+        remainderBound = Eps( ++q );
 
       // Both polynomials start from the complex identity.
-      FloatComplexMatrix Numer = new FloatComplexMatrix( A.Rows, A.Cols );
-      Numer.Diagonal().Set( Slice.All, new FloatComplex( 1f ) );
-      FloatComplexMatrix Term = (FloatComplexMatrix)Numer.Clone();
-      FloatComplexMatrix X = (FloatComplexMatrix)Numer.Clone();
+      FloatComplexMatrix Denominator = new FloatComplexMatrix( A.Rows, A.Cols );
+      Denominator.Diagonal().Set( Slice.All, new FloatComplex( 1f ) );
+      FloatComplexMatrix Numerator = (FloatComplexMatrix)Denominator.Clone();
+      FloatComplexMatrix X = (FloatComplexMatrix)Denominator.Clone();
 
       // The float coefficient c_j is updated by a ratio each step.
       float c = 1.0f;
@@ -5874,15 +5874,15 @@ namespace CenterSpace.NMath.Core
         // fraction is kept.
         c = c*(q - j + 1)/( ( 2*q - j + 1 )*j );
         X = Product( A1, X );
-        // Term gets the coefficient as a complex number with zero imaginary part.
-        Term += new FloatComplex( c )*X;
+        // Numerator gets the coefficient as a complex number with zero imaginary part.
+        Numerator += new FloatComplex( c )*X;
         // sign*c is a float product. The alternating sign builds D(A1) = N(-A1).
-        Numer += new FloatComplex( sign*c )*X;
+        Denominator += new FloatComplex( sign*c )*X;
         sign = -sign;
       }
 
       // Solving gives R1 = D^-1 N, approximately exp(A1).
-      FloatComplexMatrix R1 = Solve( Numer, Term );
+      FloatComplexMatrix R1 = Solve( Denominator, Numerator );
 
       // need to square k times
       for ( int j = 1; j <= k; ++j )
@@ -6577,18 +6577,18 @@ namespace CenterSpace.NMath.Core
 
       // now we find a q such that the remainder term in the Pade
       // approximation has norm less than delta.
-      double temp = delta;
+      double remainderBound = delta;
       // q is the smallest degree whose Eps bound is below delta.
       int q = 0;
-      while ( temp >= delta )
-        temp = Eps( ++q );
+      while ( remainderBound >= delta )
+        remainderBound = Eps( ++q );
 
       // A real zero matrix cast to complex provides the zero start. The diagonal set below turns
       // it into the identity.
-      DoubleComplexMatrix Numer = (DoubleComplexMatrix) new DoubleMatrix( A.Rows, A.Cols );
-      Numer.Diagonal().Set( Slice.All, (DoubleComplex) 1.0 );
-      DoubleComplexMatrix Term = (DoubleComplexMatrix)Numer.Clone();
-      DoubleComplexMatrix X = (DoubleComplexMatrix)Numer.Clone();
+      DoubleComplexMatrix Denominator = (DoubleComplexMatrix) new DoubleMatrix( A.Rows, A.Cols );
+      Denominator.Diagonal().Set( Slice.All, (DoubleComplex) 1.0 );
+      DoubleComplexMatrix Numerator = (DoubleComplexMatrix)Denominator.Clone();
+      DoubleComplexMatrix X = (DoubleComplexMatrix)Denominator.Clone();
 
       // The double coefficient c_j starts at c_0 = 1.
       double c = 1.0;
@@ -6600,14 +6600,14 @@ namespace CenterSpace.NMath.Core
         c = c*(q - j + 1)/( ( 2*q - j + 1 )*j );
         // X is raised to A1^j.
         X = Product( A1, X );
-        Term += (DoubleComplex)c*X;
-        // The alternating sign on Numer yields D(A1). Term stays N(A1).
-        Numer += (DoubleComplex)( sign*c )*X;
+        Numerator += (DoubleComplex)c*X;
+        // The alternating sign on Denominator yields D(A1). Numerator stays N(A1).
+        Denominator += (DoubleComplex)( sign*c )*X;
         sign = -sign;
       }
 
       // Solving gives R1 = D^-1 N.
-      DoubleComplexMatrix R1 = Solve( Numer, Term );
+      DoubleComplexMatrix R1 = Solve( Denominator, Numerator );
 
       // need to square k times
       for ( int j = 1; j <= k; ++j )
