@@ -97,15 +97,15 @@ namespace CenterSpace.NMath.Core {
 			DoubleVector functionArguments = TranslateNodesToInterval( nodes );
 			functionArguments.Transform( function.Function );
 
-			int castIndex = functionValues_.Length;
+			int oldLength = functionValues_.Length;
 			// functionValues_ grows from 5 Gauss pair sums to 10 entries, which line up with the
 			// first 10 weights of weightsGK21_: the five Gauss weights come first, then the five
 			// Kronrod ones.
-			functionValues_.Resize( castIndex + functionArguments.Length/2 );
+			functionValues_.Resize( oldLength + functionArguments.Length/2 );
 
 			// Each entry is f(-x) + f(x) for one node: the first half holds the negated nodes, and
 			// the reversed second half holds the matching positive ones.
-			functionValues_[new Range(castIndex,Position.End)] =
+			functionValues_[new Range(oldLength,Position.End)] =
 				functionArguments[new Range(0,functionArguments.Length/2-1)] +
 				functionArguments[new Range(functionArguments.Length-1,functionArguments.Length/2,-1)];
 
@@ -148,9 +148,9 @@ namespace CenterSpace.NMath.Core {
 			// The error is given a floor of 50 machine epsilons relative to the absolute integral,
 			// except when that integral is small enough for the floor to underflow.
 			if (absFunctionEstimate_ > Double.Epsilon/(50.0*machineEpsilon) ) {
-				double halfEps = 50.0 * machineEpsilon * absFunctionEstimate_;
-				if (halfEps > error)
-					error = halfEps;
+				double errorFloor = 50.0 * machineEpsilon * absFunctionEstimate_;
+				if (errorFloor > error)
+					error = errorFloor;
 			}
 
 			return error;
@@ -170,30 +170,30 @@ namespace CenterSpace.NMath.Core {
 		}
 
 		private void GetErrorEstimates( double lower, double upper, double resultGK21 ) {
-			DoubleVector tempFunctionValue = functionValues_.Apply( NMathFunctions.AbsFunction );
+			DoubleVector absFunctionValues = functionValues_.Apply( NMathFunctions.AbsFunction );
 
 			absFunctionEstimate_ =
 				weightsGK21_[weightsGK21_.Length-1]*System.Math.Abs(functionValueAtCenter_);
 
 			absFunctionEstimate_ +=
-				NMathFunctions.Dot( tempFunctionValue, weightsGK21_[new Slice(0,weightsGK21_.Length-1)] );
+				NMathFunctions.Dot( absFunctionValues, weightsGK21_[new Slice(0,weightsGK21_.Length-1)] );
 
 			absFunctionEstimate_ *= System.Math.Abs(intervalHalfLength_);
 
 			// resultGK21 divided by the half length is the weighted sum on [-1, 1]; the weights
 			// add up to 2, so half of it is the mean value of f.
-			double abscissaValue = 0.5*resultGK21/intervalHalfLength_;
+			double meanValue = 0.5*resultGK21/intervalHalfLength_;
 
-			DoubleVector tempFunctionSample =
-				(functionValues_ - 2.0*abscissaValue);
+			DoubleVector deviations =
+				(functionValues_ - 2.0*meanValue);
 
-			tempFunctionSample.Transform( NMathFunctions.AbsFunction );
+			deviations.Transform( NMathFunctions.AbsFunction );
 
 			absScaledFunctionEstimate_ =
-				weightsGK21_[weightsGK21_.Length-1]*System.Math.Abs(functionValueAtCenter_-abscissaValue);
+				weightsGK21_[weightsGK21_.Length-1]*System.Math.Abs(functionValueAtCenter_-meanValue);
 
 			absScaledFunctionEstimate_ +=
-				NMathFunctions.Dot( tempFunctionSample, weightsGK21_[new Slice(0,weightsGK21_.Length-1)] );
+				NMathFunctions.Dot( deviations, weightsGK21_[new Slice(0,weightsGK21_.Length-1)] );
 
 			absScaledFunctionEstimate_ *= System.Math.Abs(intervalHalfLength_);
 
