@@ -59,12 +59,12 @@ public class RiddersDifferentiator : IDifferentiator {
 
 
     public RiddersDifferentiator(SerializationInfo si, StreamingContext ctx) {
-        order_ = si.GetInt32("Order");
-        maximumOrder_ = si.GetInt32("MaximumOrder");
-        tolerance_ = si.GetDouble("Tolerance");
+        order_ = si.GetInt32(OrderName);
+        maximumOrder_ = si.GetInt32(MaximumOrderName);
+        tolerance_ = si.GetDouble(ToleranceName);
 
-        errorEstimate_ = si.GetDouble("Error");
-        tableau_ = (DoubleMatrix?)si.GetValue("Tableau", typeof(DoubleMatrix));
+        errorEstimate_ = si.GetDouble(ErrorName);
+        tableau_ = (DoubleMatrix?)si.GetValue(TableauName, typeof(DoubleMatrix));
     }
 
     #region Properties
@@ -136,7 +136,7 @@ public class RiddersDifferentiator : IDifferentiator {
     #region IDifferentiator Members
 
     public double Differentiate(OneVariableFunction f, double x) {
-        double error, currentAnswer;
+        double error, diagonalChange;
 
         double step = STEP_SIZE;
         if (tableau_ == null) {
@@ -182,12 +182,12 @@ public class RiddersDifferentiator : IDifferentiator {
 
 
             if (tolerance_ > 0.0) {
-                currentAnswer = (tableau_[i, i] - tableau_[i - 1, i - 1]);
+                diagonalChange = (tableau_[i, i] - tableau_[i - 1, i - 1]);
 
                 // Stops when the newest diagonal entry moved by more than SAFE times the best
                 // error, taken as a sign that smaller steps no longer help, or once the tolerance
                 // is met. A non-positive tolerance disables early stopping.
-                if (Math.Abs(currentAnswer) > SAFE * errorEstimate_ || errorEstimate_ <= tolerance_) {
+                if (Math.Abs(diagonalChange) > SAFE * errorEstimate_ || errorEstimate_ <= tolerance_) {
                     return result;
                 }
             }
