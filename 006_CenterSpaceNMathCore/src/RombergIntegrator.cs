@@ -121,11 +121,9 @@ public class RombergIntegrator : IIntegrator {
 
     #region ICloneable Members
     public object Clone() {
-        RombergIntegrator newIntegrator = new RombergIntegrator(tolerance_, maximumOrder_) {
+        return new RombergIntegrator(tolerance_, maximumOrder_) {
             errorEstimate_ = errorEstimate_, order_ = order_, tableau_ = (DoubleMatrix)tableau_.Clone()
         };
-
-        return newIntegrator;
     }
     #endregion
 
@@ -149,8 +147,8 @@ public class RombergIntegrator : IIntegrator {
         double integral;
         // Room for the finest grid: 2^maximumOrder_ + 1 samples, which is 1,048,577 doubles for
         // the default order of 20.
-        int panelCount2 = (int)Math.Pow(2.0, (double)maximumOrder_);
-        DoubleVector vals = new DoubleVector(panelCount2 + 1);
+        int maxPanelCount = (int)Math.Pow(2.0, maximumOrder_);
+        DoubleVector vals = new DoubleVector(maxPanelCount + 1);
         vals[0] = f.Invoke(a);
         vals[vals.Length - 1] = f.Invoke(b);
 
@@ -168,7 +166,7 @@ public class RombergIntegrator : IIntegrator {
         // Loop until desired accuracy achieved
         int i = 0;
         double result = tableau_[0, 0];
-        int decrement = panelCount2;
+        int sampleStride = maxPanelCount;
         Range range = new Range(0, 1);
 
         for (; ;) {
@@ -181,12 +179,12 @@ public class RombergIntegrator : IIntegrator {
             ++i; // Next order
             panelCount *= 2; // Double number of panels
             h /= 2.0; // halve the step size
-            decrement /= 2;
+            sampleStride /= 2;
             // Trapezoidal Rule 
 
-            range.Set(0, Position.End, decrement);
+            range.Set(0, Position.End, sampleStride);
 
-            // decrement halves on each pass, so with panelCount panels this selects panelCount + 1
+            // sampleStride halves on each pass, so with panelCount panels this selects panelCount + 1
             // entries spaced h apart.
             DoubleVector newVals = vals[range];
             for (int j = 1; j <= panelCount; j++) {
@@ -229,7 +227,7 @@ public class RombergIntegrator : IIntegrator {
         return result; // estimate at order i
     }
 
-    private double Estimate(int order, int panels) => tableau_[panels, order];
+    private double Estimate(int order, int refinement) => tableau_[refinement, order];
 
 
     #endregion
