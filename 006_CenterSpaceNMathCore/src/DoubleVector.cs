@@ -451,10 +451,10 @@ namespace CenterSpace.NMath.Core
       // Element hashes are combined with XOR, so the order of elements does not matter and equal
       // pairs cancel. For example, [5, 5] hashes to 1, the same as an empty vector. The hash
       // follows the contents, so a vector must not be mutated while it is used as a key.
-      int ax = 1;
+      int hash = 1;
       for (int i = 0; i < numElements_; i++)
-        ax ^= this[i].GetHashCode();
-      return ax;
+        hash ^= this[i].GetHashCode();
+      return hash;
     }
     #endregion
 
@@ -1493,10 +1493,10 @@ namespace CenterSpace.NMath.Core
     /// <include file='NMathCoreComments.xml' path='//Class[@name="DoubleVector"]/Method[@name="OP_Division(Double,DoubleVector)"]/*' />
     public static DoubleVector operator /(double s, DoubleVector v)
     {
-      // iv starts filled with s and is divided in place by v, giving s / v[i].
-      DoubleVector iv = new DoubleVector(v.numElements_, s);
-      Blas.Divide(v.numElements_, iv.block_, iv.stride_, v.block_, v.stride_);
-      return iv;
+      // result starts filled with s and is divided in place by v, giving s / v[i].
+      DoubleVector result = new DoubleVector(v.numElements_, s);
+      Blas.Divide(v.numElements_, result.block_, result.stride_, v.block_, v.stride_);
+      return result;
     }
     #endregion // operator overloads   
   }

@@ -277,13 +277,13 @@ namespace CenterSpace.NMath.Core
     public float OneNorm()
     {
       // Starts at 0, so a matrix with no columns has norm 0.
-      float sum = 0.0F;
+      float max = 0.0F;
       for (int j = 0; j < cols_; j++)
       {
-        float tempSum = NMathFunctions.AbsSum(Col(j));
-        sum = (tempSum > sum) ? tempSum : sum;
+        float colSum = NMathFunctions.AbsSum(Col(j));
+        max = (colSum > max) ? colSum : max;
       }
-      return sum;
+      return max;
     }
 
     /// <summary>
@@ -294,13 +294,13 @@ namespace CenterSpace.NMath.Core
     /// </remarks>
     public float InfinityNorm()
     {
-      float sum = 0.0F;
+      float max = 0.0F;
       for (int i = 0; i < rows_; i++)
       {
-        float tempSum = NMathFunctions.AbsSum(Row(i));
-        sum = (tempSum > sum) ? tempSum : sum;
+        float rowSum = NMathFunctions.AbsSum(Row(i));
+        max = (rowSum > max) ? rowSum : max;
       }
-      return sum;
+      return max;
     }
 
     /// <summary>

@@ -442,13 +442,13 @@ namespace CenterSpace.NMath.Core {
          // XOR of element hashes, so equal matrices always get equal hashes, as Equals requires.
          // The result does not depend on element order, so a matrix and a permutation of its
          // elements hash the same. Shape is not part of the hash.
-         int sum = 1;
+         int hash = 1;
          for (int i = 0; i < rows_; i++)
             for (int j = 0; j < cols_; j++)
             {
-               sum ^= this[i, j].GetHashCode();
+               hash ^= this[i, j].GetHashCode();
             }
-         return sum;
+         return hash;
       }
 
       /// <summary>
