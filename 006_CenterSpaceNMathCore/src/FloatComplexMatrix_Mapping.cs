@@ -101,16 +101,16 @@ namespace CenterSpace.NMath.Core
     /// The following example shows how to retreive and set the first column
     /// of a matrix. The matrix is size 2x2.
     /// <code>
-    /// Matrix A(2, 2, NMatHMathFunctions.Ramp);  // A = | 0 1 | 
+    /// Matrix A(2, 2, NMathFunctions.Ramp);  // A = | 0 1 | 
     ///                                           //     | 2 3 |
     /// // v refers to the elements 0 and 2.
-    /// Vector v = A[Slice.SliceAll, 0];
+    /// Vector v = A[Slice.All, 0];
     /// 
     /// v[1] = -4; // A = | 0 -4 |
     ///            //     | 2  3 |
     /// 
     /// // Now set the second column
-    /// A[Slice.SliceAll, 1] = 2*v;  
+    /// A[Slice.All, 1] = 2*v;  
     /// // A = |  0  0  |
     /// //     | -8  8  |
     /// </code>
@@ -176,13 +176,13 @@ namespace CenterSpace.NMath.Core
     /// set various submatrices.
     /// The matrix is 3x3.
     /// <code>
-    /// Matrix A(3, 3, NMatHMathFunctions.Ramp);
+    /// Matrix A(3, 3, NMathFunctions.Ramp);
     /// // A = | 0 1 2 |
     /// //     | 3 4 5 |
     /// //     | 6 7 8 |
     /// 
     /// // Get all rows, only left two columns
-    /// Matrix B(3, 2, NMatHMathFunctions.PositiveInts);
+    /// Matrix B(3, 2, NMathFunctions.PositiveInts);
     /// // B = | 1 2 | 
     /// //     | 3 4 |
     /// //     | 5 6 |
@@ -254,7 +254,7 @@ namespace CenterSpace.NMath.Core
     /// The following example shows how to retreive and set the second row
     /// of a matrix. The matrix is size 2x2.
     /// <code>
-    /// Matrix A(2, 2, NMatHMathFunctions.Ramp);  // A = | 0 1 | 
+    /// Matrix A(2, 2, NMathFunctions.Ramp);  // A = | 0 1 | 
     ///                                           //     | 2 3 |
     /// // v refers to the right two elements of A.
     /// Vector v = A[1, Slice.All];

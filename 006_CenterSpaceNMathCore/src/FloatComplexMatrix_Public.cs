@@ -93,7 +93,7 @@ namespace CenterSpace.NMath.Core
     /// The following example shows how to retreive and set the first column
     /// of a matrix. The matrix is size 2x2.
     /// <code>
-    /// Matrix A(2, 2, NMatHMathFunctions.Ramp);  // A = | 0 1 | 
+    /// Matrix A(2, 2, NMathFunctions.Ramp);  // A = | 0 1 | 
     ///                                           //     | 2 3 |
     /// // v refers to the elements 0 and 2.
     /// Vector v = A.Col(0);
@@ -129,7 +129,7 @@ namespace CenterSpace.NMath.Core
     /// The following example shows how to retreive and set the first row
     /// of a matrix. The matrix is size 2x2.
     /// <code>
-    /// Matrix A(2, 2, NMatHMathFunctions.Ramp);  // A = | 0 1 | 
+    /// Matrix A(2, 2, NMathFunctions.Ramp);  // A = | 0 1 | 
     ///                                           //     | 2 3 |
     /// // v refers to the elements 1 and 3.
     /// Vector v = A.Row(1);

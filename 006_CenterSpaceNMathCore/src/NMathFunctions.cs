@@ -25,8 +25,8 @@ namespace CenterSpace.NMath.Core
     /// <summary>
     /// float-based <c>abs</c> function.
     /// </summary>
-    /// <param name="f">Takes <see cref="System.Float"/> as input</param>
-    /// <returns>Absolute value of <c>f</c> as a <see cref="System.Float"/>.</returns>
+    /// <param name="f">Takes <see cref="System.Single"/> as input</param>
+    /// <returns>Absolute value of <c>f</c> as a <see cref="System.Single"/>.</returns>
     public static float Abs( float f )
     {
       // Math.Abs has a float overload, so the cast only restates the type. No widening to double
@@ -36,8 +36,8 @@ namespace CenterSpace.NMath.Core
     /// <summary>
     /// float-based <c>acos</c> function.
     /// </summary>
-    /// <param name="f">Takes <see cref="System.Float"/> as input</param>
-    /// <returns>Arc cosine of <c>f</c> as a <see cref="System.Float"/>.</returns>
+    /// <param name="f">Takes <see cref="System.Single"/> as input</param>
+    /// <returns>Arc cosine of <c>f</c> as a <see cref="System.Single"/>.</returns>
     public static float Acos( float f )
     {
       // The float is widened to double for Math.Acos and narrowed back, so the result carries only
@@ -47,8 +47,8 @@ namespace CenterSpace.NMath.Core
     /// <summary>
     /// float-based <c>asin</c> function.
     /// </summary>
-    /// <param name="f">Takes <see cref="System.Float"/> as input</param>
-    /// <returns>Arc sine of <c>f</c> as a <see cref="System.Float"/>.</returns>
+    /// <param name="f">Takes <see cref="System.Single"/> as input</param>
+    /// <returns>Arc sine of <c>f</c> as a <see cref="System.Single"/>.</returns>
     public static float Asin( float f )
     {
       // Inputs outside [-1, 1] give NaN, as with Acos.
@@ -57,8 +57,8 @@ namespace CenterSpace.NMath.Core
     /// <summary>
     /// float-based <c>atan</c> function.
     /// </summary>
-    /// <param name="f">Takes <see cref="System.Float"/> as input</param>
-    /// <returns>Arc tangent of <c>f</c> as a <see cref="System.Float"/>.</returns>
+    /// <param name="f">Takes <see cref="System.Single"/> as input</param>
+    /// <returns>Arc tangent of <c>f</c> as a <see cref="System.Single"/>.</returns>
     public static float Atan( float f )
     {
       return (float) Math.Atan( (double) f );
@@ -67,12 +67,12 @@ namespace CenterSpace.NMath.Core
     /// float-based <c>atan2</c> function.
     /// </summary>
     /// <param name="f">
-    /// first Takes <see cref="System.Float"/> as input
+    /// first Takes <see cref="System.Single"/> as input
     /// </param>
     /// <param name="g">
-    /// second Takes <see cref="System.Float"/> as input
+    /// second Takes <see cref="System.Single"/> as input
     /// </param>
-    /// <returns>Four-quadrant arctan of the parameters as a <see cref="System.Float"/></returns>
+    /// <returns>Four-quadrant arctan of the parameters as a <see cref="System.Single"/></returns>
     public static float Atan2( float f, float g )
     {
       // f is the y (ordinate) argument and g is the x argument, the same order Math.Atan2 takes.
@@ -82,10 +82,10 @@ namespace CenterSpace.NMath.Core
     /// <summary>
     /// float-based <c>ceil</c> function.
     /// </summary>
-    /// <param name="f">Takes <see cref="System.Float"/> as input</param>
+    /// <param name="f">Takes <see cref="System.Single"/> as input</param>
     /// <returns>
     ///	Smallest integer greater than or equal to
-    /// <c>f</c> as a <see cref="System.Float"/>.
+    /// <c>f</c> as a <see cref="System.Single"/>.
     /// </returns>
     public static float Ceil( float f )
     {
@@ -95,8 +95,8 @@ namespace CenterSpace.NMath.Core
     /// <summary>
     /// float-based <c>cos</c> function.
     /// </summary>
-    /// <param name="f">Takes <see cref="System.Float"/> as input</param>
-    /// <returns>Cosine of <c>f</c> as a <see cref="System.Float"/>.</returns>
+    /// <param name="f">Takes <see cref="System.Single"/> as input</param>
+    /// <returns>Cosine of <c>f</c> as a <see cref="System.Single"/>.</returns>
     public static float Cos( float f )
     {
       return (float) Math.Cos( (double) f );
@@ -104,8 +104,8 @@ namespace CenterSpace.NMath.Core
     /// <summary>
     /// float-based <c>cosh</c> function.
     /// </summary>
-    /// <param name="f">Takes <see cref="System.Float"/> as input</param>
-    /// <returns>Hyperbolic cosine of <c>f</c> as a <see cref="System.Float"/>.</returns>
+    /// <param name="f">Takes <see cref="System.Single"/> as input</param>
+    /// <returns>Hyperbolic cosine of <c>f</c> as a <see cref="System.Single"/>.</returns>
     public static float Cosh( float f )
     {
       return (float) Math.Cosh( (double) f );
@@ -113,8 +113,8 @@ namespace CenterSpace.NMath.Core
     /// <summary>
     /// float-based <c>exp</c> function.
     /// </summary>
-    /// <param name="f">Takes <see cref="System.Float"/> as input</param>
-    /// <returns>Exponential of <c>f</c> as a <see cref="System.Float"/>.</returns>
+    /// <param name="f">Takes <see cref="System.Single"/> as input</param>
+    /// <returns>Exponential of <c>f</c> as a <see cref="System.Single"/>.</returns>
     public static float Exp( float f )
     {
       return (float) Math.Exp( (double) f );
@@ -122,10 +122,10 @@ namespace CenterSpace.NMath.Core
     /// <summary>
     /// float-based <c>floor</c> function.
     /// </summary>
-    /// <param name="f">Takes <see cref="System.Float"/> as input</param>
+    /// <param name="f">Takes <see cref="System.Single"/> as input</param>
     /// <returns>
     ///	Largest integer less than or equal to <c>f</c>
-    /// as a <see cref="System.Float"/>.
+    /// as a <see cref="System.Single"/>.
     /// </returns>
     public static float Floor( float f )
     {
@@ -135,8 +135,8 @@ namespace CenterSpace.NMath.Core
     /// <summary>
     /// float-based <c>log</c> function.
     /// </summary>
-    /// <param name="f">Takes <see cref="System.Float"/> as input</param>
-    /// <returns>Natural log of <c>f</c> as a <see cref="System.Float"/>.</returns>
+    /// <param name="f">Takes <see cref="System.Single"/> as input</param>
+    /// <returns>Natural log of <c>f</c> as a <see cref="System.Single"/>.</returns>
     public static float Log( float f )
     {
       // Zero gives negative infinity and negative input gives NaN, following Math.Log.
@@ -145,8 +145,8 @@ namespace CenterSpace.NMath.Core
     /// <summary>
     /// float-based <c>log10</c> function.
     /// </summary>
-    /// <param name="f">Takes <see cref="System.Float"/> as input</param>
-    /// <returns>Base 10 log of <c>f</c> as a <see cref="System.Float"/>.</returns>
+    /// <param name="f">Takes <see cref="System.Single"/> as input</param>
+    /// <returns>Base 10 log of <c>f</c> as a <see cref="System.Single"/>.</returns>
     public static float Log10( float f )
     {
       // Zero and negative input behave as in Log.
@@ -155,9 +155,9 @@ namespace CenterSpace.NMath.Core
     /// <summary>
     /// float-based <c>pow</c> function.
     /// </summary>
-    /// <param name="f">Takes <see cref="System.Float"/> as first element</param>
-    /// <param name="g">Takes <see cref="System.Float"/> as second element</param>
-    /// <returns>Raises <c>f</c> to the power of <c>g</c> as a <see cref="System.Float"/>.</returns>
+    /// <param name="f">Takes <see cref="System.Single"/> as first element</param>
+    /// <param name="g">Takes <see cref="System.Single"/> as second element</param>
+    /// <returns>Raises <c>f</c> to the power of <c>g</c> as a <see cref="System.Single"/>.</returns>
     public static float Pow( float f, float g )
     {
       // Computed in double and then narrowed, so results beyond float range become infinity after
@@ -167,8 +167,8 @@ namespace CenterSpace.NMath.Core
     /// <summary>
     /// float-based <c>round</c> function.
     /// </summary>
-    /// <param name="f">Takes <see cref="System.Float"/> as first element</param>
-    /// <param name="d">Takes <see cref="System.Float"/> as second element</param>
+    /// <param name="f">Takes <see cref="System.Single"/> as first element</param>
+    /// <param name="d">Takes <see cref="System.Single"/> as second element</param>
     /// <returns>
     ///	Rounds <c>f</c> to <c>d</c> fractional digits.
     /// </returns>
@@ -183,8 +183,8 @@ namespace CenterSpace.NMath.Core
     /// <summary>
     /// float-based <c>sin</c> function.
     /// </summary>
-    /// <param name="f">Takes <see cref="System.Float"/> as input</param>
-    /// <returns>Sine of <c>f</c> as a <see cref="System.Float"/>.</returns>
+    /// <param name="f">Takes <see cref="System.Single"/> as input</param>
+    /// <returns>Sine of <c>f</c> as a <see cref="System.Single"/>.</returns>
     public static float Sin( float f )
     {
       return (float) Math.Sin( (double) f );
@@ -192,8 +192,8 @@ namespace CenterSpace.NMath.Core
     /// <summary>
     /// float-based <c>sinh</c> function.
     /// </summary>
-    /// <param name="f">Takes <see cref="System.Float"/> as input</param>
-    /// <returns>Hyperbolic sine of <c>f</c> as a <see cref="System.Float"/>.</returns>
+    /// <param name="f">Takes <see cref="System.Single"/> as input</param>
+    /// <returns>Hyperbolic sine of <c>f</c> as a <see cref="System.Single"/>.</returns>
     public static float Sinh( float f )
     {
       return (float) Math.Sinh( (double) f );
@@ -201,8 +201,8 @@ namespace CenterSpace.NMath.Core
     /// <summary>
     /// Square root of <c>f</c>.
     /// </summary>
-    /// <param name="f">Takes <see cref="System.Float"/> as input</param>
-    /// <returns>Square root of <c>f</c> as a <see cref="System.Float"/>.</returns>
+    /// <param name="f">Takes <see cref="System.Single"/> as input</param>
+    /// <returns>Square root of <c>f</c> as a <see cref="System.Single"/>.</returns>
     public static float Sqrt( float f )
     {
       // Negative input gives NaN. The real square root never returns a complex result.
@@ -211,8 +211,8 @@ namespace CenterSpace.NMath.Core
     /// <summary>
     /// float-based <c>tan</c> function.
     /// </summary>
-    /// <param name="f">Takes <see cref="System.Float"/> as input</param>
-    /// <returns>Tangent of <c>f</c> as a <see cref="System.Float"/>.</returns>
+    /// <param name="f">Takes <see cref="System.Single"/> as input</param>
+    /// <returns>Tangent of <c>f</c> as a <see cref="System.Single"/>.</returns>
     public static float Tan( float f )
     {
       // Near odd multiples of pi/2 the result becomes very large, because cos is close to zero
@@ -222,8 +222,8 @@ namespace CenterSpace.NMath.Core
     /// <summary>
     /// float-based <c>tanh</c> function.
     /// </summary>
-    /// <param name="f">Takes <see cref="System.Float"/> as input</param>
-    /// <returns>Hyperbolic tangent of <c>f</c> as a <see cref="System.Float"/>.</returns>
+    /// <param name="f">Takes <see cref="System.Single"/> as input</param>
+    /// <returns>Hyperbolic tangent of <c>f</c> as a <see cref="System.Single"/>.</returns>
     public static float Tanh( float f )
     {
       return (float) Math.Tanh( (double) f );
@@ -357,7 +357,7 @@ namespace CenterSpace.NMath.Core
     /// double-based <c>round</c> function.
     /// </summary>
     /// <param name="d">Takes <see cref="System.Double"/> as first element</param>
-    /// <param name="i">Takes <see cref="System.Integer"/> as second element</param>
+    /// <param name="i">Takes <see cref="System.Int32"/> as second element</param>
     /// <returns>
     ///	Rounds <c>d</c> to <c>i</c> fractional digits.
     /// </returns>
@@ -396,7 +396,7 @@ namespace CenterSpace.NMath.Core
     /// FloatComplex-based <c>abs</c> function.
     /// </summary>
     /// <param name="c">Takes <see cref="FloatComplex"/> as input</param>
-    /// <returns>Absolute value of <c>c</c> as a <see cref="System.Float"/>.</returns>
+    /// <returns>Absolute value of <c>c</c> as a <see cref="System.Single"/>.</returns>
     public static float Abs( FloatComplex c )
     {
       // norm
@@ -462,7 +462,7 @@ namespace CenterSpace.NMath.Core
     /// where the exponent is an integer.
     /// </summary>
     /// <param name="c">Takes <see cref="FloatComplex"/> as first parameter</param>
-    /// <param name="n">Takes <see cref="System.Int"/> as second parameter</param>
+    /// <param name="n">Takes <see cref="System.Int32"/> as second parameter</param>
     /// <returns><c>c</c> raised to the power of <c>n</c> as a <see cref="FloatComplex"/>.</returns>
     public static FloatComplex Pow( FloatComplex c, int n )
     {
@@ -487,7 +487,7 @@ namespace CenterSpace.NMath.Core
     /// <summary>
     /// FloatComplex-based <c>pow</c> function.
     /// </summary>
-    /// <param name="x">Takes <see cref="System.Float"/> as first parameter</param>
+    /// <param name="x">Takes <see cref="System.Single"/> as first parameter</param>
     /// <param name="n">Takes <see cref="FloatComplex"/> as second parameter</param>
     /// <returns><c>x</c> raised to the power of <c>n</c> as a <see cref="FloatComplex"/>.</returns>
     public static FloatComplex Pow( float x, FloatComplex n )
@@ -500,7 +500,7 @@ namespace CenterSpace.NMath.Core
     /// FloatComplex-based <c>pow</c> function.
     /// </summary>
     /// <param name="c">Takes <see cref="FloatComplex"/> as first parameter</param>
-    /// <param name="n">Takes <see cref="System.Float"/> as second parameter</param>
+    /// <param name="n">Takes <see cref="System.Single"/> as second parameter</param>
     /// <returns><c>c</c> raised to the power of <c>n</c> as a <see cref="FloatComplex"/>.</returns>
     public static FloatComplex Pow( FloatComplex c, float n )
     {
@@ -670,7 +670,7 @@ namespace CenterSpace.NMath.Core
     /// <param name="c">
     /// Takes <see cref="FloatComplex"/> as input
     /// </param>
-    /// <returns>The real part of <c>c</c> as a <see cref="System.Float"/></returns>
+    /// <returns>The real part of <c>c</c> as a <see cref="System.Single"/></returns>
     public static float Real( FloatComplex c )
     {
       // Accessor wrapped as a method so it can be bound to FloatComplexUnaryFunction2 for Apply
@@ -683,7 +683,7 @@ namespace CenterSpace.NMath.Core
     /// <param name="c">
     /// Takes <see cref="FloatComplex"/> as input
     /// </param>
-    /// <returns>The imaginary part of <c>c</c> as a <see cref="System.Float"/></returns>
+    /// <returns>The imaginary part of <c>c</c> as a <see cref="System.Single"/></returns>
     public static float Imag( FloatComplex c )
     {
       // Accessor wrapped as a method, as with Real.
@@ -758,7 +758,7 @@ namespace CenterSpace.NMath.Core
     /// where the exponent is an integer.
     /// </summary>
     /// <param name="c">Takes <see cref="DoubleComplex"/> as first parameter</param>
-    /// <param name="n">Takes <see cref="System.Int"/> as second parameter</param>
+    /// <param name="n">Takes <see cref="System.Int32"/> as second parameter</param>
     /// <returns><c>c</c> raised to the power of <c>n</c> as a <see cref="DoubleComplex"/>.</returns>
     public static DoubleComplex Pow( DoubleComplex c, int n )
     {
@@ -1409,19 +1409,19 @@ namespace CenterSpace.NMath.Core
     /// </summary>
     public static DoubleComplexVectorFunction DoubleComplexVarianceFunction = new DoubleComplexVectorFunction( Variance );
     /// <summary>
-    /// Takes <see cref="System.Float"/> as parameter and returns <see cref="System.Float"/>.
+    /// Takes <see cref="System.Single"/> as parameter and returns <see cref="System.Single"/>.
     /// </summary>
     public delegate float FloatUnaryFunction( float x );
     /// <summary>
-    /// Takes <see cref="System.Float"/> and <see cref="System.Int"/> as parameters and returns <see cref="System.Float"/>.
+    /// Takes <see cref="System.Single"/> and <see cref="System.Int32"/> as parameters and returns <see cref="System.Single"/>.
     /// </summary>
     public delegate float FloatIntFunction( float x, int y );
     /// <summary>
-    /// Takes <see cref="System.Float"/> as parameter and returns <see cref="System.Float"/>.
+    /// Takes <see cref="System.Single"/> as parameter and returns <see cref="System.Single"/>.
     /// </summary>
     public delegate float FloatBinaryFunction( float x, float y );
     /// <summary>
-    /// Takes <see cref="FloatVector"/> as parameter and returns <see cref="System.Float"/>.
+    /// Takes <see cref="FloatVector"/> as parameter and returns <see cref="System.Single"/>.
     /// </summary>
     public delegate float FloatVectorFloatFunction( FloatVector v );
     /// <summary>
@@ -1429,7 +1429,7 @@ namespace CenterSpace.NMath.Core
     /// </summary>
     public delegate double DoubleUnaryFunction( double x );
     /// <summary>
-    /// Takes <see cref="System.Double"/> and <see cref="System.Int"/> as parameters and returns <see cref="System.Double"/>.
+    /// Takes <see cref="System.Double"/> and <see cref="System.Int32"/> as parameters and returns <see cref="System.Double"/>.
     /// </summary>
     public delegate double DoubleIntFunction( double x, int y );
     /// <summary>
@@ -1445,11 +1445,11 @@ namespace CenterSpace.NMath.Core
     /// </summary>
     public delegate FloatComplex FloatComplexUnaryFunction( FloatComplex x );
     /// <summary>
-    /// Takes <see cref="FloatComplex"/> as parameter and returns <see cref="System.Float"/>
+    /// Takes <see cref="FloatComplex"/> as parameter and returns <see cref="System.Single"/>
     /// </summary>
     public delegate float FloatComplexUnaryFunction2( FloatComplex x );
     /// <summary>
-    /// Takes <see cref="FloatComplex"/> and <see cref="System.Int"/> as parameters and returns <see cref="FloatComplex"/>.
+    /// Takes <see cref="FloatComplex"/> and <see cref="System.Int32"/> as parameters and returns <see cref="FloatComplex"/>.
     /// </summary>
     public delegate FloatComplex FloatComplexIntFunction( FloatComplex x, int y );
     /// <summary>
@@ -1469,7 +1469,7 @@ namespace CenterSpace.NMath.Core
     /// </summary>
     public delegate double DoubleComplexUnaryFunction2( DoubleComplex x );
     /// <summary>
-    /// Takes <see cref="DoubleComplex"/> and <see cref="System.Int"/> as parameters and returns <see cref="DoubleComplex"/>.
+    /// Takes <see cref="DoubleComplex"/> and <see cref="System.Int32"/> as parameters and returns <see cref="DoubleComplex"/>.
     /// </summary>
     public delegate DoubleComplex DoubleComplexIntFunction( DoubleComplex x, int y );
     /// <summary>
@@ -1497,11 +1497,11 @@ namespace CenterSpace.NMath.Core
     /// </summary>
     public delegate bool BooleanFunction();
     /// <summary>
-    /// Takes <see cref="System.Bool"/> as parameter and returns <see cref="System.Bool"/>.
+    /// Takes <see cref="System.Boolean"/> as parameter and returns <see cref="System.Boolean"/>.
     /// </summary>
     public delegate bool BooleanUnaryFunction( bool b );
     /// <summary>
-    /// Takes <see cref="System.Bool"/> as parameters and returns <see cref="System.Bool"/>.
+    /// Takes <see cref="System.Boolean"/> as parameters and returns <see cref="System.Boolean"/>.
     /// </summary>
     public delegate bool BooleanBinaryFunction( bool b1, bool b2 );
     /// <summary>
@@ -1521,11 +1521,11 @@ namespace CenterSpace.NMath.Core
     /// </summary>
     public delegate int IntFunction();
     /// <summary>
-    /// Takes <see cref="System.Int"/> as parameter and returns <see cref="System.Int"/>.
+    /// Takes <see cref="System.Int32"/> as parameter and returns <see cref="System.Int32"/>.
     /// </summary>
     public delegate int IntUnaryFunction( int x );
     /// <summary>
-    /// Takes <see cref="System.Int"/> as parameters and returns <see cref="System.Int"/>.
+    /// Takes <see cref="System.Int32"/> as parameters and returns <see cref="System.Int32"/>.
     /// </summary>
     public delegate int IntBinaryFunction( int x, int y );
     /// <summary>
@@ -4001,7 +4001,7 @@ namespace CenterSpace.NMath.Core
     /// </returns>
     /// <param name="A">Matrix A of size m-by-n.</param>
     /// <param name="b">Vector <c>b</c> of length n.</param>
-    /// <exception cref="SingularException">
+    /// <exception cref="SingularMatrixException">
     /// Thrown if <c>A</c> is singular.
     /// </exception>
     /// <exception cref="MismatchedSizeException">
@@ -4073,7 +4073,7 @@ namespace CenterSpace.NMath.Core
     /// <code>A.Inverse()*B</code>,
     /// which is the solution <c>X</c> of <c>A*X = B</c>.
     /// </returns>
-    /// <exception cref="SingularException">
+    /// <exception cref="SingularMatrixException">
     /// Thrown if matrix A is singular.
     /// </exception>
     /// <exception cref="MismatchedSizeException">
@@ -4174,7 +4174,7 @@ namespace CenterSpace.NMath.Core
     /// <exception cref="MatrixNotSquareException">
     /// Thrown if <c>A</c> is not square.
     /// </exception>
-    /// <exception cref="SingularException">
+    /// <exception cref="SingularMatrixException">
     /// Thrown if <c>A</c> is singular.
     /// </exception>
     /// <returns><c>Matrix</c> <c>A</c> inverted.</returns>
@@ -4752,7 +4752,7 @@ namespace CenterSpace.NMath.Core
     /// </returns>
     /// <param name="A"><c>Matrix</c> A of size m-by-n.</param>
     /// <param name="B"><c>Matrix</c> B of size m-by-p.</param>
-    /// <exception cref="SingularException">
+    /// <exception cref="SingularMatrixException">
     /// Thrown if the matrix <c>A</c> is singular.
     /// </exception>
     /// <exception cref="MismatchedSizeException">
@@ -4773,7 +4773,7 @@ namespace CenterSpace.NMath.Core
     /// <exception cref="MatrixNotSquareException">
     /// Thrown if <c>A</c> is not square.
     /// </exception>
-    /// <exception cref="SingularException">
+    /// <exception cref="SingularMatrixException">
     /// Thrown if <c>A</c> is singular.
     /// </exception>
     /// <returns><c>Matrix</c> <c>A</c> inverted.</returns>
@@ -4969,7 +4969,7 @@ namespace CenterSpace.NMath.Core
     /// <param name="A"><c>A</c> Matrix of size m-by-n.</param>
     /// <param name="b"><c>b</c> Vector of length n.</param>
     /// <returns>The solution of vector <c>x</c> of length m.</returns>
-    /// <exception cref="SingularException">
+    /// <exception cref="SingularMatrixException">
     /// Thrown if matrix <c>A</c> is singular.
     /// </exception>
     /// <exception cref="MismatchedSizeException">
@@ -5676,7 +5676,7 @@ namespace CenterSpace.NMath.Core
     /// </returns>
     /// <param name="A">The given <c>A</c> of size m-by-n.</param>
     /// <param name="b">The given <c>b</c> of length n.</param>
-    /// <exception cref="SingularException">
+    /// <exception cref="SingularMatrixException">
     /// Thrown if <c>A</c> is singular.
     /// </exception>
     /// <exception cref="MismatchedSizeException">
@@ -5701,7 +5701,7 @@ namespace CenterSpace.NMath.Core
     /// </returns>
     /// <param name="A">The given FloatComplexMatrix <c>A</c> of size m-by-n.</param>
     /// <param name="B">FloatComplexMatrix <c>B</c> of size m-by-p.</param>
-    /// <exception cref="SingularException">
+    /// <exception cref="SingularMatrixException">
     /// Thrown if <c>A</c> is singular.
     /// </exception>
     /// <exception cref="MismatchedSizeException">
@@ -5724,7 +5724,7 @@ namespace CenterSpace.NMath.Core
     /// <exception cref="MatrixNotSquareException">
     /// If the given FloatComplexMatrix <c>A</c> not square.
     /// </exception>
-    /// <exception cref="SingularException">
+    /// <exception cref="SingularMatrixException">
     /// If the given FloatComplexMatrix <c>A</c> is singular.
     /// </exception>
     public static FloatComplexMatrix Inverse( FloatComplexMatrix A )
@@ -6408,7 +6408,7 @@ namespace CenterSpace.NMath.Core
     /// <param name="A"><c>A</c> Matrix of size m-by-n.</param>
     /// <param name="b"><c>b</c> Vector of length n.</param>
     /// <returns>The solution of vector <c>x</c> of length m.</returns>
-    /// <exception cref="SingularException">
+    /// <exception cref="SingularMatrixException">
     /// Thrown if matrix <c>A</c> is singular.
     /// </exception>
     /// <exception cref="MismatchedSizeException">
@@ -6433,7 +6433,7 @@ namespace CenterSpace.NMath.Core
     /// The solution matrix <c>X</c> of <c>A*X = B</c>, by
     /// <code>X = A.Inverse()*B</code>.
     /// </returns>
-    /// <exception cref="SingularException">
+    /// <exception cref="SingularMatrixException">
     /// Thrown if DoubleComplexMatrix <c>A</c> is singular.
     /// </exception>
     /// <exception cref="MismatchedSizeException">
@@ -6454,7 +6454,7 @@ namespace CenterSpace.NMath.Core
     /// <exception cref="MatrixNotSquareException">
     /// If the given DoubleComplexMatrix <c>A</c> is not square.
     /// </exception>
-    /// <exception cref="SingularException">
+    /// <exception cref="SingularMatrixException">
     /// If the given DoubleComplexMatrix <c>A</c> is singular.
     /// </exception>
     public static DoubleComplexMatrix Inverse( DoubleComplexMatrix A )
@@ -6721,25 +6721,25 @@ namespace CenterSpace.NMath.Core
     /// BooleanBinaryFunction that takes <c>b1</c> and <c>b2</c>
     /// and returns the result <c>b1 OR b2</c>.
     /// </summary>
-    /// <param name="b1">Input <c>b1</c> of type System.Bool.</param>
-    /// <param name="b2">Input <c>b2</c> of type System.Bool.</param>
-    /// <returns>Result <c>b1 OR b2</c> of type System.Bool.</returns>
+    /// <param name="b1">Input <c>b1</c> of type System.Boolean.</param>
+    /// <param name="b2">Input <c>b2</c> of type System.Boolean.</param>
+    /// <returns>Result <c>b1 OR b2</c> of type System.Boolean.</returns>
     public static bool Or( bool b1, bool b2 ) { return b1 || b2; }
     /// <summary>
     /// BooleanBinaryFunction that takes <c>b1</c> and <c>b2</c>
     /// and returns the result <c>b1 AND b2</c>.
     /// </summary>
-    /// <param name="b1">Input <c>b1</c> of type System.Bool.</param>
-    /// <param name="b2">Input <c>b2</c> of type System.Bool.</param>
-    /// <returns>Result <c>b1 AND b2</c> of type System.Bool.</returns>
+    /// <param name="b1">Input <c>b1</c> of type System.Boolean.</param>
+    /// <param name="b2">Input <c>b2</c> of type System.Boolean.</param>
+    /// <returns>Result <c>b1 AND b2</c> of type System.Boolean.</returns>
     public static bool And( bool b1, bool b2 ) { return b1 && b2; }
     /// <summary>
     /// BooleanBinaryFunction that takes <c>b1</c> and <c>b2</c>
     /// and returns the result <c>b1 XOR b2</c>.
     /// </summary>
-    /// <param name="b1">Input <c>b1</c> of type System.Bool.</param>
-    /// <param name="b2">Input <c>b2</c> of type System.Bool.</param>
-    /// <returns>Result <c>b1 XOR b2</c> of type System.Bool.</returns>
+    /// <param name="b1">Input <c>b1</c> of type System.Boolean.</param>
+    /// <param name="b2">Input <c>b2</c> of type System.Boolean.</param>
+    /// <returns>Result <c>b1 XOR b2</c> of type System.Boolean.</returns>
     public static bool Xor( bool b1, bool b2 ) { return ( b1 && !b2 ) || ( !b1 && b2 ); }
 
     /// <summary>
