@@ -57,7 +57,7 @@ namespace CenterSpace.NMath.Core
     /// </summary>
     public double ConditionNumber( NormType norm, bool estimate )
     {
-      return (double) lu_.ConditionNumber( norm );
+      return lu_.ConditionNumber( norm );
     }
 
     private static DoubleComplexMatrix ToMatrix( Matrix<Complex> m )

@@ -679,7 +679,7 @@ public partial class DoubleComplexMatrix : IEnumerable, ICloneable, ISerializabl
   /// </summary>
   public IEnumerator GetEnumerator()
   {
-    return (IEnumerator)this.GetDoubleComplexEnumerator();
+    return this.GetDoubleComplexEnumerator();
   }
 
   /// <summary>
@@ -687,7 +687,7 @@ public partial class DoubleComplexMatrix : IEnumerable, ICloneable, ISerializabl
   /// </summary>
   public IDoubleComplexEnumerator GetDoubleComplexEnumerator()
   {
-    return (IDoubleComplexEnumerator)new DoubleComplexMatrixEnumerator( this );
+    return new DoubleComplexMatrixEnumerator( this );
   }
 
   /// <include file='slicedocs.xml' path='docs/method[@name="ColDocs"]/*'/>

@@ -56,7 +56,7 @@ namespace CenterSpace.NMath.Core
     /// </summary>
     public double ConditionNumber( NormType norm, bool estimate )
     {
-      return (double) lu_.ConditionNumber( norm );
+      return lu_.ConditionNumber( norm );
     }
 
     private static DoubleMatrix ToMatrix( Matrix<double> m )

@@ -1553,7 +1553,7 @@ namespace CenterSpace.NMath.Core {
                A.rows_, A.cols_, B.rows_, B.cols_ );
          // B is first filled with s and then A is added into it. B's previous contents are lost,
          // and B must have A's shape.
-         B.Set( (Slice)Range.All, (Slice)Range.All, s );
+         B.Set( Range.All, Range.All, s );
          DotNetBlas.Add( A.rows_, A.cols_, A.dataBlock_, A.rowStride_, A.colStride_,
             B.dataBlock_, B.rowStride_, B.colStride_ );
       }
@@ -1596,7 +1596,7 @@ namespace CenterSpace.NMath.Core {
             throw new MismatchedSizeException( "Subtracting matrices",
                A.rows_, A.cols_, B.rows_, B.cols_ );
          // B is filled with -s and then A is added, giving A - s.
-         B.Set( (Slice)Range.All, (Slice)Range.All, -s );
+         B.Set( Range.All, Range.All, -s );
          DotNetBlas.Add( A.rows_, A.cols_, A.dataBlock_, A.rowStride_, A.colStride_,
             B.dataBlock_, B.rowStride_, B.colStride_ );
       }
@@ -1612,7 +1612,7 @@ namespace CenterSpace.NMath.Core {
             throw new MismatchedSizeException( "Subtracting matrices",
                A.rows_, A.cols_, B.rows_, B.cols_ );
          // B is filled with s and then A is subtracted from it, giving s - A.
-         B.Set( (Slice)Range.All, (Slice)Range.All, s );
+         B.Set( Range.All, Range.All, s );
          DotNetBlas.Subtract( B.rows_, B.cols_, B.dataBlock_, B.rowStride_, B.colStride_,
             A.dataBlock_, A.rowStride_, A.colStride_ );
       }
@@ -1698,7 +1698,7 @@ namespace CenterSpace.NMath.Core {
          if (!A.CheckSize( B.rows_, B.cols_ ))
             throw new MismatchedSizeException( "Dividing matrices",
                A.rows_, A.cols_, B.rows_, B.cols_ );
-         B.Set( (Slice)Range.All, (Slice)Range.All, s );
+         B.Set( Range.All, Range.All, s );
          DotNetBlas.Divide( A.rows_, A.cols_, B.dataBlock_, B.rowStride_, B.colStride_,
             A.dataBlock_, A.rowStride_, A.colStride_ );
       }

@@ -627,7 +627,7 @@ namespace CenterSpace.NMath.Core {
 			for (int i = 0; i < numElements_; ++i)
 			{
 				d = this[i];
-				this[i] = (float)function(d, v[i]);
+				this[i] = function(d, v[i]);
 			}
 			return this;
 		}

@@ -29,9 +29,7 @@ namespace CenterSpace.NMath.Core
     /// <returns>Absolute value of <c>f</c> as a <see cref="System.Single"/>.</returns>
     public static float Abs( float f )
     {
-      // Math.Abs has a float overload, so the cast only restates the type. No widening to double
-      // happens here.
-      return (float) Math.Abs( f );
+      return Math.Abs( f );
     }
     /// <summary>
     /// float-based <c>acos</c> function.
