@@ -242,7 +242,6 @@ namespace CenterSpace.NMath.Core
       {
         int start = slice.Begin(numElements_);
         int len = slice.Length(numElements_);
-        int last = start + slice.Stride * (len - 1);
         CheckSlice(start, len, slice.Stride);
 
         // The result is a view, not a copy. Its block starts start * stride_ further into the same
@@ -258,7 +257,6 @@ namespace CenterSpace.NMath.Core
       {
         int start = slice.Begin(numElements_);
         int len = slice.Length(numElements_);
-        int last = start + slice.Stride * (len - 1);
 
         CheckSlice(start, len, slice.Stride);
         // Only len elements are read from value, starting at its first element. value must hold at
@@ -551,7 +549,6 @@ namespace CenterSpace.NMath.Core
     {
       int start = slice.Begin(numElements_);
       int len = slice.Length(numElements_);
-      int last = start + slice.Stride * (slice.Length(numElements_) - 1);
 
       CheckSlice(start, len, slice.Stride);
       for (var i = 0; i < slice.Length(numElements_); i++)

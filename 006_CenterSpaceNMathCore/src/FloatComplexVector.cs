@@ -97,9 +97,6 @@ namespace CenterSpace.NMath.Core
         // values (such as Position.End) become concrete indices here.
         int start = slice.Begin( numElements_ );
         int elems = slice.Length( numElements_ );
-        // Index of the last selected element. For example, start 2, stride 3 and 4 elements give
-        // last = 2 + 3 * 3 = 11. The value goes unused here because CheckSlice computes it again.
-        int last = start + slice.Stride * ( elems - 1 );
 
         // Bounds are checked in this vector's index space, before the view is made, so an
         // out-of-range slice throws instead of aliasing memory past the end.
@@ -118,7 +115,6 @@ namespace CenterSpace.NMath.Core
       {
         int start = slice.Begin( numElements_ );
         int elems = slice.Length( numElements_ );
-        int last = start + slice.Stride * ( elems - 1 );
 
         CheckSlice( start, elems, slice.Stride );
 
@@ -231,7 +227,6 @@ namespace CenterSpace.NMath.Core
     {
       int start = slice.Begin( numElements_ );
       int elems = slice.Length( numElements_ );
-      int last = start + slice.Stride * ( elems - 1 );
 
       CheckSlice( start, elems, slice.Stride );
 

@@ -171,9 +171,6 @@ namespace CenterSpace.NMath.Core {
 			{
 				int start = slice.Begin(numElements_);
 				int len = slice.Length(numElements_);
-				// end is the index of the last element the slice touches; for start 2, length 3
-				// and stride 2 it is 6.
-				int end = start+slice.Stride*(len-1);
 				CheckSlice(start,len,slice.Stride);
 				// Data is not duplicated, just the DataBlock is passed
 				FloatDataBlock shared = new FloatDataBlock(block_.Data, block_.Offset + start*stride_);
@@ -492,7 +489,6 @@ namespace CenterSpace.NMath.Core {
 		public FloatVector Set( Slice slice, float d ) {
 			int start = slice.Begin( numElements_ );
 			int len = slice.Length( numElements_ );
-			int end = start + slice.Stride*( len - 1 );
 			CheckSlice( start, len, slice.Stride );
 			// Each write goes through the checked indexer, so an index that runs past the end
 			// throws midway and leaves the elements before it already set.
