@@ -755,8 +755,7 @@ public partial class DoubleComplexMatrix : IEnumerable, ICloneable, ISerializabl
   {
     // Transpose alone is a view, but Apply builds a new matrix, so the conjugate transpose owns
     // its own storage and changing it leaves this matrix unchanged.
-    DoubleComplexMatrix result = Transpose();
-    return result.Apply( NMathFunctions.DoubleComplexConjFunction );
+    return Transpose().Apply( NMathFunctions.DoubleComplexConjFunction );
   }
 
   /// <include file='slicedocs2.xml' path='docs/method[@name="DiagonalDoc"]/*'/>

@@ -176,8 +176,7 @@ namespace CenterSpace.NMath.Core
           block_.Offset + start * stride_ );
         // Strides multiply: taking every 3rd element of a vector with stride 2 gives a view with
         // stride 6. A negative slice stride, as used by Reverse, walks backwards.
-        DoubleComplexVector enumer = new DoubleComplexVector( blk, elems, stride_ * slice.Stride );
-        return enumer;
+        return new DoubleComplexVector( blk, elems, stride_ * slice.Stride );
       } // end get
       set
       {

@@ -250,8 +250,7 @@ namespace CenterSpace.NMath.Core
         // reads block positions 2, 8, 14, …
         var subBlock = new DoubleDataBlock(block_.Data, block_.Offset + start * stride_);
 
-        var view = new DoubleVector(subBlock, len, stride_ * slice.Stride);
-        return view;
+        return new DoubleVector(subBlock, len, stride_ * slice.Stride);
       }
       set
       {

@@ -211,10 +211,9 @@ namespace CenterSpace.NMath.Core
     /// <returns>Return the Hermitian of this matrix.</returns>
     public FloatComplexMatrix ConjTranspose()
     {
-      FloatComplexMatrix trans = Transpose();
       // Apply copies, so the result no longer shares data with this matrix even though Transpose
       // did.
-      return trans.Apply(NMathFunctions.FloatComplexConjFunction);
+      return Transpose().Apply(NMathFunctions.FloatComplexConjFunction);
     }
 
     /// <summary>

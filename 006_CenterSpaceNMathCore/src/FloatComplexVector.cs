@@ -108,8 +108,7 @@ namespace CenterSpace.NMath.Core
           block_.Offset + start * stride_ );
         // Strides multiply: taking every 3rd element of a vector with stride 2 gives a view with
         // stride 6. A negative slice stride walks backwards.
-        FloatComplexVector enumer = new FloatComplexVector( blk, elems, stride_ * slice.Stride );
-        return enumer;
+        return new FloatComplexVector( blk, elems, stride_ * slice.Stride );
       } // end get
       set
       {

@@ -46,8 +46,7 @@ namespace CenterSpace.NMath.Core
     /// <summary>The determinant of A (zero when A is singular).</summary>
     public float Determinant()
     {
-      float d = lu_.Determinant;
-      return d;
+      return lu_.Determinant;
     }
 
     /// <summary>

@@ -174,8 +174,7 @@ namespace CenterSpace.NMath.Core {
 				CheckSlice(start,len,slice.Stride);
 				// Data is not duplicated, just the DataBlock is passed
 				FloatDataBlock shared = new FloatDataBlock(block_.Data, block_.Offset + start*stride_);
-				FloatVector v = new FloatVector(shared, len, stride_*slice.Stride);
-				return v;
+				return new FloatVector(shared, len, stride_*slice.Stride);
 			}
 			set
 			{
@@ -347,8 +346,7 @@ namespace CenterSpace.NMath.Core {
 		/// norm.
 		/// </summary>
 		public float TwoNormSquared() {
-			float sq = DotNetBlas.dot( numElements_, block_, stride_, block_, stride_ );
-			return sq;
+			return DotNetBlas.dot( numElements_, block_, stride_, block_, stride_ );
 		}
 
 		/// <summary>

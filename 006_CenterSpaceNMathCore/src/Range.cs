@@ -56,11 +56,9 @@ public class Range : Slice {
     /// Position values of a position-based range.
     /// </summary>
     public override object Clone() {
-        Range r = new Range {
+        return new Range {
             start_ = this.start_, end_ = this.end_, numElements_ = this.numElements_, stride_ = this.stride_
         };
-
-        return r;
     }
 
     #region Range::Set functions

@@ -69,10 +69,9 @@ public class Slice : ICloneable, ISerializable {
         {
             // Built with an initializer because Set rejects the negative end and count that mark a
             // slice running to the end.
-            Slice all = new Slice {
+            return new Slice {
                 start_ = 0, end_ = (int)Position.End, numElements_ = -1, stride_ = 1
             };
-            return all;
         }
     }
 
