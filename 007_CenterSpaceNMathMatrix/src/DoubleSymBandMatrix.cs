@@ -365,10 +365,7 @@ namespace CenterSpace.NMath.Matrix
     {
       // The data vector is cloned, so the copy does not share storage with this matrix, unlike
       // ShallowCopy.
-      DoubleSymBandMatrix copy =
-        new DoubleSymBandMatrix((DoubleVector)dataVector_.Clone(), order_, halfBandwidth_);
-
-      return copy;
+      return new DoubleSymBandMatrix((DoubleVector)dataVector_.Clone(), order_, halfBandwidth_);
     }
 
     /// <summary>
@@ -570,7 +567,7 @@ namespace CenterSpace.NMath.Matrix
       // so a failed resize leaves this matrix intact.
       DoubleSymBandMatrix resized = new DoubleSymBandMatrix(order, halfBandwidth_);
 
-      DoubleVector n, o2;
+      DoubleVector newDiag, oldDiag;
       // This single slice is reset on each pass, and each pass copies only the shorter of the two
       // diagonal lengths. For example, shrinking order 6 to 5 copies 5, 4 and 3 elements of
       // diagonals 0, 1 and 2 when h = 2.
@@ -578,20 +575,20 @@ namespace CenterSpace.NMath.Matrix
       Slice os = Slice.All;
       for (int i = 0; i <= halfBandwidth_; ++i)
       {
-        n = resized.Diagonal(i);
-        o2 = Diagonal(i);
-        if (n.Length <= o2.Length)
+        newDiag = resized.Diagonal(i);
+        oldDiag = Diagonal(i);
+        if (newDiag.Length <= oldDiag.Length)
         {
           // When shrinking, the leading part of the old diagonal fills the whole new one.
-          rs.Set(0, n.Length, 1);
-          n[os] = o2[rs];
+          rs.Set(0, newDiag.Length, 1);
+          newDiag[os] = oldDiag[rs];
         }
         else
         {
           // When growing, the old diagonal fills the leading part of the new one, and the tail
           // stays zero.
-          rs.Set(0, o2.Length, 1);
-          n[rs] = o2[os];
+          rs.Set(0, oldDiag.Length, 1);
+          newDiag[rs] = oldDiag[os];
         }
       }
 
@@ -620,22 +617,22 @@ namespace CenterSpace.NMath.Matrix
       // and dropped ones are discarded.
       int minBandwidth = halfBandwidth < halfBandwidth_ ? halfBandwidth : halfBandwidth_;
 
-      DoubleVector n, o2;
+      DoubleVector newDiag, oldDiag;
       Slice rs = new Slice(0, 1);
       Slice os = Slice.All;
       for (int i = 0; i <= minBandwidth; ++i)
       {
-        n = resized.Diagonal(i);
-        o2 = Diagonal(i);
-        if (n.Length <= o2.Length)
+        newDiag = resized.Diagonal(i);
+        oldDiag = Diagonal(i);
+        if (newDiag.Length <= oldDiag.Length)
         {
-          rs.Set(0, n.Length, 1);
-          n[os] = o2[rs];
+          rs.Set(0, newDiag.Length, 1);
+          newDiag[os] = oldDiag[rs];
         }
         else
         {
-          rs.Set(0, o2.Length, 1);
-          n[rs] = o2[os];
+          rs.Set(0, oldDiag.Length, 1);
+          newDiag[rs] = oldDiag[os];
         }
       }
 
@@ -997,23 +994,23 @@ namespace CenterSpace.NMath.Matrix
       }
 
       // The result takes the larger half bandwidth of the two matrices (held in
-      // "narrow" here).  Diagonals beyond the smaller half bandwidth ("wide") are
+      // "wider" here).  Diagonals beyond the smaller half bandwidth ("narrower") are
       // copied from the matrix with the larger half bandwidth.
 
-      DoubleSymBandMatrix narrow, wide;
+      DoubleSymBandMatrix wider, narrower;
 
-      // Here "narrow" ends up holding the matrix with the larger or equal half bandwidth, and
-      // "wide" the other one.
+      // Here "wider" ends up holding the matrix with the larger or equal half bandwidth, and
+      // "narrower" the other one.
       if (A.halfBandwidth_ >= B.halfBandwidth_)
       {
-        narrow = A; wide = B;
+        wider = A; narrower = B;
       }
       else
       {
-        narrow = B; wide = A;
+        wider = B; narrower = A;
       }
 
-      DoubleSymBandMatrix sum = new DoubleSymBandMatrix(A.order_, narrow.halfBandwidth_);
+      DoubleSymBandMatrix sum = new DoubleSymBandMatrix(A.order_, wider.halfBandwidth_);
 
       int i;
       Slice os = Slice.All;
@@ -1022,14 +1019,14 @@ namespace CenterSpace.NMath.Matrix
       {
         // Diagonals present in both operands are summed. Beyond the smaller half bandwidth, the
         // other matrix is implicitly zero, so those diagonals are copied unchanged.
-        if (i <= wide.halfBandwidth_)
+        if (i <= narrower.halfBandwidth_)
         {
           DoubleVector.Add(A.Diagonal(i), B.Diagonal(i), sum.Diagonal(i));
         }
         else
         {
           // fill result with all entries of remaining band
-          sum.Diagonal(i)[os] = narrow.Diagonal(i);
+          sum.Diagonal(i)[os] = wider.Diagonal(i);
         }
       }
 
@@ -1078,24 +1075,24 @@ namespace CenterSpace.NMath.Matrix
       }
 
       // The result takes the larger half bandwidth of the two matrices (held in
-      // "narrow" here).  Diagonals beyond the smaller half bandwidth ("wide") are
+      // "wider" here).  Diagonals beyond the smaller half bandwidth ("narrower") are
       // taken from the matrix with the larger half bandwidth.
 
-      DoubleSymBandMatrix narrow, wide;
-      bool wideIsA;
+      DoubleSymBandMatrix wider, narrower;
+      bool narrowerIsA;
 
       if (A.halfBandwidth_ >= B.halfBandwidth_)
       {
         // The flag records which operand is the narrower one. This matters because subtraction is
         // not symmetric.
-        narrow = A; wide = B; wideIsA = false;
+        wider = A; narrower = B; narrowerIsA = false;
       }
       else
       {
-        narrow = B; wide = A; wideIsA = true;
+        wider = B; narrower = A; narrowerIsA = true;
       }
 
-      DoubleSymBandMatrix diff = new DoubleSymBandMatrix(A.order_, narrow.halfBandwidth_);
+      DoubleSymBandMatrix diff = new DoubleSymBandMatrix(A.order_, wider.halfBandwidth_);
 
       int i;
 
@@ -1103,7 +1100,7 @@ namespace CenterSpace.NMath.Matrix
 
       for (i = 0; i <= diff.halfBandwidth_; ++i)
       {
-        if (i <= wide.halfBandwidth_)
+        if (i <= narrower.halfBandwidth_)
         {
           DoubleVector.Subtract(A.Diagonal(i), B.Diagonal(i), diff.Diagonal(i));
         }
@@ -1111,20 +1108,20 @@ namespace CenterSpace.NMath.Matrix
         {
           // fill result with all entries of remaining band.
           // If those entries come from B, they are negated.
-          DoubleVector narrowDiag = narrow.Diagonal(i);
+          DoubleVector widerDiag = wider.Diagonal(i);
           DoubleVector diffDiag = diff.Diagonal(i);
           // When A is the narrower matrix, the extra diagonals come from B, so the result is 0 - B
           // and they must be negated. When they come from A, they are copied as they are.
-          if (wideIsA == true)
+          if (narrowerIsA == true)
           {
-            for (int j = 0; j < narrowDiag.Length; ++j)
+            for (int j = 0; j < widerDiag.Length; ++j)
             {
-              diffDiag[j] = - narrowDiag[j];
+              diffDiag[j] = - widerDiag[j];
             }
           }
           else
           {
-            diffDiag[os] = narrowDiag;
+            diffDiag[os] = widerDiag;
           }
         }
       }
