@@ -534,23 +534,23 @@ namespace CenterSpace.NMath.Matrix
       // up to the shorter of the old and new lengths, so truncated values are dropped and new
       // positions stay zero.
       DoubleHermitianBandMatrix A = new DoubleHermitianBandMatrix( order, halfBandwidth_ );
-      DoubleComplexVector origVec, resizedVec;
+      DoubleComplexVector newDiag, oldDiag;
       // The Slice is set again for each diagonal, because diagonal lengths shrink as i grows.
-      Slice resizedSlice = new Slice( 0, 1 );
-      Slice origSlice = Slice.All;
+      Slice leadingSlice = new Slice( 0, 1 );
+      Slice all = Slice.All;
       for( int i = 0; i <= halfBandwidth_; i++ )
       {
-        origVec = A.Diagonal( i );
-        resizedVec = Diagonal( i );
-        if( origVec.Length <= resizedVec.Length )
+        newDiag = A.Diagonal( i );
+        oldDiag = Diagonal( i );
+        if( newDiag.Length <= oldDiag.Length )
         {
-          resizedSlice.Set( 0, origVec.Length, 1 );
-          origVec[origSlice] = resizedVec[resizedSlice];
+          leadingSlice.Set( 0, newDiag.Length, 1 );
+          newDiag[all] = oldDiag[leadingSlice];
         }
         else
         {
-          resizedSlice.Set( 0, resizedVec.Length, 1 );
-          origVec[resizedSlice] = resizedVec[origSlice];
+          leadingSlice.Set( 0, oldDiag.Length, 1 );
+          newDiag[leadingSlice] = oldDiag[all];
         }
       }
       // Storage and order are replaced only after all copying, because Diagonal(i) on this object
@@ -577,22 +577,22 @@ namespace CenterSpace.NMath.Matrix
       if( halfBandwidth < halfBandwidth_ ) minBandwidth = halfBandwidth;
       else minBandwidth = halfBandwidth_;
 
-      DoubleComplexVector origVec, resizedVec;
-      Slice resizedSlice = new Slice( 0, 1 );
-      Slice origSlice = Slice.All;
+      DoubleComplexVector newDiag, oldDiag;
+      Slice leadingSlice = new Slice( 0, 1 );
+      Slice all = Slice.All;
       for( int i = 0; i <= minBandwidth; i++ )
       {
-        origVec = A.Diagonal( i );
-        resizedVec = Diagonal( i );
-        if( origVec.Length <= resizedVec.Length )
+        newDiag = A.Diagonal( i );
+        oldDiag = Diagonal( i );
+        if( newDiag.Length <= oldDiag.Length )
         {
-          resizedSlice.Set( 0, origVec.Length, 1 );
-          origVec[origSlice] = resizedVec[resizedSlice];
+          leadingSlice.Set( 0, newDiag.Length, 1 );
+          newDiag[all] = oldDiag[leadingSlice];
         }
         else
         {
-          resizedSlice.Set( 0, resizedVec.Length, 1 );
-          origVec[resizedSlice] = resizedVec[origSlice];
+          leadingSlice.Set( 0, oldDiag.Length, 1 );
+          newDiag[leadingSlice] = oldDiag[all];
         }
       }
       dataVector_ = A.dataVector_;
@@ -897,16 +897,16 @@ namespace CenterSpace.NMath.Matrix
       if( A.order_ != B.order_ )
         throw new MismatchedSizeException( "Adding Hermitian banded matrices", A.order_, A.order_, B.order_, B.order_ );
 
-      DoubleHermitianBandMatrix C, widerBand;
+      DoubleHermitianBandMatrix C, narrower;
       // The result takes the wider bandwidth. Diagonals that both operands have are summed, and
       // the rest are copied from the wider one alone, since the narrower one is zero there.
       if( A.halfBandwidth_ >= B.halfBandwidth_ )
       {
-        C = A; widerBand = B;
+        C = A; narrower = B;
       }
       else
       {
-        C = B; widerBand = A;
+        C = B; narrower = A;
       }
 
       // add element by element
@@ -914,7 +914,7 @@ namespace CenterSpace.NMath.Matrix
       Slice across = Slice.All;
       // R.Diagonal(i) is a view into R's storage, so Add writes straight into R.
       for (int i = 0; i <= R.halfBandwidth_; i++)
-        if (i <= widerBand.halfBandwidth_) DoubleComplexVector.Add( A.Diagonal(i), B.Diagonal(i), R.Diagonal( i ) );
+        if (i <= narrower.halfBandwidth_) DoubleComplexVector.Add( A.Diagonal(i), B.Diagonal(i), R.Diagonal( i ) );
         else R.Diagonal( i )[across] = C.Diagonal( i );
 
       return R;
@@ -934,16 +934,16 @@ namespace CenterSpace.NMath.Matrix
       if( A.order_ != B.order_ )
         throw new MismatchedSizeException( "Subtracting Hermitian banded matrices", A.order_, A.order_, B.order_, B.order_ );
 
-      DoubleHermitianBandMatrix C, widerBand;
-      bool subtractLater;
+      DoubleHermitianBandMatrix C, narrower;
+      bool negateExtra;
       // When B is wider, its extra diagonals have to be negated, because A is zero there.
       if( A.halfBandwidth_ >= B.halfBandwidth_ )
       {
-        C = A; widerBand = B; subtractLater = false;
+        C = A; narrower = B; negateExtra = false;
       }
       else
       {
-        C = B; widerBand = A; subtractLater = true;
+        C = B; narrower = A; negateExtra = true;
       }
 
       // subtract element by element
@@ -951,13 +951,13 @@ namespace CenterSpace.NMath.Matrix
       Slice across = Slice.All;
       for (int i = 0; i <= R.halfBandwidth_; i++)
       {
-        if (i <= widerBand.halfBandwidth_) 
+        if (i <= narrower.halfBandwidth_) 
           DoubleComplexVector.Subtract(A.Diagonal(i), B.Diagonal(i), R.Diagonal(i));
         else
         {
           DoubleComplexVector srcDiag = C.Diagonal(i);
           DoubleComplexVector resultDiag = R.Diagonal(i);
-          if (subtractLater)
+          if (negateExtra)
           {
             for (int j = 0; j < srcDiag.Length; j++)
             {
