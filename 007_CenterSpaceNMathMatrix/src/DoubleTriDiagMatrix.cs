@@ -503,30 +503,30 @@ public class DoubleTriDiagMatrix :
     {
         // The temporary matrix starts zeroed. Each of its diagonals receives the overlapping
         // prefix of the matching diagonal, and the rest stays zero.
-        DoubleTriDiagMatrix tempMat = new DoubleTriDiagMatrix(rows, cols);
-        DoubleVector sourceDiag, targetDiag;
-        Slice sourceSlice = new Slice(0,1), targetSlice = Slice.All;
+        DoubleTriDiagMatrix resized = new DoubleTriDiagMatrix(rows, cols);
+        DoubleVector newDiag, oldDiag;
+        Slice leadingSlice = new Slice(0,1), all = Slice.All;
         for(int i = -1; i <= 1; i++)
         {
-            sourceDiag = tempMat.Diagonal(i);
-            targetDiag = Diagonal(i);
+            newDiag = resized.Diagonal(i);
+            oldDiag = Diagonal(i);
             // Copies the shorter length of the two diagonals, so neither slice is read or written
             // past its end.
-            if(sourceDiag.Length <= targetDiag.Length)
+            if(newDiag.Length <= oldDiag.Length)
             {
-                sourceSlice.Set(0, sourceDiag.Length, 1);
-                sourceDiag[targetSlice] = targetDiag[sourceSlice];
+                leadingSlice.Set(0, newDiag.Length, 1);
+                newDiag[all] = oldDiag[leadingSlice];
             }
             else
             {
-                sourceSlice.Set(0, targetDiag.Length, 1);
-                sourceDiag[sourceSlice] = targetDiag[targetSlice];
+                leadingSlice.Set(0, oldDiag.Length, 1);
+                newDiag[leadingSlice] = oldDiag[all];
             }
 
         }
         // The storage is replaced only after all three diagonals are copied. Until then this
         // matrix still reads its old layout.
-        dataVector_ = tempMat.dataVector_;
+        dataVector_ = resized.dataVector_;
         rows_ = rows;
         cols_ = cols;
     }
@@ -842,7 +842,7 @@ if(!A.CheckSize(B.rows_, B.cols_))
       throw new MismatchedSizeException("Adding tridiagonal matrices", A.rows_, A.cols_, B.rows_, B.cols_);
 // The result starts zeroed. Its diagonal views alias its storage, so the vector operation writes
 // straight into ret.
-DoubleTriDiagMatrix ret = (DoubleTriDiagMatrix) new DoubleTriDiagMatrix(A.rows_, A.cols_);
+DoubleTriDiagMatrix ret = new DoubleTriDiagMatrix(A.rows_, A.cols_);
 for(int i = -1; i <= 1; i++)
     DoubleVector.Add(A.Diagonal(i), B.Diagonal(i), ret.Diagonal(i));
 return ret;
@@ -857,7 +857,7 @@ return ret;
   {
 // A scalar is added only to the three stored diagonals. Off-band elements of the result still read
 // as 0.
-DoubleTriDiagMatrix ret = (DoubleTriDiagMatrix) new DoubleTriDiagMatrix(A.rows_, A.cols_);
+DoubleTriDiagMatrix ret = new DoubleTriDiagMatrix(A.rows_, A.cols_);
 for(int i = -1; i <= 1; i++)
     DoubleVector.Add(a, A.Diagonal(i), ret.Diagonal(i));
 return ret;
@@ -883,7 +883,7 @@ return ret;
 // Can't subtract size different matrices
 if(!A.CheckSize(B.rows_, B.cols_))
       throw new MismatchedSizeException("Subtracting tridiagonal matrices", A.rows_, A.cols_, B.rows_, B.cols_);
-DoubleTriDiagMatrix ret = (DoubleTriDiagMatrix) new DoubleTriDiagMatrix(A.rows_, A.cols_);
+DoubleTriDiagMatrix ret = new DoubleTriDiagMatrix(A.rows_, A.cols_);
 for(int i = -1; i <= 1; i++)
     DoubleVector.Subtract(A.Diagonal(i), B.Diagonal(i), ret.Diagonal(i));
 return ret;
@@ -896,7 +896,7 @@ return ret;
   /// the matrix from the scalar.</returns>
   public static DoubleTriDiagMatrix operator -(double a, DoubleTriDiagMatrix A)
   {
-DoubleTriDiagMatrix ret = (DoubleTriDiagMatrix) new DoubleTriDiagMatrix(A.rows_, A.cols_);
+DoubleTriDiagMatrix ret = new DoubleTriDiagMatrix(A.rows_, A.cols_);
 for(int i = -1; i <= 1; i++)
     DoubleVector.Subtract(a, A.Diagonal(i), ret.Diagonal(i));
 return ret;
@@ -909,7 +909,7 @@ return ret;
   /// matrix and the scalar.</returns>
   public static DoubleTriDiagMatrix operator -(DoubleTriDiagMatrix A, double a)
   {
-DoubleTriDiagMatrix ret = (DoubleTriDiagMatrix) new DoubleTriDiagMatrix(A.rows_, A.cols_);
+DoubleTriDiagMatrix ret = new DoubleTriDiagMatrix(A.rows_, A.cols_);
 for(int i = -1; i <= 1; i++)
     DoubleVector.Subtract(A.Diagonal(i), a, ret.Diagonal(i));
 return ret;
@@ -925,7 +925,7 @@ return ret;
 // Can't multiply size different matrices
 if(!A.CheckSize(B.rows_, B.cols_))
       throw new MismatchedSizeException("Multiplying tridiagonal matrices", A.rows_, A.cols_, B.rows_, B.cols_);
-DoubleTriDiagMatrix ret = (DoubleTriDiagMatrix) new DoubleTriDiagMatrix(A.rows_, A.cols_);
+DoubleTriDiagMatrix ret = new DoubleTriDiagMatrix(A.rows_, A.cols_);
 for(int i = -1; i <= 1; i++)
     DoubleVector.Multiply(A.Diagonal(i), B.Diagonal(i), ret.Diagonal(i));
 return ret;
@@ -938,7 +938,7 @@ return ret;
   /// and the matrix.</returns>
   public static DoubleTriDiagMatrix operator *(double a, DoubleTriDiagMatrix A)
   {
-DoubleTriDiagMatrix ret = (DoubleTriDiagMatrix) new DoubleTriDiagMatrix(A.rows_, A.cols_);
+DoubleTriDiagMatrix ret = new DoubleTriDiagMatrix(A.rows_, A.cols_);
 for(int i = -1; i <= 1; i++)
     DoubleVector.Multiply(a, A.Diagonal(i), ret.Diagonal(i));
 return ret;
@@ -964,7 +964,7 @@ return ret;
 // Can't divide size different matrices
 if(!A.CheckSize(B.rows_, B.cols_))
       throw new MismatchedSizeException("Dividing tridiagonal matrices", A.rows_, A.cols_, B.rows_, B.cols_);
-DoubleTriDiagMatrix ret = (DoubleTriDiagMatrix) new DoubleTriDiagMatrix(A.rows_, A.cols_);
+DoubleTriDiagMatrix ret = new DoubleTriDiagMatrix(A.rows_, A.cols_);
 for(int i = -1; i <= 1; i++)
     DoubleVector.Divide(A.Diagonal(i), B.Diagonal(i), ret.Diagonal(i));
 return ret;
@@ -977,7 +977,7 @@ return ret;
   /// scalar by the matrix.</returns>
   public static DoubleTriDiagMatrix operator /(double a, DoubleTriDiagMatrix A)
   {
-DoubleTriDiagMatrix ret = (DoubleTriDiagMatrix) new DoubleTriDiagMatrix(A.rows_, A.cols_);
+DoubleTriDiagMatrix ret = new DoubleTriDiagMatrix(A.rows_, A.cols_);
 for(int i = -1; i <= 1; i++)
     DoubleVector.Divide(a, A.Diagonal(i), ret.Diagonal(i));
 return ret;
@@ -990,7 +990,7 @@ return ret;
   /// matrix by the scalar.</returns>
   public static DoubleTriDiagMatrix operator /(DoubleTriDiagMatrix A, double a)
   {
-DoubleTriDiagMatrix ret = (DoubleTriDiagMatrix) new DoubleTriDiagMatrix(A.rows_, A.cols_);
+DoubleTriDiagMatrix ret = new DoubleTriDiagMatrix(A.rows_, A.cols_);
 for(int i = -1; i <= 1; i++)
     DoubleVector.Divide(A.Diagonal(i), a, ret.Diagonal(i));
 return ret;
