@@ -496,13 +496,13 @@ public class FloatBandMatrix : System.ICloneable, ISerializable
 
     // Assigning through Slice.All writes into the slice of t's storage returned by Diagonal, not
     // into a copy.
-    Slice unity = Slice.All;
+    Slice all = Slice.All;
 
     for ( int i = -lowerBandwidth_; i <= upperBandwidth_; i++ )
     {
       // Diagonal i of this matrix becomes diagonal -i of the transpose. The swapped bandwidths
       // passed to the constructor keep -i inside the new band.
-      t.Diagonal( -i )[unity] = Diagonal( i );         
+      t.Diagonal( -i )[all] = Diagonal( i );         
     }
     return t;
   }
@@ -1045,32 +1045,32 @@ public class FloatBandMatrix : System.ICloneable, ISerializable
       throw new MismatchedSizeException("Subtracting banded matrices", A.rows_, A.cols_, B.rows_, B.cols_ );         
     FloatBandMatrix C, D, X, Y;
     FloatVector Z;
-    bool CIsNeg, DIsNeg, ZIsNeg;
+    bool upperIsNeg, lowerIsNeg;
     if (A.upperBandwidth_ >= B.upperBandwidth_)
     {
       X = A;
       Y = B;
       // The flags record when the wider operand is B. In that case its lone diagonals must be
       // negated, because they enter the result as 0 - B.
-      CIsNeg = false;
+      upperIsNeg = false;
     }
     else
     {
       X = B;
       Y = A;
-      CIsNeg = true;
+      upperIsNeg = true;
     }
     if (A.lowerBandwidth_ >= B.lowerBandwidth_)
     {
       C = A;
       D = B;
-      DIsNeg = false;
+      lowerIsNeg = false;
     }
     else
     {
       C = B;
       D = A;
-      DIsNeg = true;        
+      lowerIsNeg = true;        
     }
     FloatBandMatrix Result = new FloatBandMatrix( A.rows_, A.cols_, 
       C.lowerBandwidth_, X.upperBandwidth_ );
@@ -1082,8 +1082,7 @@ public class FloatBandMatrix : System.ICloneable, ISerializable
       else
       {
         Z = X.Diagonal(i);
-        ZIsNeg = CIsNeg;
-        if (ZIsNeg)
+        if (upperIsNeg)
         {
           for (int j = 0; j < Z.Length; ++j)
             Result.Diagonal(i)[j] = -Z[j];
@@ -1099,8 +1098,7 @@ public class FloatBandMatrix : System.ICloneable, ISerializable
       else
       {
         Z = C.Diagonal(i);
-        ZIsNeg = DIsNeg;
-        if (ZIsNeg)
+        if (lowerIsNeg)
         {
           for (int j = 0; j < Z.Length; ++j)
             Result.Diagonal(i)[j] = -Z[j];
