@@ -1122,13 +1122,13 @@ namespace CenterSpace.NMath.Matrix
       }
 
       DoubleBandMatrix lhsUpper, rhsUpper, lhsLower, rhsLower;
-      bool lhsUpperCopy;
+      bool negateUpper;
 
       if( A.upperBandwidth_ >= B.upperBandwidth_ )
       {
         lhsUpper = A;
         rhsUpper = B;
-        lhsUpperCopy = false;
+        negateUpper = false;
       }
       else
       {
@@ -1136,21 +1136,21 @@ namespace CenterSpace.NMath.Matrix
         rhsUpper = A;
         // When B has the wider upper band, the diagonals only B has must appear negated in A-B,
         // because A is zero there.
-        lhsUpperCopy = true;
+        negateUpper = true;
       }
 
-      bool lhsLowerCopy;
+      bool negateLower;
       if( A.lowerBandwidth_ >= B.lowerBandwidth_ )
       {
         lhsLower = A;
         rhsLower = B;
-        lhsLowerCopy = false;
+        negateLower = false;
       }
       else
       {
         lhsLower = B;
         rhsLower = A;
-        lhsLowerCopy = true;
+        negateLower = true;
       }
 
       DoubleBandMatrix result = new DoubleBandMatrix( A.rows_, A.cols_,
@@ -1170,7 +1170,7 @@ namespace CenterSpace.NMath.Matrix
           DoubleVector resultDiag = result.Diagonal( k );
           // This copies with a sign flip when the wider operand is the subtrahend B, and copies
           // unchanged when it is A.
-          if( lhsUpperCopy )
+          if( negateUpper )
           {
             for( int i = 0; i < lhs.Length; ++i )
             {
@@ -1194,7 +1194,7 @@ namespace CenterSpace.NMath.Matrix
         {
           DoubleVector lhs = lhsLower.Diagonal( k );
           DoubleVector resultDiag = result.Diagonal( k );
-          if( lhsLowerCopy )
+          if( negateLower )
           {
             for( int i = 0; i < lhs.Length; ++i )
             {
