@@ -836,31 +836,31 @@ namespace CenterSpace.NMath.Matrix
       // The bandwidths stay the same. A new matrix is built and the overlapping prefix of each
       // diagonal is copied into it. The constructor throws if the new row count is below the
       // bandwidth.
-      FloatComplexBandMatrix copyOfThis = new FloatComplexBandMatrix( rows, cols, lowerBandwidth_, upperBandwidth_ );
+      FloatComplexBandMatrix resized = new FloatComplexBandMatrix( rows, cols, lowerBandwidth_, upperBandwidth_ );
 
       Slice s = new Slice( 0, 1 );
       Slice all = Slice.All;
       for ( int i = -lowerBandwidth_; i <= upperBandwidth_; i++ )
       {
-        FloatComplexVector cpDiag = copyOfThis.Diagonal( i );
+        FloatComplexVector newDiag = resized.Diagonal( i );
         FloatComplexVector diag = Diagonal( i );
         // Copy min(old, new) elements from the start of each diagonal. The shorter side's full
         // length is mapped onto the longer side's leading slice.
-        if ( cpDiag.Length <= diag.Length )
+        if ( newDiag.Length <= diag.Length )
         {
-          s.Set( 0, cpDiag.Length, 1 );
-          cpDiag[all] = diag[s];
+          s.Set( 0, newDiag.Length, 1 );
+          newDiag[all] = diag[s];
         }
         else
         {
           s.Set( 0, diag.Length, 1 );
-          cpDiag[s] = diag[all];
+          newDiag[s] = diag[all];
         }
       }
 
       // Storage is replaced, not resized, so vectors obtained earlier from DataVector or Diagonal
       // still refer to the old data.
-      dataVector_ = copyOfThis.dataVector_; 
+      dataVector_ = resized.dataVector_; 
       rows_ = rows;
       cols_ = cols;
     }
@@ -901,7 +901,7 @@ namespace CenterSpace.NMath.Matrix
     /// <paramref name="lowerBandwidth"/> + <paramref name="upperBandwidth"/> + 1</exception>
     public void Resize( int rows, int cols, int lowerBandwidth, int upperBandwidth )
     {
-      FloatComplexBandMatrix copyOfThis = new FloatComplexBandMatrix( rows, cols, lowerBandwidth, upperBandwidth );
+      FloatComplexBandMatrix resized = new FloatComplexBandMatrix( rows, cols, lowerBandwidth, upperBandwidth );
 
       // Only diagonals present in both the old and the new band can carry values. The rest of the
       // new band stays zero.
@@ -912,21 +912,21 @@ namespace CenterSpace.NMath.Matrix
       Slice all = Slice.All;
       for ( int i = -minLower; i <= minUpper; i++ )
       {
-        FloatComplexVector cpDiag = copyOfThis.Diagonal( i );
+        FloatComplexVector newDiag = resized.Diagonal( i );
         FloatComplexVector diag = Diagonal( i );
-        if ( cpDiag.Length <= diag.Length )
+        if ( newDiag.Length <= diag.Length )
         {
-          s.Set( 0, cpDiag.Length, 1 );
-          cpDiag[all] = diag[s];
+          s.Set( 0, newDiag.Length, 1 );
+          newDiag[all] = diag[s];
         }
         else
         {
           s.Set( 0, diag.Length, 1 );
-          cpDiag[s] = diag[all];
+          newDiag[s] = diag[all];
         }
       }
 
-      dataVector_ = copyOfThis.dataVector_;
+      dataVector_ = resized.dataVector_;
       rows_ = rows;
       cols_ = cols;
       upperBandwidth_ = upperBandwidth;
