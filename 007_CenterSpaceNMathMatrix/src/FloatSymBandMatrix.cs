@@ -487,7 +487,7 @@ namespace CenterSpace.NMath.Matrix
       // part of every diagonal. Elements past the old order stay zero.
       FloatSymBandMatrix B = new FloatSymBandMatrix(order, halfBandwidth_);
       FloatVector dB, dA;
-      Slice imaginarySlice = new Slice(0, 1);
+      Slice leadingSlice = new Slice(0, 1);
       Slice rest = Slice.All;
       for ( int i = 0; i <= halfBandwidth_; i++ )
       {
@@ -498,13 +498,13 @@ namespace CenterSpace.NMath.Matrix
         // diagonal slices.
         if ( dB.Length <= dA.Length )
         {
-          imaginarySlice.Set(0, dB.Length, 1);
-          dB[rest] = dA[imaginarySlice];
+          leadingSlice.Set(0, dB.Length, 1);
+          dB[rest] = dA[leadingSlice];
         }
         else
         {
-          imaginarySlice.Set(0, dA.Length, 1);
-          dB[imaginarySlice] = dA[rest];
+          leadingSlice.Set(0, dA.Length, 1);
+          dB[leadingSlice] = dA[rest];
         }
       }
       // Storage is swapped in only after every diagonal is copied. The old vector is left
@@ -522,7 +522,7 @@ namespace CenterSpace.NMath.Matrix
       // larger half bandwidth start at zero.
       int minHalfBW = halfBandwidth < halfBandwidth_ ? halfBandwidth : halfBandwidth_;
       FloatVector dB, dA;
-      Slice imaginarySlice = new Slice(0, 1);
+      Slice leadingSlice = new Slice(0, 1);
       Slice rest = Slice.All;
 
       for ( int i = 0; i <= minHalfBW; i++ )
@@ -531,13 +531,13 @@ namespace CenterSpace.NMath.Matrix
         dA = Diagonal(i);
         if ( dB.Length <= dA.Length )
         {
-          imaginarySlice.Set(0, dB.Length, 1);
-          dB[rest] = dA[imaginarySlice];
+          leadingSlice.Set(0, dB.Length, 1);
+          dB[rest] = dA[leadingSlice];
         }
         else
         {
-          imaginarySlice.Set(0, dA.Length, 1);
-          dB[imaginarySlice] = dA[rest];
+          leadingSlice.Set(0, dA.Length, 1);
+          dB[leadingSlice] = dA[rest];
         }
       }
       dataVector_ = B.dataVector_;
