@@ -433,25 +433,25 @@ namespace CenterSpace.NMath.Matrix
 			// This constructor also enforces rows >= 3 for the new size, so an invalid resize
 			// throws before this matrix is touched.
 			FloatComplexTriDiagMatrix m = new FloatComplexTriDiagMatrix( rows, cols );    
-			FloatComplexVector start, source;
+			FloatComplexVector newDiag, source;
 			Slice oneSlice = new Slice( 0, 1 );
 			Slice all = Slice.All; // for speed
 			for ( int i = -1; i < 2; i++ )
 			{
-				start = m.Diagonal(i);
+				newDiag = m.Diagonal(i);
 				source = Diagonal(i);
 				// Each diagonal copies only the leading entries common to the old and new lengths.
 				// Entries beyond the old diagonal stay zero, and entries beyond the new one are
 				// dropped.
-				if ( start.Length <= source.Length )
+				if ( newDiag.Length <= source.Length )
 				{
-					oneSlice.Set( 0, start.Length, 1 );
-					start[ all ] = source[ oneSlice ];
+					oneSlice.Set( 0, newDiag.Length, 1 );
+					newDiag[ all ] = source[ oneSlice ];
 				}
 				else
 				{
 					oneSlice.Set( 0, source.Length, 1 );
-					start[ oneSlice ] = source[ all ];
+					newDiag[ oneSlice ] = source[ all ];
 				}
 			}
 
