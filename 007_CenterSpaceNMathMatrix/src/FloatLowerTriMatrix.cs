@@ -467,35 +467,35 @@ namespace CenterSpace.NMath.Matrix {
         //
         private string FormatMatrix(bool useFormatString, string formatString) {
         
-            float temp = 0.0f;
-            StringBuilder temp2 = new StringBuilder();
+            float zero = 0.0f;
+            StringBuilder sb = new StringBuilder();
             // Output looks like "2x2 [ a 0  b c ]". Every element is followed by a space, and one
             // extra space ends each row except the last.
-            string temp3 = String.Format("{0}x{1} [ ", order_, order_);
-            temp2.Append(temp3);
+            string header = String.Format("{0}x{1} [ ", order_, order_);
+            sb.Append(header);
             for (int i = 0; i < order_; i++) {
                 for (int j = 0; j < order_; j++) {
-                    // Above the diagonal the constant zero in temp is printed, formatted the same
+                    // Above the diagonal the constant zero is printed, formatted the same
                     // way as stored entries.
                     if (j > i) {
                         if (useFormatString)
-                            temp2.Append(temp.ToString(formatString));
+                            sb.Append(zero.ToString(formatString));
                         else
-                            temp2.Append(temp);
+                            sb.Append(zero);
                     }
                     else {
                         if (useFormatString)
-                            temp2.Append(dataVector_[DataIndex(i,j)].ToString(formatString));
+                            sb.Append(dataVector_[DataIndex(i,j)].ToString(formatString));
                         else
-                            temp2.Append(dataVector_[DataIndex(i,j)]);
+                            sb.Append(dataVector_[DataIndex(i,j)]);
                     }
-                    temp2.Append(' ');
+                    sb.Append(' ');
                     if (j == order_ - 1 && i < order_ - 1)
-                        temp2.Append(' ');
+                        sb.Append(' ');
                 }
             }
-            temp2.Append(']');
-            return( temp2.ToString() );
+            sb.Append(']');
+            return( sb.ToString() );
         }
 
         /// <summary>
