@@ -407,18 +407,18 @@ namespace CenterSpace.NMath.Matrix
         {
             // The default constructor creates a decomposition that is replaced on the next line,
             // so no factoring is repeated.
-            DoubleSVDLeastSq newSVDecomp = new DoubleSVDLeastSq();
+            DoubleSVDLeastSq copy = new DoubleSVDLeastSq();
             // The decomposition is cloned so that the copy does not share factors with this
             // object.
-            newSVDecomp.decomp_ = (DoubleSVDecomp)decomp_.Clone();
+            copy.decomp_ = (DoubleSVDecomp)decomp_.Clone();
 
             // If there is a solution make a copy of it in the new object
             if ( soln_.Length > 0 )
-                newSVDecomp.soln_ = (DoubleVector)soln_.Clone();
+                copy.soln_ = (DoubleVector)soln_.Clone();
             else
-                newSVDecomp.soln_ = new DoubleVector( 0 );
+                copy.soln_ = new DoubleVector( 0 );
 
-            return newSVDecomp;
+            return copy;
         }
 
 
