@@ -3550,8 +3550,8 @@ namespace CenterSpace.NMath.Matrix
             // data.
             if (A.DataVector.Stride == 1)
             {
-                char uplo = 'N';
-                NMath.BandedProduct((sbyte) uplo, A.Rows, A.Cols, A.LowerBandwidth, A.UpperBandwidth,
+                char trans = 'N';
+                NMath.BandedProduct((sbyte) trans, A.Rows, A.Cols, A.LowerBandwidth, A.UpperBandwidth,
                    A.DataVector.DataBlock, x.DataBlock, x.Stride, result.DataBlock, result.Stride);
             }
             else
@@ -3591,8 +3591,8 @@ namespace CenterSpace.NMath.Matrix
             {
                 // 'T' asks the kernel for the transposed product, A^T * x, which holds the entries
                 // of x*A.
-                char uplo = 'T';
-                NMath.BandedProduct((sbyte) uplo, A.Rows, A.Cols, A.LowerBandwidth, A.UpperBandwidth,
+                char trans = 'T';
+                NMath.BandedProduct((sbyte) trans, A.Rows, A.Cols, A.LowerBandwidth, A.UpperBandwidth,
                    A.DataVector.DataBlock, x.DataBlock, x.Stride, result.DataBlock, result.Stride);
             }
             else
@@ -3902,8 +3902,8 @@ namespace CenterSpace.NMath.Matrix
             // 'N' gives the untransposed product; it is used only for unit-stride data.
             if (A.DataVector.Stride == 1)
             {
-                char uplo = 'N';
-                NMath.BandedProduct((sbyte) uplo, A.Rows, A.Cols, A.LowerBandwidth, A.UpperBandwidth,
+                char trans = 'N';
+                NMath.BandedProduct((sbyte) trans, A.Rows, A.Cols, A.LowerBandwidth, A.UpperBandwidth,
                    A.DataVector.DataBlock, x.DataBlock, x.Stride, result.DataBlock, result.Stride);
             }
             else
@@ -3939,8 +3939,8 @@ namespace CenterSpace.NMath.Matrix
             if (A.DataVector.Stride == 1)
             {
                 // 'T' gives A^T * x, which holds the entries of x*A.
-                char uplo = 'T';
-                NMath.BandedProduct((sbyte) uplo, A.Rows, A.Cols, A.LowerBandwidth, A.UpperBandwidth,
+                char trans = 'T';
+                NMath.BandedProduct((sbyte) trans, A.Rows, A.Cols, A.LowerBandwidth, A.UpperBandwidth,
                    A.DataVector.DataBlock, x.DataBlock, x.Stride, result.DataBlock, result.Stride);
             }
             else
@@ -4245,8 +4245,8 @@ namespace CenterSpace.NMath.Matrix
             // 'N' gives the untransposed product; it is used only for unit-stride data.
             if (A.DataVector.Stride == 1)
             {
-                char uplo = 'N';
-                NMath.BandedProduct((sbyte) uplo, A.Rows, A.Cols, A.LowerBandwidth, A.UpperBandwidth,
+                char trans = 'N';
+                NMath.BandedProduct((sbyte) trans, A.Rows, A.Cols, A.LowerBandwidth, A.UpperBandwidth,
                    A.DataVector.DataBlock, x.DataBlock, x.Stride, result.DataBlock, result.Stride);
             }
             else
@@ -4282,8 +4282,8 @@ namespace CenterSpace.NMath.Matrix
             if (A.DataVector.Stride == 1)
             {
                 // 'T' requests the plain transpose, so A's entries are not conjugated in x*A.
-                char uplo = 'T';
-                NMath.BandedProduct((sbyte) uplo, A.Rows, A.Cols, A.LowerBandwidth, A.UpperBandwidth,
+                char trans = 'T';
+                NMath.BandedProduct((sbyte) trans, A.Rows, A.Cols, A.LowerBandwidth, A.UpperBandwidth,
                    A.DataVector.DataBlock, x.DataBlock, x.Stride, result.DataBlock, result.Stride);
             }
             else
@@ -4588,8 +4588,8 @@ namespace CenterSpace.NMath.Matrix
             // 'N' gives the untransposed product; it is used only for unit-stride data.
             if (A.DataVector.Stride == 1)
             {
-                char uplo = 'N';
-                NMath.BandedProduct((sbyte) uplo, A.Rows, A.Cols, A.LowerBandwidth, A.UpperBandwidth,
+                char trans = 'N';
+                NMath.BandedProduct((sbyte) trans, A.Rows, A.Cols, A.LowerBandwidth, A.UpperBandwidth,
                    A.DataVector.DataBlock, x.DataBlock, x.Stride, result.DataBlock, result.Stride);
             }
             else
@@ -4625,8 +4625,8 @@ namespace CenterSpace.NMath.Matrix
             if (A.DataVector.Stride == 1)
             {
                 // 'T' requests the plain transpose, so A's entries are not conjugated in x*A.
-                char uplo = 'T';
-                NMath.BandedProduct((sbyte) uplo, A.Rows, A.Cols, A.LowerBandwidth, A.UpperBandwidth,
+                char trans = 'T';
+                NMath.BandedProduct((sbyte) trans, A.Rows, A.Cols, A.LowerBandwidth, A.UpperBandwidth,
                    A.DataVector.DataBlock, x.DataBlock, x.Stride, result.DataBlock, result.Stride);
             }
             else
@@ -6194,8 +6194,8 @@ namespace CenterSpace.NMath.Matrix
             // serves for unit-stride data.
             if (A.DataVector.Stride == 1)
             {
-                char uplo = 'N';
-                NMath.BandedProduct((sbyte) uplo, A.Rows, A.Cols, 1, 1,
+                char trans = 'N';
+                NMath.BandedProduct((sbyte) trans, A.Rows, A.Cols, 1, 1,
                    A.DataVector.DataBlock, x.DataBlock, x.Stride, result.DataBlock, result.Stride);
             }
             else
@@ -6233,8 +6233,8 @@ namespace CenterSpace.NMath.Matrix
             if (A.DataVector.Stride == 1)
             {
                 // 'T' gives A^T * x, which holds the entries of x*A.
-                char uplo = 'T';
-                NMath.BandedProduct((sbyte) uplo, A.Rows, A.Cols, 1, 1,
+                char trans = 'T';
+                NMath.BandedProduct((sbyte) trans, A.Rows, A.Cols, 1, 1,
                    A.DataVector.DataBlock, x.DataBlock, x.Stride, result.DataBlock, result.Stride);
             }
             else
@@ -6558,8 +6558,8 @@ namespace CenterSpace.NMath.Matrix
             // The band kernel with bandwidths 1 and 1 serves for unit-stride data.
             if (A.DataVector.Stride == 1)
             {
-                char uplo = 'N';
-                NMath.BandedProduct((sbyte) uplo, A.Rows, A.Cols, 1, 1,
+                char trans = 'N';
+                NMath.BandedProduct((sbyte) trans, A.Rows, A.Cols, 1, 1,
                    A.DataVector.DataBlock, x.DataBlock, x.Stride, result.DataBlock, result.Stride);
             }
             else
@@ -6594,8 +6594,8 @@ namespace CenterSpace.NMath.Matrix
             if (A.DataVector.Stride == 1)
             {
                 // 'T' gives A^T * x, which holds the entries of x*A.
-                char uplo = 'T';
-                NMath.BandedProduct((sbyte) uplo, A.Rows, A.Cols, 1, 1,
+                char trans = 'T';
+                NMath.BandedProduct((sbyte) trans, A.Rows, A.Cols, 1, 1,
                    A.DataVector.DataBlock, x.DataBlock, x.Stride, result.DataBlock, result.Stride);
             }
             else
@@ -6918,8 +6918,8 @@ namespace CenterSpace.NMath.Matrix
             // The band kernel with bandwidths 1 and 1 serves for unit-stride data.
             if (A.DataVector.Stride == 1)
             {
-                char uplo = 'N';
-                NMath.BandedProduct((sbyte) uplo, A.Rows, A.Cols, 1, 1,
+                char trans = 'N';
+                NMath.BandedProduct((sbyte) trans, A.Rows, A.Cols, 1, 1,
                    A.DataVector.DataBlock, x.DataBlock, x.Stride, result.DataBlock, result.Stride);
             }
             else
@@ -6954,8 +6954,8 @@ namespace CenterSpace.NMath.Matrix
             if (A.DataVector.Stride == 1)
             {
                 // 'T' requests the plain transpose, so A's entries are not conjugated in x*A.
-                char uplo = 'T';
-                NMath.BandedProduct((sbyte) uplo, A.Rows, A.Cols, 1, 1,
+                char trans = 'T';
+                NMath.BandedProduct((sbyte) trans, A.Rows, A.Cols, 1, 1,
                    A.DataVector.DataBlock, x.DataBlock, x.Stride, result.DataBlock, result.Stride);
             }
             else
@@ -7255,8 +7255,8 @@ namespace CenterSpace.NMath.Matrix
             // The band kernel with bandwidths 1 and 1 serves for unit-stride data.
             if (A.DataVector.Stride == 1)
             {
-                char uplo = 'N';
-                NMath.BandedProduct((sbyte) uplo, A.Rows, A.Cols, 1, 1,
+                char trans = 'N';
+                NMath.BandedProduct((sbyte) trans, A.Rows, A.Cols, 1, 1,
                    A.DataVector.DataBlock, x.DataBlock, x.Stride, result.DataBlock, result.Stride);
             }
             else
@@ -7291,8 +7291,8 @@ namespace CenterSpace.NMath.Matrix
             if (A.DataVector.Stride == 1)
             {
                 // 'T' requests the plain transpose, so A's entries are not conjugated in x*A.
-                char uplo = 'T';
-                NMath.BandedProduct((sbyte) uplo, A.Rows, A.Cols, 1, 1,
+                char trans = 'T';
+                NMath.BandedProduct((sbyte) trans, A.Rows, A.Cols, 1, 1,
                    A.DataVector.DataBlock, x.DataBlock, x.Stride, result.DataBlock, result.Stride);
             }
             else
