@@ -248,7 +248,7 @@ namespace CenterSpace.NMath.Matrix
                    -cond);
                 throw new NMathException(msg);
             }
-            return (float) cond;
+            return cond;
         }
 
         /// <summary>
@@ -496,7 +496,7 @@ namespace CenterSpace.NMath.Matrix
                    -cond);
                 throw new NMathException(msg);
             }
-            return (double) cond;
+            return cond;
         }
 
         /// <summary>
@@ -518,7 +518,7 @@ namespace CenterSpace.NMath.Matrix
                 res *= A[i, i];
                 if (res == 0.0) break;
             }
-            return (double) res;
+            return res;
         }
 
         /// <summary>
@@ -749,7 +749,7 @@ namespace CenterSpace.NMath.Matrix
                    -cond);
                 throw new NMathException(msg);
             }
-            return (float) cond;
+            return cond;
         }
 
         /// <summary>
@@ -1002,7 +1002,7 @@ namespace CenterSpace.NMath.Matrix
                    -cond);
                 throw new NMathException(msg);
             }
-            return (double) cond;
+            return cond;
         }
 
         /// <summary>
@@ -1025,7 +1025,7 @@ namespace CenterSpace.NMath.Matrix
                 res *= A[i, i];
                 if (res == (DoubleComplex) 0.0) break;
             }
-            return (DoubleComplex) res;
+            return res;
         }
         /// <summary>
         /// Absolute value of each element.</summary>
@@ -1249,7 +1249,7 @@ namespace CenterSpace.NMath.Matrix
                    -cond);
                 throw new NMathException(msg);
             }
-            return (float) cond;
+            return cond;
         }
 
         /// <summary>
@@ -1493,7 +1493,7 @@ namespace CenterSpace.NMath.Matrix
                    -cond);
                 throw new NMathException(msg);
             }
-            return (double) cond;
+            return cond;
         }
 
         /// <summary>
@@ -1514,7 +1514,7 @@ namespace CenterSpace.NMath.Matrix
                 res *= A[i, i];
                 if (res == 0.0) break;
             }
-            return (double) res;
+            return res;
         }
         /// <summary>
         /// Absolute value of each element.</summary>
@@ -1741,7 +1741,7 @@ namespace CenterSpace.NMath.Matrix
                    -cond);
                 throw new NMathException(msg);
             }
-            return (float) cond;
+            return cond;
         }
 
         /// <summary>
@@ -1988,7 +1988,7 @@ namespace CenterSpace.NMath.Matrix
                    -cond);
                 throw new NMathException(msg);
             }
-            return (double) cond;
+            return cond;
         }
 
         /// <summary>
@@ -2009,7 +2009,7 @@ namespace CenterSpace.NMath.Matrix
                 res *= A[i, i];
                 if (res == (DoubleComplex) 0.0) break;
             }
-            return (DoubleComplex) res;
+            return res;
         }
         
         #region Symmetric
