@@ -101,7 +101,7 @@ namespace CenterSpace.NMath.Matrix
     /// These are single-letter job codes passed to the native eigen routine. B means permute and
     /// scale, V means compute vectors, and N means no condition numbers.
     /// </summary>
-    private static readonly char DefalutBalance_ = 'B';
+    private static readonly char DefaultBalance_ = 'B';
     private static readonly char DefaultJobvl_ = 'V';
     private static readonly char DefaultJobvr_ = 'V';
     private static readonly char DefaultSense_ = 'N';
@@ -451,7 +451,7 @@ namespace CenterSpace.NMath.Matrix
       eigenValues_ = new DoubleComplexVector( 0 );
       leftEigenVectors_ = new DoubleComplexMatrix( 0, 0 );
       rightEigenVectors_ = new DoubleComplexMatrix( 0, 0 );
-      balance_ = char.ToUpper( DefalutBalance_ );
+      balance_ = char.ToUpper( DefaultBalance_ );
       jobvl_ = char.ToUpper( DefaultJobvl_ );
       jobvr_ = char.ToUpper( DefaultJobvr_ );
     }

@@ -300,11 +300,11 @@ namespace CenterSpace.NMath.Matrix
             rows_ = 0;
             cols_ = 0;
             isGood_ = false;
-            eigenValues_ = new DoubleComplexVector( (int)0 );
+            eigenValues_ = new DoubleComplexVector( 0 );
 
             leftEigenVectors_ = new DoubleComplexMatrix( 0, 0 );
             rightEigenVectors_ = new DoubleComplexMatrix( 0, 0 );
-            balance_ = Char.ToUpper( DefalutBalance_ );
+            balance_ = Char.ToUpper( DefaultBalance_ );
             jobvl_ = Char.ToUpper( DefaultJobvl_ );
             jobvr_ = Char.ToUpper( DefaultJobvr_ );
         }
@@ -334,7 +334,7 @@ namespace CenterSpace.NMath.Matrix
         private char jobvl_;
         private char jobvr_;
 
-        private static readonly char DefalutBalance_ = 'B';
+        private static readonly char DefaultBalance_ = 'B';
         private static readonly char DefaultJobvl_ = 'V';
         private static readonly char DefaultJobvr_ = 'V';
         private static readonly char DefaultSense_ = 'N'; // None

@@ -69,7 +69,7 @@ namespace CenterSpace.NMath.Matrix
     /// Defaults are LAPACK job characters: balance both ways, compute both eigenvector sets, no
     /// condition numbers.
     /// </summary>
-    private static readonly char DefalutBalance_ = 'B';
+    private static readonly char DefaultBalance_ = 'B';
     private static readonly char DefaultJobvl_ = 'V';
     private static readonly char DefaultJobvr_ = 'V';
     private static readonly char DefaultSense_ = 'N';
@@ -536,7 +536,7 @@ namespace CenterSpace.NMath.Matrix
       leftEigenVectors_ = new FloatComplexMatrix( 0, 0 );
       rightEigenVectors_ = new FloatComplexMatrix( 0, 0 );
 
-      balance_ = char.ToUpper( DefalutBalance_ );
+      balance_ = char.ToUpper( DefaultBalance_ );
       jobvl_ = char.ToUpper( DefaultJobvl_ );
       jobvr_ = char.ToUpper( DefaultJobvr_ );
 
