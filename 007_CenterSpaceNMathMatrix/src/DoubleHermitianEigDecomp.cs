@@ -109,7 +109,7 @@ namespace CenterSpace.NMath.Matrix
     private char   jobz_;        // Indicator for calculation of eigenvectors
     private char   range_;       // Range of eigenvalues to be calculated.
 
-    private static readonly char DefaultJobv_ = 'V';
+    private static readonly char DefaultJobz_ = 'V';
     private static readonly char DefaultRange_ = 'A';    
     
     /// <summary>
@@ -556,7 +556,7 @@ namespace CenterSpace.NMath.Matrix
       
       // Defaults: compute eigenvectors ('V') and all eigenvalues ('A'). absTolerance_ is not reset
       // and keeps its prior value, which is 0.0 in a new instance.
-      jobz_ = char.ToUpper( DefaultJobv_ );
+      jobz_ = char.ToUpper( DefaultJobz_ );
       range_ = char.ToUpper( DefaultRange_ );
     }
   }
