@@ -4210,8 +4210,8 @@ namespace CenterSpace.NMath.Core
     {
       // Here the factorization is built with true, unlike the solve paths. The exact condition
       // number is requested with false.
-      FloatLUFact Slv = new FloatLUFact( A, true );
-      return Slv.ConditionNumber( norm, false );
+      FloatLUFact lu = new FloatLUFact( A, true );
+      return lu.ConditionNumber( norm, false );
     }
 
     /// <summary>
@@ -4227,8 +4227,8 @@ namespace CenterSpace.NMath.Core
     public static float EstimateConditionNumber( FloatMatrix A, NormType norm )
     {
       // Same factorization, but the condition number is requested as an estimate (true).
-      FloatLUFact Slv = new FloatLUFact( A, true );
-      return Slv.ConditionNumber( norm, true );
+      FloatLUFact lu = new FloatLUFact( A, true );
+      return lu.ConditionNumber( norm, true );
     }
 
     /// <summary>
@@ -5052,8 +5052,8 @@ namespace CenterSpace.NMath.Core
     {
       // The factorization is built with true for condition-number work. The exact value is
       // requested with false.
-      DoubleLUFact Slv = new DoubleLUFact( A, true );
-      return Slv.ConditionNumber( norm, false );
+      DoubleLUFact lu = new DoubleLUFact( A, true );
+      return lu.ConditionNumber( norm, false );
     }
 
     /// <summary>
@@ -5069,8 +5069,8 @@ namespace CenterSpace.NMath.Core
     public static double EstimateConditionNumber( DoubleMatrix A, NormType norm )
     {
       // Same factorization, but an estimate is requested (true).
-      DoubleLUFact Slv = new DoubleLUFact( A, true );
-      return Slv.ConditionNumber( norm, true );
+      DoubleLUFact lu = new DoubleLUFact( A, true );
+      return lu.ConditionNumber( norm, true );
     }
 
     /// <summary>
@@ -5782,8 +5782,8 @@ namespace CenterSpace.NMath.Core
     {
       // The factorization is built with true for the condition number. The exact value is
       // requested with false.
-      FloatComplexLUFact Slv = new FloatComplexLUFact( A, true );
-      return Slv.ConditionNumber( norm, false );
+      FloatComplexLUFact lu = new FloatComplexLUFact( A, true );
+      return lu.ConditionNumber( norm, false );
     }
 
     /// <summary>
@@ -5799,8 +5799,8 @@ namespace CenterSpace.NMath.Core
     public static float EstimateConditionNumber( FloatComplexMatrix A, NormType norm )
     {
       // Estimated condition number, requested with true.
-      FloatComplexLUFact Slv = new FloatComplexLUFact( A, true );
-      return Slv.ConditionNumber( norm, true );
+      FloatComplexLUFact lu = new FloatComplexLUFact( A, true );
+      return lu.ConditionNumber( norm, true );
     }
 
     /// <summary>
@@ -6512,8 +6512,8 @@ namespace CenterSpace.NMath.Core
     {
       // The factorization is built with true for condition-number work. The exact value is
       // requested with false.
-      DoubleComplexLUFact Slv = new DoubleComplexLUFact( A, true );
-      return Slv.ConditionNumber( norm, false );
+      DoubleComplexLUFact lu = new DoubleComplexLUFact( A, true );
+      return lu.ConditionNumber( norm, false );
     }
 
     /// <summary>
@@ -6529,8 +6529,8 @@ namespace CenterSpace.NMath.Core
     public static double EstimateConditionNumber( DoubleComplexMatrix A, NormType norm )
     {
       // Estimate mode (true) on the same kind of factorization.
-      DoubleComplexLUFact Slv = new DoubleComplexLUFact( A, true );
-      return Slv.ConditionNumber( norm, true );
+      DoubleComplexLUFact lu = new DoubleComplexLUFact( A, true );
+      return lu.ConditionNumber( norm, true );
     }
 
     /// <summary>
