@@ -1013,6 +1013,8 @@ namespace CenterSpace.NMath.Matrix
     /// </returns>
     public static DoubleHermitianBandMatrix operator *(DoubleComplex a, DoubleHermitianBandMatrix A)
     {
+      if (a.Imag != 0)
+        throw new InvalidArgumentException("A Hermitian matrix times or divided by a non-real scalar is not Hermitian.");
       int n = A.order_;
       DoubleHermitianBandMatrix R = new DoubleHermitianBandMatrix(n, A.halfBandwidth_);
 
@@ -1073,6 +1075,8 @@ namespace CenterSpace.NMath.Matrix
     /// </returns>
     public static DoubleHermitianBandMatrix operator /(DoubleComplex a, DoubleHermitianBandMatrix A)
     {
+      if (a.Imag != 0)
+        throw new InvalidArgumentException("A Hermitian matrix times or divided by a non-real scalar is not Hermitian.");
       int n = A.order_;
       DoubleHermitianBandMatrix R = new DoubleHermitianBandMatrix(n, A.halfBandwidth_);
 
@@ -1094,6 +1098,8 @@ namespace CenterSpace.NMath.Matrix
     /// </returns>
     public static DoubleHermitianBandMatrix operator /(DoubleHermitianBandMatrix A, DoubleComplex a)
     {
+      if (a.Imag != 0)
+        throw new InvalidArgumentException("A Hermitian matrix times or divided by a non-real scalar is not Hermitian.");
       int n = A.order_;
       DoubleHermitianBandMatrix R = new DoubleHermitianBandMatrix(n, A.halfBandwidth_);
 

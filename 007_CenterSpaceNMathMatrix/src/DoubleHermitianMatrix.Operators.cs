@@ -170,8 +170,9 @@ public partial class DoubleHermitianMatrix
   /// <see cref="DoubleComplex" />
   public static DoubleHermitianMatrix operator *( DoubleHermitianMatrix A, DoubleComplex s )
   {
-    // The whole packed vector is scaled, so a non-real s also scales the diagonal and the stored
-    // conjugate relation no longer holds for the lower half.
+    // Only a real s keeps the diagonal real and the mirrored half the conjugate of the stored one.
+    if( s.Imag != 0 )
+      throw new InvalidArgumentException( "A Hermitian matrix times or divided by a non-real scalar is not Hermitian." );
     return new DoubleHermitianMatrix( A.dataVector_ * s, A.order_ );
   }
 
@@ -215,6 +216,8 @@ public partial class DoubleHermitianMatrix
   /// <see cref="DoubleComplex" />
   public static DoubleHermitianMatrix operator /( DoubleHermitianMatrix A, DoubleComplex s )
   {
+    if( s.Imag != 0 )
+      throw new InvalidArgumentException( "A Hermitian matrix times or divided by a non-real scalar is not Hermitian." );
     return new DoubleHermitianMatrix( A.dataVector_ / s, A.order_ );
   }
 
@@ -227,7 +230,9 @@ public partial class DoubleHermitianMatrix
   public static DoubleHermitianMatrix operator /( DoubleComplex s, DoubleHermitianMatrix A )
   {
     // Element-wise reciprocal scaling of the packed vector; the lower triangle still reads as
-    // conjugates of the stored quotients.
+    // conjugates of the stored quotients, which holds for a real s only.
+    if( s.Imag != 0 )
+      throw new InvalidArgumentException( "A Hermitian matrix times or divided by a non-real scalar is not Hermitian." );
     return new DoubleHermitianMatrix( s / A.dataVector_, A.order_ );
   }
 

@@ -873,6 +873,8 @@ namespace CenterSpace.NMath.Matrix
     /// </summary>
     public static FloatHermitianBandMatrix operator *(FloatComplex a, FloatHermitianBandMatrix A)
     {
+      if (a.Imag != 0)
+        throw new InvalidArgumentException("A Hermitian matrix times or divided by a non-real scalar is not Hermitian.");
       FloatHermitianBandMatrix C = new FloatHermitianBandMatrix(A.order_, A.halfBandwidth_);
       for (int diag = 0; diag <= C.halfBandwidth_; diag++)
         FloatComplexVector.Multiply(a, A.Diagonal(diag), C.Diagonal(diag));
@@ -911,6 +913,8 @@ namespace CenterSpace.NMath.Matrix
     /// </summary>
     public static FloatHermitianBandMatrix operator /(FloatComplex a, FloatHermitianBandMatrix A)
     {
+      if (a.Imag != 0)
+        throw new InvalidArgumentException("A Hermitian matrix times or divided by a non-real scalar is not Hermitian.");
       FloatHermitianBandMatrix C = new FloatHermitianBandMatrix(A.order_, A.halfBandwidth_);
       // Only in-band elements are divided. Off-band elements stay zero, not a / 0.
       for (int diag = 0; diag <= C.halfBandwidth_; diag++)
@@ -922,6 +926,8 @@ namespace CenterSpace.NMath.Matrix
     /// </summary>
     public static FloatHermitianBandMatrix operator /(FloatHermitianBandMatrix A, FloatComplex a)
     {
+      if (a.Imag != 0)
+        throw new InvalidArgumentException("A Hermitian matrix times or divided by a non-real scalar is not Hermitian.");
       FloatHermitianBandMatrix C = new FloatHermitianBandMatrix(A.order_, A.halfBandwidth_);
       for (int diag = 0; diag <= C.halfBandwidth_; diag++)
         FloatComplexVector.Divide(A.Diagonal(diag), a, C.Diagonal(diag));

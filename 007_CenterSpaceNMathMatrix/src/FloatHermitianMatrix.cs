@@ -784,6 +784,8 @@ namespace CenterSpace.NMath.Matrix
     /// </remarks>
     public static FloatHermitianMatrix operator *( FloatHermitianMatrix A, FloatComplex s )
     {
+      if( s.Imag != 0 )
+        throw new InvalidArgumentException( "A Hermitian matrix times or divided by a non-real scalar is not Hermitian." );
       return new FloatHermitianMatrix( A.dataVector_ * s, A.order_ );
     }
 
@@ -824,6 +826,8 @@ namespace CenterSpace.NMath.Matrix
     /// <param name="s">The scalar.</param>
     public static FloatHermitianMatrix operator /( FloatHermitianMatrix A, FloatComplex s )
     {
+      if( s.Imag != 0 )
+        throw new InvalidArgumentException( "A Hermitian matrix times or divided by a non-real scalar is not Hermitian." );
       return new FloatHermitianMatrix( A.dataVector_ / s, A.order_ );
     }
 
@@ -835,6 +839,8 @@ namespace CenterSpace.NMath.Matrix
     public static FloatHermitianMatrix operator /( FloatComplex s, FloatHermitianMatrix A )
     {
       // Each stored entry becomes s divided by that entry.
+      if( s.Imag != 0 )
+        throw new InvalidArgumentException( "A Hermitian matrix times or divided by a non-real scalar is not Hermitian." );
       return new FloatHermitianMatrix( s / A.dataVector_, A.order_ );
     }
     #endregion

@@ -169,6 +169,9 @@ public class StructuredMatrixTests
         Assert.Equal(H[2, 0], H.Transpose()[0, 2]);
         Near(Product(Herm, XC, false), MatrixFunctions.Product(H, DCV(XC)));
         Near(Product(Herm, XC, true), MatrixFunctions.Product(DCV(XC), H));
+        // A real scalar keeps the product Hermitian; i * H is not Hermitian, so it is refused.
+        Assert.Equal(2 * H[2, 0], (H * new DoubleComplex(2, 0))[2, 0]);
+        Assert.Throws<InvalidArgumentException>(() => H * new DoubleComplex(0, 1));
 
         // A stored diagonal with an imaginary part is used as it is, until MakeDiagonalReal drops it.
         H[1, 1] = new DoubleComplex(6, 3);
@@ -232,6 +235,7 @@ public class StructuredMatrixTests
         Assert.Throws<NonModifiableElementException>(() => H[3, 0] = new DoubleComplex(1, 0));
         Assert.Equal(H[2, 1], H.Transpose()[1, 2]);
         Assert.True(H.IsDiagonalReal());
+        Assert.Throws<InvalidArgumentException>(() => new DoubleComplex(0, 1) * H);
         Near(Product(hermBand, XC, false), MatrixFunctions.Product(H, DCV(XC)));
         Near(Product(hermBand, XC, false), MatrixFunctions.Product(new FloatHermitianBandMatrix(FCM(hermBand), 1), FCV(XC)));
 
