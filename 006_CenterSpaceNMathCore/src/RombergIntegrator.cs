@@ -158,10 +158,10 @@ public class RombergIntegrator : IIntegrator {
         // Load element (0,0)
         tableau_[0, 0] = 0.5 * h * (vals[0] + vals[vals.Length - 1]);
 
-        // Start the loop w/ an error estimate past tolerance since
-        // we have no error estimate for i = 0.  This insures that we do
+        // Start the loop w/ an error estimate past any tolerance, zero included,
+        // since we have no error estimate for i = 0.  This insures that we do
         // do at least the second sequence of steps.
-        errorEstimate_ = 100.0 * Math.Abs(tolerance_);
+        errorEstimate_ = double.PositiveInfinity;
 
         // Loop until desired accuracy achieved
         int i = 0;

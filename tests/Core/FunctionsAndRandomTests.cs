@@ -46,6 +46,10 @@ public class FunctionsAndRandomTests
         Assert.Equal(4.0, romberg.SimpsonEstimate, 12);
         // 2 panels, h = 1: the trapezoid error is h^2/12 * (f'(2) - f'(0)) = 1/12 * 12.
         Assert.Equal(5.0, romberg.TrapezoidEstimate, 12);
+        // Tolerance zero still refines: the second row's extrapolation is exact for a cubic.
+        var exact = new RombergIntegrator(0.0, 3);
+        Assert.Equal(4.0, exact.Integrate(cube, 0, 2));
+        Assert.Equal(2, exact.Order);
     }
 
     [Fact]
