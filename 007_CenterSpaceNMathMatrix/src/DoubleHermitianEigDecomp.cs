@@ -417,7 +417,8 @@ namespace CenterSpace.NMath.Matrix
       else
         LP = A;
 
-      eigenValues_  = new DoubleVector( n );
+      // NaN marks the slots a value or index range search leaves unfilled.
+      eigenValues_  = new DoubleVector( n, double.NaN );
       // Eigenvectors are only allocated at full n x n when jobz is 'V'. Otherwise a 1x1
       // placeholder gives the native call a non-null block and a leading dimension of 1.
       if ( jobz_ == 'V' )
@@ -476,18 +477,17 @@ namespace CenterSpace.NMath.Matrix
     /// </summary>
     private void TruncateEigenValues()
     {
-      // The buffer was sized for all n eigenvalues, and trailing zeros are taken as the unfilled
-      // tail after a value or index range search. A genuine eigenvalue of exactly 0.0 at the end
-      // is also dropped.
+      // The buffer was sized for all n eigenvalues, and the trailing NaNs are the unfilled tail
+      // after a value or index range search. A genuine eigenvalue of exactly 0.0 is kept.
       int num_values = eigenValues_.Length - 1;      
       for ( ; num_values >= 0; num_values-- ) 
       {
-        if ( eigenValues_[num_values] != 0.0 ) 
+        if ( !double.IsNaN( eigenValues_[num_values] ) ) 
         {
           break;
         }
       }
-      // If every entry is zero, num_values ends at -1 and both results become empty.
+      // If no eigenvalue was found, num_values ends at -1 and both results become empty.
       eigenValues_.Resize( num_values + 1 );
       // With jobz 'N' the eigenvector matrix was already resized to 0x0, so only the eigenvalues
       // are trimmed.
