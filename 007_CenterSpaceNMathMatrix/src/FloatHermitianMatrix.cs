@@ -838,9 +838,9 @@ namespace CenterSpace.NMath.Matrix
     /// <param name="A">The <c>FloatHermitianMatrix</c> operand.</param>
     public static FloatHermitianMatrix operator /( FloatComplex s, FloatHermitianMatrix A )
     {
-      // Each stored entry becomes s divided by that entry.
       if( s.Imag != 0 )
         throw new InvalidArgumentException( "A Hermitian matrix times or divided by a non-real scalar is not Hermitian." );
+      // Each stored entry becomes s divided by that entry.
       return new FloatHermitianMatrix( s / A.dataVector_, A.order_ );
     }
     #endregion
